@@ -1,0 +1,48 @@
+using System.Windows;
+using System.Windows.Controls;
+using DevExpress.XtraReports.UI;
+using DevExpress.Xpf.Printing;
+using VelteRel.Wpf.DataClass;
+using VelteRel.Wpf.ReportDesingerClass;
+using DevExpress.Printing;
+using DevExpress.Xpf.Core;
+using DevExpress.Xpf.ReportDesigner;
+using DevExpress.Xpf.ReportDesigner.Registrator;
+
+namespace VelteRel.Wpf
+{
+	/// <summary>
+	/// Interaction logic for ReportDesinger.xaml
+	/// </summary>
+	public partial class ReportDesinger : Window
+	{
+		public ReportDesinger ( )
+		{
+			InitializeComponent ( );
+		}
+
+		private void button_Click ( object sender, RoutedEventArgs e )
+		{
+			#region Rapor Ayarları
+
+			XtraReport xrgyk = new XtraReport ( );
+			var model = new FaturaDesingerModelCollection ( );
+			var urunler = new ReportData ( );
+			model.Add ( urunler );
+			xrgyk.LoadLayout ( "test1.repx" );
+			xrgyk.DataSource = model;
+			xrgyk.DataMember = "FaturaUruns";
+
+			XtraReportPreviewModel xrpm = new XtraReportPreviewModel ( xrgyk );
+
+			xrgyk.CreateDocument ( );
+			var xrp = new DocumentPreviewWindow ( );
+			xrp.Model = xrpm;
+			xrp.Show ( );
+
+
+			#endregion
+		}
+
+	}
+}
