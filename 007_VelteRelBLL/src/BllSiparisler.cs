@@ -1,6 +1,5 @@
 using VelteRel.BLL.Base;
 using VelteRel.DAL;
-using VelteRel.DAL.Base;
 using System;
 using System.Linq.Expressions;
 

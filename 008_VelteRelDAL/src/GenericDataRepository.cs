@@ -8,7 +8,7 @@ using System.Linq.Expressions;
 namespace VelteRel.DAL
 {
     using System.Windows.Forms;
-    using BaseClass;
+    using static VelteRel.BaseClass;
     using EntityFramework.BulkInsert.Extensions;
     using LinqKit;
     using VelteRel.DAL.MyType;

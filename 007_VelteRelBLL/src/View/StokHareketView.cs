@@ -5,7 +5,6 @@ using VelteRel.DAL;
 using VelteRel.DAL.View;
 using System.Data.Entity;
 using VelteRel.DAL.Enums;
-using VelteRel.Solution;
 
 namespace VelteRel.BLL.View
 {
