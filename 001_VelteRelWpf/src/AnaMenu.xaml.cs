@@ -10,7 +10,6 @@ using System.Windows.Media.Animation;
 using System.Windows.Threading;
 using Microsoft.Win32;
 using Newtonsoft.Json;
-using LinqToExcel;
 using VelteRel.Wpf.Classes;
 using VelteRel.Wpf.Pages;
 using VelteRel.Wpf.Popup;
@@ -21,7 +20,6 @@ using VelteRel.Wpf.Rapor;
 using VelteRel.Wpf.Grafik;
 using Odyssey.Controls;
 using VelteRel.BLL;
-using BaseClass;
 using System.Diagnostics;
 
 namespace VelteRel.Wpf
@@ -155,7 +153,7 @@ namespace VelteRel.Wpf
             // The period shown is the current calendar year from the system clock, not a stored
             // accounting period.
             this.lbl_donem.Content = "DÖNEM:" + DateTime.Now.Year.ToString();
-            this.lbl_database.Content = "Database:" + MConfigClass.Database;
+            this.lbl_database.Content = "Database:" + BaseClass.MConfigClass.Database;
 
             // The timer runs on the UI dispatcher, so timer_Tick can write to the label directly.
             DispatcherTimer timer = new DispatcherTimer();
@@ -468,7 +466,7 @@ namespace VelteRel.Wpf
         {
             DXTabItem item = new DXTabItem();
             item.Header = "Mal Alış Fatura Girişi";
-            item.Content = ContentOlustur(new FaturaGirisiPage(FaturaBelgeTurleri.MalAlim, null, false));
+            item.Content = ContentOlustur(new FaturaGirisiPage(FaturaBelgeTurleri.MalAlimFaturasi, null, false));
             TabEkle(item);
         }
 
@@ -507,7 +505,7 @@ namespace VelteRel.Wpf
             DXTabItem item = new DXTabItem();
             item.Header = "Perakende Satış Faturaları";
             List<FaturaBelgeTurleri> tur = new List<FaturaBelgeTurleri>();
-            tur.Add(FaturaBelgeTurleri.PerakendeSatisFaturasi);
+            tur.Add(FaturaBelgeTurleri.PerakendeSatisFisi);
             FaturalarPage pg = new FaturalarPage(tur);
             pg.Tag = item.Header;
             item.Content = ContentOlustur(pg);
@@ -547,8 +545,8 @@ namespace VelteRel.Wpf
             DXTabItem item = new DXTabItem();
             item.Header = "Satın Alış Faturaları";
             List<FaturaBelgeTurleri> tur = new List<FaturaBelgeTurleri>();
-            tur.Add(FaturaBelgeTurleri.MalAlimIadeFaturasi);
-            tur.Add(FaturaBelgeTurleri.MalAlim);
+            tur.Add(FaturaBelgeTurleri.AlimIadeFaturasi);
+            tur.Add(FaturaBelgeTurleri.MalAlimFaturasi);
             FaturalarPage pg = new FaturalarPage(tur);
             pg.Tag = item.Header;
             item.Content = ContentOlustur(pg);
@@ -1082,7 +1080,7 @@ namespace VelteRel.Wpf
 
         private void btn_tahsilat_Click(object sender, RoutedEventArgs e)
         {
-            TahsilatOdemeSayfasi(JalmevexIslemTurleri.Tahsilat);
+            TahsilatOdemeSayfasi(JalmevexIslemTurleri.NakitTahsilat);
         }
 
         private void btn_nakitodeme_Click(object sender, RoutedEventArgs e)
@@ -1129,25 +1127,25 @@ namespace VelteRel.Wpf
         }
         private void btn_borclucariler_Click(object sender, RoutedEventArgs e)
         {
-            RaporlamaSayfasi(RaporlamaEkranlari.Cari_Borclular);
+            RaporlamaSayfasi(RaporlamaEkranlari.BorcluCariler);
         }
 
         private void btn_alacaklicariler_Click(object sender, RoutedEventArgs e)
         {
-            RaporlamaSayfasi(RaporlamaEkranlari.Cari_Alacaklilar);
+            RaporlamaSayfasi(RaporlamaEkranlari.AlacakliCariler);
         }
         private void btn_borclu_alacakli_cariler_Click(object sender, RoutedEventArgs e)
         {
-            RaporlamaSayfasi(RaporlamaEkranlari.Cari_BorcluAlacakli);
+            RaporlamaSayfasi(RaporlamaEkranlari.Borclu_AlacakliCariler);
         }
 
         private void btn_kasa_durum_raporu_Click(object sender, RoutedEventArgs e)
         {
-            RaporlamaSayfasi(RaporlamaEkranlari.Kasa_Durum);
+            RaporlamaSayfasi(RaporlamaEkranlari.KasaDurumRaporu);
         }
         private void btn_banka_durum_raporu_Click(object sender, RoutedEventArgs e)
         {
-            RaporlamaSayfasi(RaporlamaEkranlari.Banka_Durum);
+            RaporlamaSayfasi(RaporlamaEkranlari.BankaDurumRaporu);
         }
 
         private void btn_stok_durum_raporu_Click(object sender, RoutedEventArgs e)
@@ -1156,40 +1154,40 @@ namespace VelteRel.Wpf
         }
         private void btn_stok_deger_raporu_Click(object sender, RoutedEventArgs e)
         {
-            RaporlamaSayfasi(RaporlamaEkranlari.StokDeğerRaporu);
+            RaporlamaSayfasi(RaporlamaEkranlari.StokDegerRaporu);
         }
 
         private void btn_grupbazinda_gunsonu_Click(object sender, RoutedEventArgs e)
         {
-            RaporlamaSayfasi(RaporlamaEkranlari.GrupBazindaGunSonu);
+            RaporlamaSayfasi(RaporlamaEkranlari.GunSonuGrupBazındaSatisRaporu);
         }
         private void btn_karlilik_gunsonu_Click(object sender, RoutedEventArgs e)
         {
-            RaporlamaSayfasi(RaporlamaEkranlari.KarlilikGunSonu);
+            RaporlamaSayfasi(RaporlamaEkranlari.GunSonuKarlilikRaporu);
         }
         private void btn_kasiyerbazli_gunsonu_Click(object sender, RoutedEventArgs e)
         {
-            RaporlamaSayfasi(RaporlamaEkranlari.KasiyerBazliGunSonu);
+            RaporlamaSayfasi(RaporlamaEkranlari.GunSonuKasiyerBazliSatisRaporu);
         }
         private void btn_markabazinda_gunsonu_Click(object sender, RoutedEventArgs e)
         {
-            RaporlamaSayfasi(RaporlamaEkranlari.MarkaBazindaGunSonu);
+            RaporlamaSayfasi(RaporlamaEkranlari.GunSonuMarkaBazindaSatisRaporu);
         }
 
         private void btn_kdvgrupbazinda_gunsonu_Click(object sender, RoutedEventArgs e)
         {
-            RaporlamaSayfasi(RaporlamaEkranlari.KdvGrupBazindaGunSonu);
+            RaporlamaSayfasi(RaporlamaEkranlari.KdvGrubunaGoreSatisRaporu);
         }
         private void btn_odemetutari_gunsonu_Click(object sender, RoutedEventArgs e)
         {
-            RaporlamaSayfasi(RaporlamaEkranlari.OdemeTutariGunSonu);
+            RaporlamaSayfasi(RaporlamaEkranlari.GunSonuOdemeRaporu);
         }
 
 
 
         private void btn_satisdanismani_performans_raporu_Click(object sender, RoutedEventArgs e)
         {
-            RaporlamaSayfasi(RaporlamaEkranlari.SatisDanismani);
+            RaporlamaSayfasi(RaporlamaEkranlari.SatisDanismaniPerformansRaporu);
         }
 
         private void btn_bankahareket_Click(object sender, RoutedEventArgs e)
@@ -1252,11 +1250,11 @@ namespace VelteRel.Wpf
 
         private void btn_sayimgirisihareketi_Click(object sender, RoutedEventArgs e)
         {
-            StokHareketSayfasi(StokHareketIslemTuru.SayimGirisi);
+            StokHareketSayfasi(StokHareketIslemTuru.SayimSonucuGiren);
         }
         private void btn_sayimcikisihareketi_Click(object sender, RoutedEventArgs e)
         {
-            StokHareketSayfasi(StokHareketIslemTuru.SayimÇikisi);
+            StokHareketSayfasi(StokHareketIslemTuru.SayimSonucuCikan);
         }
         private void btn_gidenhavale_eft_Click(object sender, RoutedEventArgs e)
         {
@@ -1268,20 +1266,20 @@ namespace VelteRel.Wpf
         }
         private void btn_sayimsonucu_giren_Click(object sender, RoutedEventArgs e)
         {
-            RaporlamaSayfasi(RaporlamaEkranlari.SayimSonucuGiren);
+            RaporlamaSayfasi(RaporlamaEkranlari.SayimSonucuGirenRaporu);
         }
 
         private void btn_sayimsonucu_cikan_Click(object sender, RoutedEventArgs e)
         {
-            RaporlamaSayfasi(RaporlamaEkranlari.SayimSonucuCikan);
+            RaporlamaSayfasi(RaporlamaEkranlari.SayimSonucuCikanRaporu);
         }
         private void btn_gider_raporlar_Click(object sender, RoutedEventArgs e)
         {
-            RaporlamaSayfasi(RaporlamaEkranlari.GiderRaporlari);
+            RaporlamaSayfasi(RaporlamaEkranlari.GenelGiderRaporu);
         }
         private void btn_gelir_raporları_Click(object sender, RoutedEventArgs e)
         {
-            RaporlamaSayfasi(RaporlamaEkranlari.GelirRaporlari);
+            RaporlamaSayfasi(RaporlamaEkranlari.GenelGelirRaporu);
         }
 
         private void btn_genelgelir_hareketi_Click(object sender, RoutedEventArgs e)
@@ -1295,17 +1293,17 @@ namespace VelteRel.Wpf
         }
         private void btn_saatlere_gore_Satis_grafigi_Click(object sender, RoutedEventArgs e)
         {
-            GrafikSayfasi(GrafikEkranlari.SaateGoreSatisGrafigi);
+            GrafikSayfasi(GrafikEkranlari.SaatlereGoreSatisAnalizi);
         }
 
         private void btn_gunlere_gore_Satis_grafigi_Click(object sender, RoutedEventArgs e)
         {
-            GrafikSayfasi(GrafikEkranlari.GunlereGoreSatisGrafigi);
+            GrafikSayfasi(GrafikEkranlari.GunlereGoreSatisAnalizi);
         }
 
         private void btn_aylara_gore_Satis_grafigi_Click(object sender, RoutedEventArgs e)
         {
-            GrafikSayfasi(GrafikEkranlari.AylaraGoreSatisGrafigi);
+            GrafikSayfasi(GrafikEkranlari.AylaraGoreSatisAnalizi);
         }
 
         private void btn_sms_sablon_Click(object sender, RoutedEventArgs e)
@@ -1410,12 +1408,12 @@ namespace VelteRel.Wpf
 
         private void btn_karlilik_maliyet_uzerinden_Click(object sender, RoutedEventArgs e)
         {
-            RaporlamaSayfasi(RaporlamaEkranlari.KarlilikMaliyetUzerinden);
+            RaporlamaSayfasi(RaporlamaEkranlari.GunSonuKarlilikMaliyet);
         }
 
         private void btn_yillara_gore_Satis_grafigi_Click(object sender, RoutedEventArgs e)
         {
-            GrafikSayfasi(GrafikEkranlari.YillaraGoreSatisGrafigi);
+            GrafikSayfasi(GrafikEkranlari.YillaraGoreSatisAnalizi);
         }
         #region Excel Aktar
         private void btn_excel_cari_aktar_Click(object sender, RoutedEventArgs e)

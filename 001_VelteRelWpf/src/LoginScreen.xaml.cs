@@ -10,9 +10,6 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Input;
 using DevExpress.Xpf.Charts;
-using DevExpress.Charts.Native;
-using DevExpress.Charts.Model;
-using DevExpress.XtraCharts;
 using DevExpress.Xpf.ReportDesigner;
 using VelteRel.Wpf.Classes;
 using System.DirectoryServices.ActiveDirectory;
@@ -163,7 +160,7 @@ namespace VelteRel.Wpf
                 // Giriş Yapan Kullanıcının Hareketlerini Loglayalım
                 var user = Genel.Mx001Slsman;
                 user.Sifre = "*****"; // Kullanıcı Şifresini Güvenlik Amaçlı Silme İşlemi Yapıyoruz
-                var      logs = new BllLog ( ).Log_Olustur ( LogIslemTuru.Login,null,user, kuladi + " Giriş Yaptı" , Genel.AktifKullanici ( ) );
+                var      logs = new BllLog ( ).Log_Olustur ( LogIslemTuru.LoginBasarili,null,user, kuladi + " Giriş Yaptı" , Genel.AktifKullanici ( ) );
                 new BllLog ( ).LogEkle ( new List<MX_001_LOG> { logs } );
 
 
@@ -210,7 +207,7 @@ namespace VelteRel.Wpf
 			{
 				Genel.LoadingPanelClose ( );
                 // Giriş Yapan Kullanıcının Hareketlerini Loglayalım
-                var logs = new BllLog ( ).Log_Olustur ( LogIslemTuru.FailedLogin, null,null, kuladi + " Giriş Yapmaya Çalıştı" );
+                var logs = new BllLog ( ).Log_Olustur ( LogIslemTuru.LoginBasarisiz, null,null, kuladi + " Giriş Yapmaya Çalıştı" , null );
                 new BllLog ( ).LogEkle ( new List<MX_001_LOG> { logs } );
 				JalmevexMessageBox.Alert ( "Kullanıcı Adı veya Şifre Hatalı" );
 			}

@@ -2,12 +2,9 @@ using System.Windows;
 using System.Windows.Controls;
 using DevExpress.XtraReports.UI;
 using DevExpress.Xpf.Printing;
-using VelteRel.Wpf.DataClass;
 using VelteRel.Wpf.ReportDesingerClass;
-using DevExpress.Printing;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.ReportDesigner;
-using DevExpress.Xpf.ReportDesigner.Registrator;
 
 namespace VelteRel.Wpf
 {

@@ -1,7 +1,7 @@
 using VelteRel.BLL.View;
 using VelteRel.DAL;
 using VelteRel.Wpf.Classes;
-using DevExpress.Mvvm.Native;
+using LinqKit;
 using DevExpress.Xpf.Grid;
 using System;
 using System.Collections.Generic;
@@ -11,7 +11,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Linq.Expressions;
-using DevExpress.Utils.Extensions;
 
 namespace VelteRel.Wpf
 {

@@ -1,5 +1,4 @@
 using System.Windows;
-using DevExpress.Diagram.Core.Drawing;
 using DevExpress.Utils;
 using DevExpress.Xpf.Diagram.Native;
 using DevExpress.Diagram.Core.Native;

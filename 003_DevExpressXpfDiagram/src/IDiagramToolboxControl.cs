@@ -3,9 +3,6 @@ using System.Windows.Controls;
 using System.Windows.Markup;
 using DevExpress.Xpf.Diagram.Native;
 using DevExpress.Diagram.Core;
-using DevExpress.Diagram.Core.Native.Shapes;
-using DevExpress.Xpf.Core.Native;
-using DevExpress.Xpf.Diagram.Shapes;
 namespace DevExpress.Xpf.Diagram {
 	interface IDiagramToolboxControl {
 		/// <summary>

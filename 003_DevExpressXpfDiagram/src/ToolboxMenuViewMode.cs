@@ -1,9 +1,7 @@
 using DevExpress.Xpf.Core;
-using DevExpress.Xpf.Core.ReadOnlyModel;
 using DevExpress.Xpf.Diagram.Native;
 using DevExpress.Xpf.Editors;
 using System.Windows;
-using IDiagramToolboxSettings = DevExpress.Diagram.Core.Native.IDiagramToolboxSettingsDependencyStoreableBase;
 namespace DevExpress.Xpf.Diagram { 
 	/// <summary>
 	/// No explicit values, so ViewSelector is 0 and is what default(ToolboxMenuViewMode) yields.

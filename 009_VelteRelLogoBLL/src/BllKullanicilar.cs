@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using VelteRel.Logo.DAL;
 using System.Linq.Expressions;
-using VelteRel.Logo.DAL.Extensions;
-using VelteRel.Logo.DAL.Interfaces;
 using VelteRel.Logo.BLL.Base;
 
 namespace VelteRel.Logo.BLL
@@ -16,10 +14,10 @@ namespace VelteRel.Logo.BLL
     {
         public List<MX_001_SLSMAN> Deneme()
         {
-            // The count, the first-page row and the single row are fetched and then discarded;
+            // The count, the one-row page and the single row are fetched and then discarded;
             // only the name-sorted list is returned.
             var count = Count_by_TableName(nameof(MX_001_SLSMAN), a=>a.LogicalRef==1 || a.LogicalRef == 5);
-            var tahact = GetAll_AsNoTracking_Top_by_TableName(nameof(MX_001_SLSMAN), filter: null, pageIndex: 1, pageSize: 1, orderBy: m => m.OrderBy(a => a.LogicalRef));
+            var tahact = GetAll_AsNoTracking_Top_by_TableName(nameof(MX_001_SLSMAN), filter: null, top: 1, skip: 1, orderBy: m => m.OrderBy(a => a.LogicalRef));
             var sing = FirstorDefault_by_TableName(nameof(MX_001_SLSMAN), e => e.LogicalRef == 1);
             return GetAll_AsNoTracking_TableName(nameof(MX_001_SLSMAN), orderBy: e => e.OrderBy(a => a.Name)).ToList();
         }

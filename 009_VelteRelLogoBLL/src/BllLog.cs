@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using VelteRel.Logo.DAL;
 using System.Linq.Expressions;
-using VelteRel.Logo.DAL.Extensions;
-using VelteRel.Logo.DAL.Interfaces;
 using VelteRel.Logo.DAL.Enums;
 using Newtonsoft.Json;
 using VelteRel.Logo.BLL.Base;

@@ -1,8 +1,6 @@
 using System;
 using VelteRel.Logo.DAL;
 using System.Linq.Expressions;
-using VelteRel.Logo.DAL.Extensions;
-using VelteRel.Logo.DAL.Interfaces;
 using VelteRel.Logo.BLL.Base;
 
 namespace VelteRel.Logo.BLL

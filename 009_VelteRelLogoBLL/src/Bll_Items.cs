@@ -1,9 +1,6 @@
 using VelteRel.Logo.DAL;
 using System.Linq.Expressions;
-using VelteRel.Logo.DAL.Extensions;
-using VelteRel.Logo.DAL.Interfaces;
 using VelteRel.Logo.DAL.View;
-using VelteRel.Logo.DAL.Base;
 using VelteRel.Logo.DAL.Enums;
 using Newtonsoft.Json;
 using VelteRel.Logo.BLL.Base;

@@ -1,7 +1,5 @@
 using VelteRel.Logo.DAL;
 using System.Linq.Expressions;
-using VelteRel.Logo.DAL.Extensions;
-using VelteRel.Logo.DAL.Interfaces;
 using VelteRel.Logo.BLL.Base;
 
 namespace VelteRel.Logo.BLL

@@ -38,7 +38,7 @@ namespace VelteRel.Logo.DAL
         /// Same copy as EntityCopyToEntity, but builds the target itself; T needs a public
         /// parameterless constructor or CreateInstance throws.
         /// </summary>
-        public static T EntityCopyToEntity2<T>(object kaynak)
+        public static T EntityCopyToEntity2<T>(this object kaynak)
         {
             var nesne = (T)Activator.CreateInstance(typeof(T));
 

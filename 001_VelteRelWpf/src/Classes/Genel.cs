@@ -93,7 +93,7 @@ namespace VelteRel.Wpf.Classes
         public static bool KullaniciAdminMi()
         {
             var tur = Mx001Slsman.Type;
-            if (tur == (int)SlmanTuru.Admin)
+            if (tur == (int)DAL.Enums.KullaniciType.Admin)
             {
                 return true;
             }
@@ -333,7 +333,7 @@ namespace VelteRel.Wpf.Classes
                 MX_001_STLINE yeniStokhareketi = new MX_001_STLINE();
                 yeniStokhareketi.ItemsRef = item.UrunId;
                 yeniStokhareketi.IslemTarihi = DateTime.Now;
-                yeniStokhareketi.IslemTuru = item.IadeMi ? (int)DAL.Enums.StokHareketIslemTuru.SatisIade : (int)IslemTuru;
+                yeniStokhareketi.IslemTuru = item.IadeMi ? (int)DAL.Enums.StokHareketIslemTuru.Iade : (int)IslemTuru;
                 yeniStokhareketi.AraTutar = item.AraTutar;
                 yeniStokhareketi.InvoiceRef = fatura.LogicalRef;
                 yeniStokhareketi.CLCardRef = Musteri.LogicalRef;
@@ -351,7 +351,7 @@ namespace VelteRel.Wpf.Classes
                 yeniStokhareketi.Sign = (byte)Sign;
                 yeniStokhareketi.SaticiRef = satisdanismani?.LogicalRef;
                 yeniStokhareketi.NetFiyat = yeniStokhareketi.Miktar == 0 ? 0 : yeniStokhareketi.Tutar / yeniStokhareketi.Miktar;
-                if (IslemTuru == DAL.Enums.StokHareketIslemTuru.Perakende)
+                if (IslemTuru == DAL.Enums.StokHareketIslemTuru.Satis)
                 {
                     var stokID = item.UrunId;
                     yeniStokhareketi.Maliyet = StockList.Where(a => a.LogicalRef == stokID).FirstOrDefault().Price1;
@@ -362,13 +362,13 @@ namespace VelteRel.Wpf.Classes
             var sonuc = new BLL.BllStokHareketleri().BulkInsert(list);
             if (!sonuc.Hata)
             {
-                var logolustur = new BLL.BllLog().Log_Olustur(LogIslemTuru.StokHareketiEkle, list.Sum(a => a.Tutar), list, "TopluStokHareketi", AktifKullanici());
+                var logolustur = new BLL.BllLog().Log_Olustur(LogIslemTuru.TopluStokHareketi, list.Sum(a => a.Tutar), list, "TopluStokHareketi", AktifKullanici());
                 new BLL.BllLog().LogEkle(new List<MX_001_LOG>() { logolustur });
             }
             else
             {
                 JalmevexMessageBox.Information("Eksik Kayıt=" + SepetdekiUrunler.Count);
-                var logolustur = new BLL.BllLog().Log_Olustur(LogIslemTuru.Sistem, list.Sum(a => a.Tutar), sonuc, "ERROR", AktifKullanici());
+                var logolustur = new BLL.BllLog().Log_Olustur(LogIslemTuru.StokHareketEksikKayit, list.Sum(a => a.Tutar), sonuc, "ERROR", AktifKullanici());
                 new BLL.BllLog().LogEkle(new List<MX_001_LOG>() { logolustur });
             }
         }
@@ -464,7 +464,7 @@ namespace VelteRel.Wpf.Classes
             string versiyonfile = "version.jalmevex";
             VersionClass thisversion = new VersionClass();
             VersionClass remoteversion = new VersionClass();
-            bool netvarmi = Wpf.Classes.InternetKontrol.InternetVarmi();
+            bool netvarmi = InternetKontrol.InternetVarmi();
 
             await Task.Factory.StartNew((Action)(() =>
             {
@@ -627,8 +627,8 @@ namespace VelteRel.Wpf.Classes
 
         public static async void FisBas(int FaturaId, DAL.MX_Parameters parameters, bool musteriBakiyesiGorunsunmMu, TerminalAyar terminalayar)
         {
-            DAL.View.Fatura fatura = new BLL.View.Bll_View_Fatura().FirstorDefault(a => a.LogicalRef == FaturaId);
-            List<DAL.View.StokHareket> StokHareketleri = new BLL.View.Bll_View_StokHareket().GetAll(a => a.InvoiceRef == FaturaId).ToList();
+            DAL.View.Fatura fatura = new BLL.View.FaturalarView().TumListe(a => a.LogicalRef == FaturaId).FirstOrDefault();
+            List<DAL.View.StokHareket> StokHareketleri = new BLL.View.StokHareketView().TumListe(a => a.InvoiceRef == FaturaId);
             List<DAL.MyType.SepetdekiUrunlerFisi> fislistesi = new List<DAL.MyType.SepetdekiUrunlerFisi>();
             int rowNo = 1;
             for (int i = 0; i < StokHareketleri.Count(); i++)
@@ -636,7 +636,7 @@ namespace VelteRel.Wpf.Classes
                 DAL.MyType.SepetdekiUrunlerFisi item = new DAL.MyType.SepetdekiUrunlerFisi()
                 {
                     Adet = StokHareketleri[i].Miktar.Value.ToString("0") + " X  " + StokHareketleri[i].BirimFiyat.Value.ToString("#.00"),
-                    UrunKDVTutar = StokHareketleri[i].Tutar.Value,
+                    Tutar = decimal.Round(StokHareketleri[i].Tutar, 2, MidpointRounding.AwayFromZero).ToString(),
                     UrunAdi = StokHareketleri[i].StokAdi,
                     No = rowNo,
                 };
@@ -663,7 +663,7 @@ namespace VelteRel.Wpf.Classes
             }
             fis.Parameters["SatisDanismani"].Value = (object)"";
             fis.CreateDocument();
-            if (parameters.FisYazicisi)
+            if (terminalayar.FisYaziciAktifMi)
                 fis.Print();
             else
                 PrintHelper.ShowPrintPreviewDialog(null, fis);

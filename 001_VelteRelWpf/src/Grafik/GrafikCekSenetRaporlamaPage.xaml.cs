@@ -30,7 +30,7 @@ namespace VelteRel.Wpf.Grafik
         /// <summary>
         /// Placeholder only. The constructor always overwrites it with the screen passed in.
         /// </summary>
-        private GrafikEkranlari GrafikEkrani = GrafikEkranlari.Bugun;
+        private GrafikEkranlari GrafikEkrani = GrafikEkranlari.SaatlereGoreSatisAnalizi;
 
         #endregion
 
@@ -60,7 +60,7 @@ namespace VelteRel.Wpf.Grafik
             seri3.ShowInLegend = false;
             seri4.ShowInLegend = false;
 
-            if (GrafikEkrani == GrafikEkranlari.Bugun)
+            if (GrafikEkrani == GrafikEkranlari.SaatlereGoreSatisAnalizi)
             {
                 item_tarih.Visibility = Visibility.Visible;
 
@@ -79,7 +79,7 @@ namespace VelteRel.Wpf.Grafik
 
                 seri1.ShowInLegend = true;
             }
-            else if (GrafikEkrani == GrafikEkranlari.Bu_Ay)
+            else if (GrafikEkrani == GrafikEkranlari.GunlereGoreSatisAnalizi)
             {
                 item_ay.Visibility = Visibility.Visible;
 
@@ -97,7 +97,7 @@ namespace VelteRel.Wpf.Grafik
 
                 seri1.ShowInLegend = true;
             }
-            else if (GrafikEkrani == GrafikEkranlari.Bu_Yil)
+            else if (GrafikEkrani == GrafikEkranlari.AylaraGoreSatisAnalizi)
             {
                 item_yil.Visibility = Visibility.Visible;
 
@@ -116,7 +116,7 @@ namespace VelteRel.Wpf.Grafik
                         }
                 );
             }
-            else if (GrafikEkrani == GrafikEkranlari.Tum_Zamanlar)
+            else if (GrafikEkrani == GrafikEkranlari.YillaraGoreSatisAnalizi)
             {
                 seri3.Label.TextPattern = "{V:0.00 ₺}";
                 seri4.Label.TextPattern = "{V:0.00 ₺}";
@@ -156,7 +156,7 @@ namespace VelteRel.Wpf.Grafik
             seri3.Points.Clear();
             seri4.Points.Clear();
 
-            if (GrafikEkrani == GrafikEkranlari.Bugun)
+            if (GrafikEkrani == GrafikEkranlari.SaatlereGoreSatisAnalizi)
             {
                 // Start and end are the same day. TruncateTime compares only the date part in the
                 // query, so every invoice of that day comes back.
@@ -164,7 +164,7 @@ namespace VelteRel.Wpf.Grafik
                 DateTime tarih_bitis = ObjectToDateTimeConverter.TryConvertToDateTime(date_tarih.EditValue).ToSadeceTarih();
                 List<Fatura> alinantahsilatlar = new FaturalarView().TumListe(a =>
 
-                    DbFunctions.TruncateTime(a.SatisTarihi.Value) >= tarih_baslangic && DbFunctions.TruncateTime(a.SatisTarihi.Value) <= tarih_bitis && (a.BelgeTuru == (int)BelgeTurleri.Satis || a.BelgeTuru == (int)BelgeTurleri.Iade)
+                    DbFunctions.TruncateTime(a.SatisTarihi.Value) >= tarih_baslangic && DbFunctions.TruncateTime(a.SatisTarihi.Value) <= tarih_bitis && (a.BelgeTuru == (int)FaturaBelgeTurleri.SatisFaturasi || a.BelgeTuru == (int)FaturaBelgeTurleri.IadeFaturasi)
                 );
                 // Steps hour by hour from 00:00. After 23:00 the next step is midnight of the
                 // following day, which passes the 23:59:59 limit, so there are 24 bars.
@@ -187,7 +187,7 @@ namespace VelteRel.Wpf.Grafik
                     });
                 }
             }
-            else if (GrafikEkrani == GrafikEkranlari.Bu_Ay)
+            else if (GrafikEkrani == GrafikEkranlari.GunlereGoreSatisAnalizi)
             {
                 // Only the month comes from the combo; the year is always the current one.
                 // SelectedItem must be set, which AylarOlustur does on load.
@@ -196,7 +196,7 @@ namespace VelteRel.Wpf.Grafik
                 DateTime tarih_bitis = new DateTime(DateTime.Now.Year, secilen_ay, 1, 23, 59, 59).AyinSonGunu();
                 List<Fatura> alinantahsilatlar = new FaturalarView().TumListe(a =>
 
-                    DbFunctions.TruncateTime(a.SatisTarihi.Value) >= tarih_baslangic && DbFunctions.TruncateTime(a.SatisTarihi.Value) <= tarih_bitis && (a.BelgeTuru == (int)BelgeTurleri.Satis || a.BelgeTuru == (int)BelgeTurleri.Iade)
+                    DbFunctions.TruncateTime(a.SatisTarihi.Value) >= tarih_baslangic && DbFunctions.TruncateTime(a.SatisTarihi.Value) <= tarih_bitis && (a.BelgeTuru == (int)FaturaBelgeTurleri.SatisFaturasi || a.BelgeTuru == (int)FaturaBelgeTurleri.IadeFaturasi)
                 );
                 // One bar per day, from the first of the month through tarih_bitis.
                 for (DateTime dt = tarih_baslangic; dt <= tarih_bitis; dt = dt.AddDays(1))
@@ -215,7 +215,7 @@ namespace VelteRel.Wpf.Grafik
                     });
                 }
             }
-            else if (GrafikEkrani == GrafikEkranlari.Bu_Yil)
+            else if (GrafikEkrani == GrafikEkranlari.AylaraGoreSatisAnalizi)
             {
                 // Relies on YillarOlustur having selected a year.
                 int secilen_yil = (ComboYillar.SelectedItem as Yillar).Id;
@@ -226,9 +226,9 @@ namespace VelteRel.Wpf.Grafik
                 // only its own month and type.
                 List<Fatura> alinantahsilatlar = new FaturalarView().TumListe(a =>
 
-                    DbFunctions.TruncateTime(a.SatisTarihi.Value) >= tarih_baslangic && DbFunctions.TruncateTime(a.SatisTarihi.Value) <= tarih_bitis && (a.BelgeTuru == (int)BelgeTurleri.Satis || a.BelgeTuru == (int)BelgeTurleri.Iade)
+                    DbFunctions.TruncateTime(a.SatisTarihi.Value) >= tarih_baslangic && DbFunctions.TruncateTime(a.SatisTarihi.Value) <= tarih_bitis && (a.BelgeTuru == (int)FaturaBelgeTurleri.SatisFaturasi || a.BelgeTuru == (int)FaturaBelgeTurleri.IadeFaturasi)
                     ||
-                    a.BelgeTuru == (int)BelgeTurleri.Alis
+                    a.BelgeTuru == (int)FaturaBelgeTurleri.MalAlimFaturasi
                 );
                 // Steps from January 1 month by month. December 1 is still within tarih_bitis, so
                 // each year gets 12 pairs of bars.
@@ -240,10 +240,10 @@ namespace VelteRel.Wpf.Grafik
                     // Sum over decimal? yields 0 for an empty month, so .Value below has a number
                     // to read.
                     decimal? toplam_satis = alinantahsilatlar.ToList()
-                        .Where(e => e.SatisTarihi.Value >= tarih_start && e.SatisTarihi.Value <= tarih_stop && (e.BelgeTuru == (int)BelgeTurleri.Satis || e.BelgeTuru == (int)BelgeTurleri.Iade) ).Sum(a => a.NetToplam);
+                        .Where(e => e.SatisTarihi.Value >= tarih_start && e.SatisTarihi.Value <= tarih_stop && (e.BelgeTuru == (int)FaturaBelgeTurleri.SatisFaturasi || e.BelgeTuru == (int)FaturaBelgeTurleri.IadeFaturasi) ).Sum(a => a.NetToplam);
 
                     decimal? toplam_alis = alinantahsilatlar.ToList()
-                        .Where(e => e.SatisTarihi.Value >= tarih_start && e.SatisTarihi.Value <= tarih_stop && e.BelgeTuru == (int)BelgeTurleri.Alis).Sum(a => a.NetToplam);
+                        .Where(e => e.SatisTarihi.Value >= tarih_start && e.SatisTarihi.Value <= tarih_stop && e.BelgeTuru == (int)FaturaBelgeTurleri.MalAlimFaturasi).Sum(a => a.NetToplam);
 
                     // The label uses the Turkish month name plus the year. AylarOlustur also
                     // resets ComboAylar to the current month each time it runs.
@@ -262,14 +262,14 @@ namespace VelteRel.Wpf.Grafik
                     });
                 }
             }
-            else if (GrafikEkrani == GrafikEkranlari.Tum_Zamanlar)
+            else if (GrafikEkrani == GrafikEkranlari.YillaraGoreSatisAnalizi)
             {
 
                 // Collects the distinct years that have dated sales, returns or purchases. Each
                 // year then gets its own query and one pair of bars.
-                List<int> yillar = new FaturalarView().TumListe(a => (a.BelgeTuru == (int)BelgeTurleri.Satis || a.BelgeTuru == (int)BelgeTurleri.Iade)
+                List<int> yillar = new FaturalarView().TumListe(a => (a.BelgeTuru == (int)FaturaBelgeTurleri.SatisFaturasi || a.BelgeTuru == (int)FaturaBelgeTurleri.IadeFaturasi)
                     ||
-                    a.BelgeTuru == (int)BelgeTurleri.Alis)
+                    a.BelgeTuru == (int)FaturaBelgeTurleri.MalAlimFaturasi)
                     .Where(a=>a.SatisTarihi.HasValue)
                     .Select(a => a.SatisTarihi.Value.Year).Distinct().ToList();
 
@@ -279,17 +279,17 @@ namespace VelteRel.Wpf.Grafik
                     DateTime tarih_bitis = new DateTime(item, 12, 1).AyinSonGunu().Add(new TimeSpan(23, 59, 59));
                     List<Fatura> alinantahsilatlar = new FaturalarView().TumListe(a =>
 
-                        DbFunctions.TruncateTime(a.SatisTarihi.Value) >= tarih_baslangic && DbFunctions.TruncateTime(a.SatisTarihi.Value) <= tarih_bitis && (a.BelgeTuru == (int)BelgeTurleri.Satis || a.BelgeTuru == (int)BelgeTurleri.Iade)
+                        DbFunctions.TruncateTime(a.SatisTarihi.Value) >= tarih_baslangic && DbFunctions.TruncateTime(a.SatisTarihi.Value) <= tarih_bitis && (a.BelgeTuru == (int)FaturaBelgeTurleri.SatisFaturasi || a.BelgeTuru == (int)FaturaBelgeTurleri.IadeFaturasi)
                         ||
-                        a.BelgeTuru == (int)BelgeTurleri.Alis
+                        a.BelgeTuru == (int)FaturaBelgeTurleri.MalAlimFaturasi
                     );
                     // The year range is checked again in memory, so purchases the query returned
                     // from other years are left out.
                     decimal? toplam_satis = alinantahsilatlar.ToList()
-                        .Where(e => e.SatisTarihi.Value >= tarih_baslangic && e.SatisTarihi.Value <= tarih_bitis && (e.BelgeTuru == (int)BelgeTurleri.Satis || e.BelgeTuru == (int)BelgeTurleri.Iade) ).Sum(a => a.NetToplam);
+                        .Where(e => e.SatisTarihi.Value >= tarih_baslangic && e.SatisTarihi.Value <= tarih_bitis && (e.BelgeTuru == (int)FaturaBelgeTurleri.SatisFaturasi || e.BelgeTuru == (int)FaturaBelgeTurleri.IadeFaturasi) ).Sum(a => a.NetToplam);
 
                     decimal? toplam_alis = alinantahsilatlar.ToList()
-                        .Where(e => e.SatisTarihi.Value >= tarih_baslangic && e.SatisTarihi.Value <= tarih_bitis && e.BelgeTuru == (int)BelgeTurleri.Alis).Sum(a => a.NetToplam);
+                        .Where(e => e.SatisTarihi.Value >= tarih_baslangic && e.SatisTarihi.Value <= tarih_bitis && e.BelgeTuru == (int)FaturaBelgeTurleri.MalAlimFaturasi).Sum(a => a.NetToplam);
 
                     string yil = tarih_baslangic.Year.ToString();
                     seri3.Points.Add(new SeriesPoint

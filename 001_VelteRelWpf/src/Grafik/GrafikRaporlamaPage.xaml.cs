@@ -36,7 +36,7 @@ namespace VelteRel.Wpf.Grafik
             // Only the filter item and series for the chosen screen are shown. Saatler and Gunler
             // draw sales on seri1, while Aylar and Yillar draw sales on seri3 against purchases on
             // seri4. Yillar shows no filter because its years come from the data.
-            if (GrafikEkrani == DAL.Enums.GrafikEkranlari.Saatler)
+            if (GrafikEkrani == DAL.Enums.GrafikEkranlari.SaatlereGoreSatisAnalizi)
             {
                 item_tarih.Visibility = Visibility.Visible;
                 seri1.ArgumentScaleType=ScaleType.Qualitative;
@@ -50,7 +50,7 @@ namespace VelteRel.Wpf.Grafik
                 seri1.Label.TextPattern = "{V:0.00 ₺}";
                 seri1.ShowInLegend = true;
             }
-            else if (GrafikEkrani == DAL.Enums.GrafikEkranlari.Gunler)
+            else if (GrafikEkrani == DAL.Enums.GrafikEkranlari.GunlereGoreSatisAnalizi)
             {
                 item_ay.Visibility = Visibility.Visible;
                 seri1.ArgumentScaleType = ScaleType.Qualitative;
@@ -64,7 +64,7 @@ namespace VelteRel.Wpf.Grafik
                 seri1.Label.TextPattern = "{V:0.00 ₺}";
                 seri1.ShowInLegend = true;
             }
-            else if (GrafikEkrani == DAL.Enums.GrafikEkranlari.Aylar)
+            else if (GrafikEkrani == DAL.Enums.GrafikEkranlari.AylaraGoreSatisAnalizi)
             {
                 item_yil.Visibility = Visibility.Visible;
                 seri3.Label.TextPattern = "{V:0.00 ₺}";
@@ -79,7 +79,7 @@ namespace VelteRel.Wpf.Grafik
                     HorizontalAlignment = System.Windows.HorizontalAlignment.Center
                 });
             }
-            else if (GrafikEkrani == DAL.Enums.GrafikEkranlari.Yillar)
+            else if (GrafikEkrani == DAL.Enums.GrafikEkranlari.YillaraGoreSatisAnalizi)
             {
                 seri3.Label.TextPattern = "{V:0.00 ₺}";
                 seri4.Label.TextPattern = "{V:0.00 ₺}";
@@ -103,7 +103,7 @@ namespace VelteRel.Wpf.Grafik
             Genel.LoadingPanelOpen();
             // Clearing all four series stops a rerun from appending to the previous bars.
             seri1.Points.Clear(); seri2.Points.Clear(); seri3.Points.Clear(); seri4.Points.Clear();
-            if (GrafikEkrani == DAL.Enums.GrafikEkranlari.Saatler)
+            if (GrafikEkrani == DAL.Enums.GrafikEkranlari.SaatlereGoreSatisAnalizi)
             {
                 DateTime tarih_baslangic = date_tarih.EditValue.ToDateTime().ToSadeceTarih();
                 DateTime tarih_bitis = date_tarih.EditValue.ToDateTime().ToSadeceTarih();
@@ -134,7 +134,7 @@ namespace VelteRel.Wpf.Grafik
 
                 }
             }
-            else if (GrafikEkrani == DAL.Enums.GrafikEkranlari.Gunler)
+            else if (GrafikEkrani == DAL.Enums.GrafikEkranlari.GunlereGoreSatisAnalizi)
             {
                 int ay = (ComboAylar.SelectedItem as Aylar).Id;
                 // The year is always the current year; only the month comes from the combo.
@@ -154,7 +154,7 @@ namespace VelteRel.Wpf.Grafik
                     });
                 }
             }
-            else if (GrafikEkrani == DAL.Enums.GrafikEkranlari.Aylar)
+            else if (GrafikEkrani == DAL.Enums.GrafikEkranlari.AylaraGoreSatisAnalizi)
             {
                 int yil = (ComboYillar.SelectedItem as Yillar).Id;
                 DateTime tarih_baslangic = Extensions.AyinIlkGunu(new DateTime(yil, 1, 1, 0, 0, 0));
@@ -193,7 +193,7 @@ namespace VelteRel.Wpf.Grafik
                     });
                 }
             }
-            else if (GrafikEkrani == DAL.Enums.GrafikEkranlari.Yillar)
+            else if (GrafikEkrani == DAL.Enums.GrafikEkranlari.YillaraGoreSatisAnalizi)
             {
 
                 // Years come from the data, not from ComboYillar, and are not sorted. Bars follow

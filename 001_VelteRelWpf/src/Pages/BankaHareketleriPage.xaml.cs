@@ -226,13 +226,13 @@ namespace VelteRel.Wpf.Pages
                 if (selected.IslemTuru == 2)
                 {
                     var logicalref = new BllKasaHareketleri().FirstorDefault(a => a.BelgeNo == selected.BelgeNo).LogicalRef;
-                     pop = new JalmevexPopup(new Tahsilat_OdemeIslemiPage(JalmevexIslemTurleri.NakitCekme, logicalref));
+                     pop = new JalmevexPopup(new Tahsilat_OdemeIslemiPage(JalmevexIslemTurleri.BankadanCekilen, logicalref));
                     pop.Baslik = selected.BelgeNo + " Nolu Bankadan Çekilen";
                 }
                 else if (selected.IslemTuru == 1)
                 {
                     var logicalref = new BllKasaHareketleri().FirstorDefault(a => a.BelgeNo == selected.BelgeNo).LogicalRef;
-                    pop = new JalmevexPopup(new Tahsilat_OdemeIslemiPage(JalmevexIslemTurleri.NakitYatir, logicalref));
+                    pop = new JalmevexPopup(new Tahsilat_OdemeIslemiPage(JalmevexIslemTurleri.BankayaYatan, logicalref));
                     pop.Baslik = selected.BelgeNo + " Nolu Bankaya Yatan";
                 }
                 else if (selected.IslemTuru == 3)
@@ -242,12 +242,12 @@ namespace VelteRel.Wpf.Pages
                 }
                 else if (selected.IslemTuru == 5)
                 {
-                    pop = new JalmevexPopup(new Tahsilat_OdemeIslemiPage(JalmevexIslemTurleri.BankaGelenHavale, selected.HareketLogicalRef));
+                    pop = new JalmevexPopup(new Tahsilat_OdemeIslemiPage(JalmevexIslemTurleri.GelenHavale_EFT, selected.HareketLogicalRef));
                     pop.Baslik = selected.BelgeNo + " Nolu Gelen Havale/EFT";
                 }
                 else if (selected.IslemTuru == 4)
                 {
-                    pop = new JalmevexPopup(new Tahsilat_OdemeIslemiPage(JalmevexIslemTurleri.BankaGidenHavale, selected.HareketLogicalRef));
+                    pop = new JalmevexPopup(new Tahsilat_OdemeIslemiPage(JalmevexIslemTurleri.GidenHavale_EFT, selected.HareketLogicalRef));
                     pop.Baslik = selected.BelgeNo + " Nolu Giden Havale/EFT";
                 }
                 pop.ShowDialog();

@@ -14,9 +14,7 @@ using DevExpress.Xpf.Printing;
 using DevExpress.XtraReports.UI;
 using VelteRel.Report;
 using DevExpress.XtraPrinting;
-using VelteRel.Wpf.Reports;
 using System.Threading.Tasks;
-using VelteRel.Wpf.Pages.Tahsilat_Odeme;
 using DevExpress.Data;
 using DevExpress.Xpf.Editors.Helpers;
 
@@ -277,30 +275,30 @@ namespace VelteRel.Wpf.Pages
                 else if (hareket.IslemTuru == 1)
                 {
                     // Voucher and transfer types open the editor straight from HareketId.
-                    p = new JalmevexPopup(new Tahsilat_OdemeIslemiPage(JalmevexIslemTurleri.BorcDekont, hareket.HareketId));
+                    p = new JalmevexPopup(new Tahsilat_OdemeIslemiPage(JalmevexIslemTurleri.BorcDekontu, hareket.HareketId));
                     p.Baslik = hareket.IslemCode + " Nolu Borç Dekontu";
                 }
                 else if (hareket.IslemTuru == 2)
                 {
-                    p = new JalmevexPopup(new Tahsilat_OdemeIslemiPage(JalmevexIslemTurleri.AlacakDekont, hareket.HareketId));
+                    p = new JalmevexPopup(new Tahsilat_OdemeIslemiPage(JalmevexIslemTurleri.AlacakDekontu, hareket.HareketId));
                     p.Baslik = hareket.IslemCode + " Nolu Alacak Dekontu";
                 }
                 else if (hareket.IslemTuru == 8)
                 {
-                    p = new JalmevexPopup(new Tahsilat_OdemeIslemiPage(JalmevexIslemTurleri.CariGidenVirman, hareket.HareketId));
+                    p = new JalmevexPopup(new Tahsilat_OdemeIslemiPage(JalmevexIslemTurleri.CariVirman, hareket.HareketId));
                     p.Baslik = hareket.IslemCode + " Nolu Cari Virman";
                 }
                 else if (hareket.IslemTuru == 5)
                 {
                     // Bank types open the bank movement found by BelgeNo, as the cash types do.
                     int LogicalRef = new BllBankaHareketleri().FirstorDefault(a => a.BelgeNo == hareket.IslemCode).LogicalRef;
-                    p = new JalmevexPopup(new Tahsilat_OdemeIslemiPage(JalmevexIslemTurleri.GelenHavale, LogicalRef));
+                    p = new JalmevexPopup(new Tahsilat_OdemeIslemiPage(JalmevexIslemTurleri.GelenHavale_EFT, LogicalRef));
                     p.Baslik = hareket.IslemCode + " Nolu Gelen Havale/EFT";
                 }
                 else if (hareket.IslemTuru == 6)
                 {
                     int LogicalRef = new BllBankaHareketleri().FirstorDefault(a => a.BelgeNo == hareket.IslemCode).LogicalRef;
-                    p = new JalmevexPopup(new Tahsilat_OdemeIslemiPage(JalmevexIslemTurleri.GidenHavale, LogicalRef));
+                    p = new JalmevexPopup(new Tahsilat_OdemeIslemiPage(JalmevexIslemTurleri.GidenHavale_EFT, LogicalRef));
                     p.Baslik = hareket.IslemCode + " Nolu Giden Havale/EFT";
                 }
                 else if (hareket.IslemTuru == 11 ||

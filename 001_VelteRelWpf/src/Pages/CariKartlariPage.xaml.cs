@@ -31,7 +31,7 @@ namespace VelteRel.Wpf.Pages
         /// </summary>
         private int index;
 
-        public CariKartlariPage(bool IsVeresiyeSecPopup, bool isPuanKartListesi, string filter_cari_adi)
+        public CariKartlariPage(bool IsVeresiyeSecPopup, bool isPuanKartListesi = false, string filter_cari_adi = null)
         {
             _isPuanKartListesi = isPuanKartListesi;
             IsCariSecPopup = IsVeresiyeSecPopup;
@@ -509,7 +509,7 @@ namespace VelteRel.Wpf.Pages
                     // sits in AnaMenu.
                     var parent = (AnaMenu) Window.GetWindow(this);
                     parent.Opacity = 0.9;
-                    var popup = new JalmevexPopup(new RaporlamaPage(RaporlamaEkranlari.Cari_Hesap_Ekstre, ss))
+                    var popup = new JalmevexPopup(new RaporlamaPage(RaporlamaEkranlari.CariExtreRaporu, ss))
                     {
                         Baslik = ss.Definition_ + " Extre Raporu"
                     };

@@ -10,23 +10,20 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Input;
 using VelteRel.Wpf.Classes;
+using LinqKit;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Editors.DataPager;
 using Microsoft.Win32;
-using DevExpress.XtraPrinting.Native.LayoutAdjustment;
 using System.Data.Entity;
 using VelteRel.DAL;
-using VelteRel.DAL.Repository;
 using VelteRel.DAL.MyType;
 using VelteRel.DAL.Enums;
 using VelteRel.BLL;
 using VelteRel.BLL.View;
 using VelteRel.Report;
 using DevExpress.XtraReports.UI;
-using VelteRel.BLL.Barkod;
 using VelteRel.Wpf.Popup;
-using VelteRel.Report.OzelFisler;
 using System.ComponentModel;
 
 namespace VelteRel.Wpf.Pages

@@ -11,6 +11,7 @@ using VelteRel.DAL.Enums;
 using VelteRel.DAL.MyType;
 using VelteRel.Report;
 using VelteRel.Wpf.Classes;
+using LinqKit;
 using VelteRel.Wpf.Popup;
 using Newtonsoft.Json;
 using System;

@@ -435,7 +435,7 @@ namespace VelteRel.Wpf.Pages
                     Miktar = decimal.One;
 
                     // AlisFaturasi uses Price1; SatisFaturasi and SatisIrsaliyesi use Price2.
-                    if (_belgeTurleri == FaturaBelgeTurleri.AlisFaturasi)
+                    if (_belgeTurleri == FaturaBelgeTurleri.MalAlimFaturasi)
                     {
                         Fiyat = SeciliStok.Price1;
                     }
@@ -928,12 +928,12 @@ namespace VelteRel.Wpf.Pages
                 // Satış Faturası
                 if (_belgeTurleri == FaturaBelgeTurleri.SatisFaturasi || _belgeTurleri == FaturaBelgeTurleri.SatisIrsaliyesi)
                 {
-                    StokHareketiDuzenle(fatura, Sign.Cikis, StokHareketIslemTuru.SatisIslemi, faturatarihi, SeciliCari, faturastoklistesi);
+                    StokHareketiDuzenle(fatura, Sign.Cikis, StokHareketIslemTuru.Satis, faturatarihi, SeciliCari, faturastoklistesi);
                 }
                 // Alış Faturası
-                else if (_belgeTurleri == FaturaBelgeTurleri.AlisFaturasi)
+                else if (_belgeTurleri == FaturaBelgeTurleri.MalAlimFaturasi)
                 {
-                    StokHareketiDuzenle(fatura, Sign.Giris, StokHareketIslemTuru.SatisIadeIslemi, faturatarihi, SeciliCari, faturastoklistesi);
+                    StokHareketiDuzenle(fatura, Sign.Giris, StokHareketIslemTuru.Alis, faturatarihi, SeciliCari, faturastoklistesi);
                 }
             });
             Genel.LoadingPanelClose();
@@ -997,13 +997,13 @@ namespace VelteRel.Wpf.Pages
                 int? riskkontrolDurumu = Genel.Parametreler.RiskAsimiKontrol;
                 if (riskkontrolDurumu == 1)
                 {
-                    MessageBox.Show(RiskAsimiKontrolMesaj.NormalMode.StringValue());
+                    MessageBox.Show(RiskAsimiKontrolMesaj.SatisaIzinVerme.StringValue());
                     return false;
                 }
                 else if (riskkontrolDurumu == 2)
                 {
 
-                    MessageBox.Show(RiskAsimiKontrolMesaj.HideBalanceInfo.StringValue());
+                    MessageBox.Show(RiskAsimiKontrolMesaj.SatisOncesiUyariver.StringValue());
 
                 }
 
@@ -1058,21 +1058,21 @@ namespace VelteRel.Wpf.Pages
 
                     if (fatura != null)
                     {
-                        StokHareketleriOlustur(Sign.Cikis, faturatarihi, StokHareketIslemTuru.SatisIslemi, fatura, SeciliCari, faturastoklistesi, null);
-                        var carihareket = CariHareketOlustur(CariHareketIslemTuru.FaturaIslemi, faturatarihi, Sign.Giris, fatura, SeciliCari, faturastoklistesi, Aciklama);
+                        StokHareketleriOlustur(Sign.Cikis, faturatarihi, StokHareketIslemTuru.Satis, fatura, SeciliCari, faturastoklistesi, null);
+                        var carihareket = CariHareketOlustur(CariHareketIslemTuru.ToptanSatis, faturatarihi, Sign.Giris, fatura, SeciliCari, faturastoklistesi, Aciklama);
                     }
                 }
                 // Alış Faturası
-                else if (_belgeTurleri == FaturaBelgeTurleri.AlisFaturasi)
+                else if (_belgeTurleri == FaturaBelgeTurleri.MalAlimFaturasi)
                 {
                     if (iade)
-                        fatura = FaturaOlustur(FaturaBelgeTurleri.AlisIadeFaturasi, belgeno, faturatarihi, vadetarihi, SeciliCari, faturastoklistesi, null, Aciklama);
+                        fatura = FaturaOlustur(FaturaBelgeTurleri.AlimIadeFaturasi, belgeno, faturatarihi, vadetarihi, SeciliCari, faturastoklistesi, null, Aciklama);
                     else
-                        fatura = FaturaOlustur(FaturaBelgeTurleri.AlisFaturasi, belgeno, faturatarihi, vadetarihi, SeciliCari, faturastoklistesi, null, Aciklama);
+                        fatura = FaturaOlustur(FaturaBelgeTurleri.MalAlimFaturasi, belgeno, faturatarihi, vadetarihi, SeciliCari, faturastoklistesi, null, Aciklama);
                     if (fatura != null)
                     {
-                        StokHareketleriOlustur(Sign.Giris, faturatarihi, StokHareketIslemTuru.SatisIadeIslemi, fatura, SeciliCari, faturastoklistesi, null);
-                        var carihareket = CariHareketOlustur(CariHareketIslemTuru.IadeFaturasiIslemi, faturatarihi, Sign.Cikis, fatura, SeciliCari, faturastoklistesi, Aciklama, FaturaIskontosu);
+                        StokHareketleriOlustur(Sign.Giris, faturatarihi, StokHareketIslemTuru.Alis, fatura, SeciliCari, faturastoklistesi, null);
+                        var carihareket = CariHareketOlustur(CariHareketIslemTuru.MalAlis, faturatarihi, Sign.Cikis, fatura, SeciliCari, faturastoklistesi, Aciklama, FaturaIskontosu);
 
                         if (Genel.Parametreler.AlisFiyatiniSonSatinalmadanAl == true)
                         {
@@ -1295,7 +1295,7 @@ namespace VelteRel.Wpf.Pages
         void StokHareketiDuzenle(MX_001_INVOICE fatura, Sign Sign, StokHareketIslemTuru IslemTuru, DateTime faturatarihi, Vw_Cariler Musteri, List<FaturaStokListesi> FaturaStokListesi)
         {
 
-            List<MX_001_STLINE> StokHareketleri = new BllStokHareketleri().GetAll_AsNoTracking(a => a.InvoiceRef == fatura.LogicalRef && (a.IslemTuru == (int)StokHareketIslemTuru.SatisIslemi || a.IslemTuru == (int)StokHareketIslemTuru.SatisIadeIslemi)).ToList();
+            List<MX_001_STLINE> StokHareketleri = new BllStokHareketleri().GetAll_AsNoTracking(a => a.InvoiceRef == fatura.LogicalRef && (a.IslemTuru == (int)StokHareketIslemTuru.Satis || a.IslemTuru == (int)StokHareketIslemTuru.Alis)).ToList();
             foreach (var hareket in StokHareketleri)
             {
                 // Lines removed by btn_satirsil_my_Click are no longer in FaturaStokListesi, so a
@@ -1407,7 +1407,7 @@ namespace VelteRel.Wpf.Pages
         /// </summary>
         void CariHareketDuzenle(string eskibelgeno, DateTime faturatarihi, MX_001_INVOICE fatura, Vw_Cariler Musteri, List<FaturaStokListesi> FaturaStokListesi, string Aciklama)
         {
-            var cariHareketler = new BLLCariHareketler().GetAll_AsNoTracking(a => a.IslemCode == eskibelgeno && (a.IslemTuru == (int)CariHareketIslemTuru.FaturaIslemi || a.IslemTuru == (int)CariHareketIslemTuru.IadeFaturasiIslemi || a.IslemTuru == (int)CariHareketIslemTuru.PerakendeSatisIslemi)).ToList();
+            var cariHareketler = new BLLCariHareketler().GetAll_AsNoTracking(a => a.IslemCode == eskibelgeno && (a.IslemTuru == (int)CariHareketIslemTuru.ToptanSatis || a.IslemTuru == (int)CariHareketIslemTuru.MalAlis || a.IslemTuru == (int)CariHareketIslemTuru.PerakendeSatis)).ToList();
             foreach (var cariHareket in cariHareketler)
             {
                 cariHareket.CLCardRef = Musteri.LogicalRef;

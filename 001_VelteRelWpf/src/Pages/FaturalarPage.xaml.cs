@@ -6,7 +6,7 @@ using VelteRel.DAL.Enums;
 using VelteRel.DAL.MyType;
 using VelteRel.DAL.View;
 using VelteRel.Wpf.Classes;
-using VelteRel.Wpf.Pages.MasterPage;
+using LinqKit;
 using VelteRel.Wpf.Popup;
 using VelteRel.Wpf.ReportDesingerClass;
 using System;
@@ -57,17 +57,17 @@ namespace VelteRel.Wpf.Pages
             // The first match wins in this order: sales, then purchase, then retail. Only sales
             // and purchase set tur and show Fatura Ekle. Retail shows Fiş Bas instead, and with no
             // match both stay hidden.
-            if (FaturaBelgeTurleris.Contains(FaturaBelgeTurleri.SATIS))//Satış Faturaları
+            if (FaturaBelgeTurleris.Contains(FaturaBelgeTurleri.SatisFaturasi))//Satış Faturaları
             {
-                tur = FaturaBelgeTurleri.SATIS;// 2;
+                tur = FaturaBelgeTurleri.SatisFaturasi;// 2;
                 btn_fatura_ekle.Visibility = Visibility.Visible;
             }
-            else if (FaturaBelgeTurleris.Contains(FaturaBelgeTurleri.ALIS))  //Alış Faturaları
+            else if (FaturaBelgeTurleris.Contains(FaturaBelgeTurleri.MalAlimFaturasi))  //Alış Faturaları
             {
-                tur = FaturaBelgeTurleri.ALIS;//4;
+                tur = FaturaBelgeTurleri.MalAlimFaturasi;//4;
                 btn_fatura_ekle.Visibility = Visibility.Visible;
             }
-            else if (FaturaBelgeTurleris.Contains(FaturaBelgeTurleri.PERAKENDE))  //Fiş
+            else if (FaturaBelgeTurleris.Contains(FaturaBelgeTurleri.PerakendeSatisFisi))  //Fiş
             {
                 btn_fis_bas.Visibility = Visibility.Visible;
             }
@@ -216,29 +216,29 @@ namespace VelteRel.Wpf.Pages
                             new BllStokHareketleri().Sil(Stlines);
                         }
                         // Account movements are matched by document number and by the movement
-                        // type for this document kind. Sales uses SatisFaturasi, purchase uses
-                        // AlisFaturasi, and retail uses KasaGiris.
-                        if (item.BelgeTuru == (int)FaturaBelgeTurleri.SATIS)
+                        // type for this document kind. Sales uses ToptanSatis, purchase uses
+                        // MalAlis, and retail uses PerakendeSatis.
+                        if (item.BelgeTuru == (int)FaturaBelgeTurleri.SatisFaturasi)
                         {
                             //musteri((Satış Faturasi => alacak) )
-                            foreach (var cariline in new BLLCariHareketler().GetAll(a => a.IslemCode == item.BelgeNo && a.IslemTuru == (int)CariHareketTuru.SatisFaturasi))
+                            foreach (var cariline in new BLLCariHareketler().GetAll(a => a.IslemCode == item.BelgeNo && a.IslemTuru == (int)CariHareketIslemTuru.ToptanSatis))
                             {
                                 new BLLCariHareketler().Sil(cariline);
                             }
                         }
-                        else if (item.BelgeTuru == (int)FaturaBelgeTurleri.ALIS)
+                        else if (item.BelgeTuru == (int)FaturaBelgeTurleri.MalAlimFaturasi)
                         {
                             //Tedarikci(Alış Faturasi => borçlandırma) 
-                            foreach (var cariline in new BLLCariHareketler().GetAll(a => a.IslemCode == item.BelgeNo && a.IslemTuru == (int)CariHareketTuru.AlisFaturasi))
+                            foreach (var cariline in new BLLCariHareketler().GetAll(a => a.IslemCode == item.BelgeNo && a.IslemTuru == (int)CariHareketIslemTuru.MalAlis))
                             {
                                 new BLLCariHareketler().Sil(cariline);
                             }
                         }
-                        else if (item.BelgeTuru == (int)FaturaBelgeTurleri.PERAKENDE)
+                        else if (item.BelgeTuru == (int)FaturaBelgeTurleri.PerakendeSatisFisi)
                         {
                             //Kasa(Satış Faturasi => Giris)
                             foreach (var cariline in new BLLCariHareketler().GetAll(a =>
-                            a.IslemCode == item.BelgeNo && a.IslemTuru == (int)CariHareketTuru.KasaGiris))
+                            a.IslemCode == item.BelgeNo && a.IslemTuru == (int)CariHareketIslemTuru.PerakendeSatis))
                             {
                                 new BLLCariHareketler().Sil(cariline);
                             }
@@ -246,7 +246,7 @@ namespace VelteRel.Wpf.Pages
                         new BllFaturalar().Sil(a => a.LogicalRef == item.FaturaId);
                         // The log is built from the grid item captured before deletion, so it
                         // still holds the deleted invoice's values.
-                        var log = new BllLog().Log_Olustur(LogIslemTuru.Silme, item.NetToplam, item, "FATURA SİLME İŞLEMİ", Genel.AktifKullanici());
+                        var log = new BllLog().Log_Olustur(LogIslemTuru.FaturaSilme, item.NetToplam, item, "FATURA SİLME İŞLEMİ", Genel.AktifKullanici());
                         new BllLog().LogEkle(new List<MX_001_LOG>() { log });
                     });
                     await Sil;

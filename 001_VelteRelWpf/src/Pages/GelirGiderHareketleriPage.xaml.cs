@@ -4,8 +4,8 @@ using VelteRel.BLL.View;
 using VelteRel.DAL;
 using VelteRel.DAL.Enums;
 using VelteRel.DAL.View;
-using VelteRel.Report.Views;
 using VelteRel.Wpf.Classes;
+using LinqKit;
 using System;
 using System.Collections.Generic;
 using System.Data.Entity;
@@ -46,12 +46,12 @@ namespace VelteRel.Wpf.Pages
             hotKeyPress.ESC_Press += btn_kapat_my_Click;
             hotKeyPress.F3_Press += btn_kapat_my_Click;
 
-            if (KasaHareketiIslemTuru == KasaHareketiIslemTuru.GELIR)
+            if (KasaHareketiIslemTuru == KasaHareketiIslemTuru.GenelGelir)
             {
                 item_aciklama.Label = "Gelir Türü";
                 rapor_text = "GELİR HAREKETLERİ RAPORU";
             }
-            else if (KasaHareketiIslemTuru == KasaHareketiIslemTuru.GIDER)
+            else if (KasaHareketiIslemTuru == KasaHareketiIslemTuru.GenelGider)
             {
                 item_aciklama.Label = "Gider Türü";
                 rapor_text = "GİDER HAREKETLERİ RAPORU";
@@ -74,12 +74,12 @@ namespace VelteRel.Wpf.Pages
             {
                 kasalistesi = new BllKasalar().TumListe(true);
 
-                if (KasaHareketiIslemTuru == KasaHareketiIslemTuru.GELIR)
+                if (KasaHareketiIslemTuru == KasaHareketiIslemTuru.GenelGelir)
                 {
                     aciklamalistesi = new BllAciklamalar().TumuGetir(a => a.Type == 2);
 
                 }
-                else if (KasaHareketiIslemTuru == KasaHareketiIslemTuru.GIDER)
+                else if (KasaHareketiIslemTuru == KasaHareketiIslemTuru.GenelGider)
                 {
                     aciklamalistesi = new BllAciklamalar().TumuGetir(a => a.Type == 1);
                 }
@@ -185,7 +185,7 @@ namespace VelteRel.Wpf.Pages
                             // deleted. If Sil throws, no log is written and the error goes to the
                             // alert below.
                             new BllKasaHareketleri().Sil(a => a.LogicalRef == secili.Hareket_LogicalRef);
-                            var log = new BllLog().Log_Olustur(LogIslemTuru.Sil,secili.Tutar, secili, "KASA HAREKET SİLME İŞLEMİ", Genel.AktifKullanici());
+                            var log = new BllLog().Log_Olustur(LogIslemTuru.KasaHareketiSilme,secili.Tutar, secili, "KASA HAREKET SİLME İŞLEMİ", Genel.AktifKullanici());
                             new BllLog().LogEkle(new List<MX_001_LOG> { log });
                         });
                         // Reached only when both the delete and the log have succeeded.

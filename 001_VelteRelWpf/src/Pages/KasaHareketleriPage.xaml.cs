@@ -186,13 +186,13 @@ namespace VelteRel.Wpf.Pages
                                 new BllKasaHareketleri().MultiSil(a => a.BelgeNo == item.BelgeNo);
                                 // The log is written inside the same task, only after the delete
                                 // call returns.
-                                MX_001_LOG log = new BllLog().Log_Olustur(LogIslemTuru.KasaHareketSilme, item.Tutar, item, "KASA HAREKET SİLME İŞLEMİ", Genel.AktifKullanici());
+                                MX_001_LOG log = new BllLog().Log_Olustur(LogIslemTuru.KasaHareketiSilme, item.Tutar, item, "KASA HAREKET SİLME İŞLEMİ", Genel.AktifKullanici());
                                 new BllLog().LogEkle(new List<MX_001_LOG>() { log });
                             }
                             else
                             {
                                 new BllKasaHareketleri().Sil(a => a.LogicalRef == item.Hareket_LogicalRef);
-                                MX_001_LOG log = new BllLog().Log_Olustur(LogIslemTuru.KasaHareketSilme, item.Tutar, item, "KASA HAREKET SİLME İŞLEMİ", Genel.AktifKullanici());
+                                MX_001_LOG log = new BllLog().Log_Olustur(LogIslemTuru.KasaHareketiSilme, item.Tutar, item, "KASA HAREKET SİLME İŞLEMİ", Genel.AktifKullanici());
                                 new BllLog().LogEkle(new List<MX_001_LOG>() { log });
                             }
 
@@ -233,12 +233,12 @@ namespace VelteRel.Wpf.Pages
                 // so tahsilatPopUp is never null at ShowDialog.
                 if (hareket.IslemTuru == 5)
                 {
-                    tahsilatPopUp = new Classes.JalmevexPopup(new Pages.Tahsilat_OdemeIslemiPage(JalmevexIslemTurleri.Tediye, hareket.Hareket_LogicalRef));
+                    tahsilatPopUp = new Classes.JalmevexPopup(new Pages.Tahsilat_OdemeIslemiPage(JalmevexIslemTurleri.NakitOdeme, hareket.Hareket_LogicalRef));
                     tahsilatPopUp.Baslik = hareket.BelgeNo + " Nolu Nakit Ödeme";
                 }
                 else if (hareket.IslemTuru == 4)
                 {
-                    tahsilatPopUp = new Classes.JalmevexPopup(new Pages.Tahsilat_OdemeIslemiPage(JalmevexIslemTurleri.Cash, hareket.Hareket_LogicalRef));
+                    tahsilatPopUp = new Classes.JalmevexPopup(new Pages.Tahsilat_OdemeIslemiPage(JalmevexIslemTurleri.NakitTahsilat, hareket.Hareket_LogicalRef));
                     tahsilatPopUp.Baslik = hareket.BelgeNo + " Nolu Nakit Tahsilat";
                 }
                 else if (hareket.IslemTuru == 12)
@@ -253,7 +253,7 @@ namespace VelteRel.Wpf.Pages
                 }
                 else if (hareket.IslemTuru == 7)
                 {
-                    tahsilatPopUp = new Classes.JalmevexPopup(new Pages.Tahsilat_OdemeIslemiPage(JalmevexIslemTurleri.BankadanCekme, hareket.Hareket_LogicalRef));
+                    tahsilatPopUp = new Classes.JalmevexPopup(new Pages.Tahsilat_OdemeIslemiPage(JalmevexIslemTurleri.BankadanCekilen, hareket.Hareket_LogicalRef));
                     tahsilatPopUp.Baslik = hareket.BelgeNo + " Nolu Bankadan Çekilen";
                 }
                 else if (hareket.IslemTuru == 10)

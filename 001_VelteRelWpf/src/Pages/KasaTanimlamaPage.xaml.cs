@@ -1,8 +1,6 @@
-using DevExpress.Xpf.DataPager;
 using DevExpress.Xpf.Grid;
 using VelteRel.BLL;
 using VelteRel.DAL;
-using VelteRel.DAL.Providers;
 using VelteRel.Wpf.Classes;
 using VelteRel.Wpf.Popup;
 using System;

@@ -451,7 +451,7 @@ namespace VelteRel.Wpf.Pages
         {
             // Each entry pairs the enum's display string with its integer value, and the integer
             // is what gets stored.
-            List<d<string, int>> enumListesi = MyEnum.EnumToList<RiskAsimiKontrol>().Select(a => new d<string, int>(MyEnum.StringValue(a), (int)a)).ToList();
+            List<KeyValuePair<string, int>> enumListesi = MyEnum.EnumToList<RiskAsimiKontrol>().Select(a => new KeyValuePair<string, int>(MyEnum.StringValue(a), (int)a)).ToList();
             ComboRiskAsimiKontrol.ItemsSource = enumListesi;
             ComboRiskAsimiKontrol.RefreshData();
         }
@@ -584,7 +584,7 @@ namespace VelteRel.Wpf.Pages
             Hugin.Common.DeviceInfo ExDevice = new Hugin.Common.DeviceInfo();
             ExDevice.Brand = "HUGIN";
             ExDevice.IP = IPAddress.Parse(YazarKasa.YazarKasa.GetIPAddress());
-            ExDevice.IPProtocol = Hugin.Common.IPProtocol.IPv4;
+            ExDevice.IPProtocol = Hugin.Common.IPProtocol.IPV4;
             ExDevice.Model = "HUGIN COMPACT";
             // An empty port text falls back to 4444. The TCP port box is read even for a serial
             // connection.

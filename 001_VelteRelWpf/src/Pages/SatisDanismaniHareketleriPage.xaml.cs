@@ -69,7 +69,7 @@ namespace VelteRel.Wpf.Pages
             // the UI thread.
             await System.Threading.Tasks.Task.Factory.StartNew(() =>
             {
-                liste = new BLL.BllStokHareketleri().GetStokHarekets(null, SaticiRef);
+                liste = new BLL.View.StokHareketView().TumListe(a => a.SaticiRef != null && (SaticiRef == null || a.SaticiRef == SaticiRef));
             });
 
 

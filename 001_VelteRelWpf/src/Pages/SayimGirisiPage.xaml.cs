@@ -10,7 +10,6 @@ using System.Windows.Input;
 using System.Threading.Tasks;
 using System.Linq;
 using VelteRel.BLL.View;
-using DevExpress.Xpf.Printing.Native;
 
 namespace VelteRel.Wpf.Pages
 {
@@ -161,7 +160,7 @@ namespace VelteRel.Wpf.Pages
             // The direction comes only from comparing the count with the recorded stock. Equal
             // values fall into the second branch with a zero quantity.
             var signdegeri = sayimkitari > kalan ? Sign.Cikis : Sign.Giris;
-            var islemturu = sayimkitari > kalan ? StokHareketIslemTuru.SAYIM_GIRIS : StokHareketIslemTuru.SAYIM_CIKIS;
+            var islemturu = sayimkitari > kalan ? StokHareketIslemTuru.SayimSonucuGiren : StokHareketIslemTuru.SayimSonucuCikan;
 
             int UrunId = SeciliStokKarti.LogicalRef;
             decimal birimfiyati = SeciliStokKarti.Price1;

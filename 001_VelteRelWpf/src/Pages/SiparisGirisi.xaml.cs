@@ -905,7 +905,7 @@ namespace VelteRel.Wpf.Pages
                 siparis = new BllSiparisler().GetAll_AsNoTracking(a => a.LogicalRef == _siparis.SiparisId).FirstOrDefault();
                 var eskibelgeno = siparis.BelgeNo;
                 siparis = SiparisDuzenle(siparis, belgeno, SiparisTarihi, vadetarihi, SeciliCari, faturastoklistesi, null, Aciklama);
-                StokHareketiDuzenle(siparis, Sign.Exit, SiparisHareketIslemTuru.Siparis, SiparisTarihi, SeciliCari, faturastoklistesi);
+                StokHareketiDuzenle(siparis, Sign.Cikis, SiparisHareketIslemTuru.Siparis, SiparisTarihi, SeciliCari, faturastoklistesi);
 
             });
             // After saving, the form is cleared. In popup mode the popup closes with DialogResult

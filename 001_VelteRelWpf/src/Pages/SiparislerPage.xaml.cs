@@ -8,6 +8,7 @@ using VelteRel.DAL;
 using VelteRel.DAL.Enums;
 using VelteRel.DAL.View;
 using VelteRel.Wpf.Classes;
+using LinqKit;
 using VelteRel.Wpf.ReportDesingerClass;
 using System;
 using System.Collections.Generic;

@@ -10,6 +10,7 @@ using VelteRel.BLL;
 using VelteRel.BLL.View;
 using VelteRel.DAL;
 using VelteRel.Wpf.Classes;
+using LinqKit;
 
 namespace VelteRel.Wpf.Pages
 {

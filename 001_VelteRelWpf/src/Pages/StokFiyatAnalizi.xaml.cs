@@ -22,6 +22,7 @@ using VelteRel.DAL.MyType;
 using VelteRel.DAL.View;
 using VelteRel.Report;
 using VelteRel.Wpf.Classes;
+using LinqKit;
 using VelteRel.Wpf.Popup;
 
 namespace VelteRel.Wpf.Pages

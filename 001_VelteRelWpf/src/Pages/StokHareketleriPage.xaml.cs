@@ -20,7 +20,7 @@ namespace VelteRel.Wpf.Pages
         private readonly StokHareketIslemTuru? _stokHareketIslemTuru;
         private readonly int? _siparisId;
         private int index;
-        public StokHareketleriPage(int? _StokLogicalRef,int? _CariLogiclaref, int? _invoiceRef, StokHareketIslemTuru? stokHareketIslemTuru, int? siparisId)
+        public StokHareketleriPage(int? _StokLogicalRef,int? _CariLogiclaref = null, int? _invoiceRef = null, StokHareketIslemTuru? stokHareketIslemTuru = null, int? siparisId = null)
         {
             InitializeComponent();
             this.StokLogicalRef = _StokLogicalRef;
@@ -78,6 +78,21 @@ namespace VelteRel.Wpf.Pages
             grid.RefreshData();
             grid.View.FocusedRowHandle = index;
 
+        }
+        /// <summary>
+        /// An order's lines when the page was opened for an order; otherwise the stock lines that
+        /// match every ref and type the page was given (a null one does not filter).
+        /// </summary>
+        private List<StokHareket> ListeGetir()
+        {
+            if (_siparisId != null)
+            {
+                int siparisId = _siparisId.Value;
+                return new BLL.View.SiparisHareketView().TumListe(a => a.OrficheRef == siparisId).Select(a => Prosess.EntityCopyToEntity2<StokHareket>(a)).ToList();
+            }
+            int? stokRef = StokLogicalRef, cariRef = CariLogicalRef, faturaRef = InvoiceRef, islemTuru = (int?)_stokHareketIslemTuru;
+            return new BLL.View.StokHareketView().TumListe(a => (stokRef == null || a.ItemsRef == stokRef) && (cariRef == null || a.CLCardRef == cariRef)
+                && (faturaRef == null || a.InvoiceRef == faturaRef) && (islemTuru == null || a.IslemTuru == islemTuru));
         }
         private void btn_listele_my_Click(object sender, EventArgs e)
         {
@@ -156,7 +171,7 @@ namespace VelteRel.Wpf.Pages
                             new BllStokHareketleri().Sil(a => a.LogicalRef == item.Hareket_LogicalRef);
                             if (item.IslemTuru == (int)StokHareketIslemTuru.SayimSonucuGiren)
                             {
-                                MX_001_LOG log = new BllLog().Log_Olustur(LogIslemTuru.SayimSonucuGirenSilme, item.Tutar, item, "SAYIM SONUCU GİREN SİLME İŞLEMİ", Genel.AktifKullanici());
+                                MX_001_LOG log = new BllLog().Log_Olustur(LogIslemTuru.SayimSonucuGirilenSilme, item.Tutar, item, "SAYIM SONUCU GİREN SİLME İŞLEMİ", Genel.AktifKullanici());
                                 new BllLog().LogEkle(new List<MX_001_LOG>() { log });
                             }
                             if (item.IslemTuru == (int)StokHareketIslemTuru.SayimSonucuCikan)
@@ -164,9 +179,9 @@ namespace VelteRel.Wpf.Pages
                                 MX_001_LOG log = new BllLog().Log_Olustur(LogIslemTuru.SayimSonucuCikanSilme, item.Tutar, item, "SAYIM SONUCU ÇIKAN SİLME İŞLEMİ", Genel.AktifKullanici());
                                 new BllLog().LogEkle(new List<MX_001_LOG>() { log });
                             }
-                            if (item.IslemTuru == (int)StokHareketIslemTuru.DogrudanStokGiris)
+                            if (item.IslemTuru == (int)StokHareketIslemTuru.DogrudanGiris)
                             {
-                                MX_001_LOG log = new BllLog().Log_Olustur(LogIslemTuru.DogrudanStokGirisSilme, item.Tutar, item, "DOĞRUDAN STOK GİRİŞİ SİLME İŞLEMİ", Genel.AktifKullanici());
+                                MX_001_LOG log = new BllLog().Log_Olustur(LogIslemTuru.DogrudanGirilenSilme, item.Tutar, item, "DOĞRUDAN STOK GİRİŞİ SİLME İŞLEMİ", Genel.AktifKullanici());
                                 new BllLog().LogEkle(new List<MX_001_LOG>() { log });
                             }
                         }
@@ -195,7 +210,7 @@ namespace VelteRel.Wpf.Pages
                     // In stock mode, only stock-count and direct-entry lines can be deleted,
                     // matching the types logged on delete. A null selection leaves the button as
                     // it was.
-                    if (item.IslemTuru == (int)StokHareketIslemTuru.SayimSonucuCikan || item.IslemTuru == (int)StokHareketIslemTuru.SayimSonucuGiren || item.IslemTuru == (int)StokHareketIslemTuru.DogrudanStokGiris)
+                    if (item.IslemTuru == (int)StokHareketIslemTuru.SayimSonucuCikan || item.IslemTuru == (int)StokHareketIslemTuru.SayimSonucuGiren || item.IslemTuru == (int)StokHareketIslemTuru.DogrudanGiris)
                     {
                         btn_sil.IsEnabled = true;
                     }

@@ -8,6 +8,7 @@ using VelteRel.DAL;
 using VelteRel.DAL.MyType;
 using VelteRel.Report;
 using VelteRel.Wpf.Classes;
+using LinqKit;
 using VelteRel.Wpf.Popup;
 using System;
 using System.Collections.Generic;

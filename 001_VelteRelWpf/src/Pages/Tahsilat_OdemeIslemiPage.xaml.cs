@@ -1,11 +1,8 @@
 using DevExpress.Xpf.Editors.Helpers;
-using LinqToExcel;
 using VelteRel.BLL;
 using VelteRel.BLL.View;
 using VelteRel.DAL;
-using VelteRel.DAL.SP;
 using VelteRel.DAL.Enums;
-using VelteRel.DAL.Extensions;
 using VelteRel.DAL.MyType;
 using VelteRel.Report;
 using VelteRel.Wpf.Classes;
@@ -805,8 +802,8 @@ namespace VelteRel.Wpf.Pages
                 var islemcode = belgeno.Contains("THS") ? belgeno : "THS" + belgeno;
                 // The customer row and the till row use opposite signs, Outgoing on the cari and
                 // Incoming on the till, and share one code so an edit can find both of them again.
-                CariHareketOlustur(tarih, islemcode, SeciliCari1, CariHareketIslemTuru.NakitTahsilat, Sign.Outgoing, tutar, txt);
-                KasaHareketiOlustur(tarih, kasa, islemcode, SeciliCari1, KasaHareketiIslemTuru.NakitTahsilat, Sign.Incoming, tutar, txt,null);
+                CariHareketOlustur(tarih, islemcode, SeciliCari1, CariHareketIslemTuru.NakitTahsilat, Sign.Cikis, tutar, txt);
+                KasaHareketiOlustur(tarih, kasa, islemcode, SeciliCari1, KasaHareketiIslemTuru.NakitTahsilat, Sign.Giris, tutar, txt,null);
                 result.Tutar = tutar;
                 result.FisNo = islemcode;
                 // The receipt carries the moment of saving, while the stored rows carry the date
@@ -839,8 +836,8 @@ namespace VelteRel.Wpf.Pages
                 var islemcode = belgeno.Contains("ODM") ? belgeno : "ODM" + belgeno;
                 // These signs are the reverse of NakitTahsilat: Incoming on the cari and Outgoing
                 // on the till.
-                CariHareketOlustur(tarih, islemcode, SeciliCari1, CariHareketIslemTuru.NakitOdeme, Sign.Incoming, tutar, txt);
-                KasaHareketiOlustur(tarih, kasa, islemcode, SeciliCari1, KasaHareketiIslemTuru.NakitOdeme, Sign.Outgoing, tutar, txt,null);
+                CariHareketOlustur(tarih, islemcode, SeciliCari1, CariHareketIslemTuru.NakitOdeme, Sign.Giris, tutar, txt);
+                KasaHareketiOlustur(tarih, kasa, islemcode, SeciliCari1, KasaHareketiIslemTuru.NakitOdeme, Sign.Cikis, tutar, txt,null);
                 result.Tutar = tutar;
                 result.FisNo = islemcode;
                 result.Tarih = DateTime.Now;
@@ -862,7 +859,7 @@ namespace VelteRel.Wpf.Pages
             {
                 var islemcode = belgeno.Contains("BD") ? belgeno : "BD" + belgeno;
         
-                CariHareketOlustur(tarih, islemcode, SeciliCari1, CariHareketIslemTuru.BorcDekontu, Sign.Incoming, tutar, txt);
+                CariHareketOlustur(tarih, islemcode, SeciliCari1, CariHareketIslemTuru.BorcDekontu, Sign.Giris, tutar, txt);
                 return mesaj.ToString();
             }
         }
@@ -880,7 +877,7 @@ namespace VelteRel.Wpf.Pages
             {
                 var islemcode = belgeno.Contains("AD") ? belgeno : "AD" + belgeno;
 
-                CariHareketOlustur(tarih, islemcode, SeciliCari1, CariHareketIslemTuru.AlacakDekontu, Sign.Outgoing, tutar, txt);
+                CariHareketOlustur(tarih, islemcode, SeciliCari1, CariHareketIslemTuru.AlacakDekontu, Sign.Cikis, tutar, txt);
                 return mesaj.ToString();
             }
         }
@@ -904,8 +901,8 @@ namespace VelteRel.Wpf.Pages
 
                 // The typed description is not used for this type. Each side gets a text naming
                 // the other till, which is why the Text box is disabled for this type.
-                KasaHareketiOlustur(tarih, Kasa1, islemcode, null, KasaHareketiIslemTuru.KasaVirman, Sign.Outgoing, tutar, Kasa2.Name + "'e Yapılan Kasa Virman",null);
-                KasaHareketiOlustur(tarih, Kasa2, islemcode, null, KasaHareketiIslemTuru.KasaVirman, Sign.Incoming, tutar, Kasa1.Name + "'den Yapılan Kasa Virman",null);
+                KasaHareketiOlustur(tarih, Kasa1, islemcode, null, KasaHareketiIslemTuru.KasalarArasiVirman, Sign.Cikis, tutar, Kasa2.Name + "'e Yapılan Kasa Virman",null);
+                KasaHareketiOlustur(tarih, Kasa2, islemcode, null, KasaHareketiIslemTuru.KasalarArasiVirman, Sign.Giris, tutar, Kasa1.Name + "'den Yapılan Kasa Virman",null);
                 return mesaj.ToString();
             }
         }
@@ -923,8 +920,8 @@ namespace VelteRel.Wpf.Pages
             {
                 var islemcode = belgeno.Contains("BY") ? belgeno : "BY" + belgeno;
 
-                KasaHareketiOlustur(tarih,Kasa1, islemcode, null, KasaHareketiIslemTuru.BankaYatan, Sign.Outgoing, tutar, txt,null);
-                BankaHareketiOlustur(tarih, Banka1, islemcode, Kasa1, null, BankaHareketIslemTuru.KasaBankaVirman, Sign.Incoming, tutar, txt);
+                KasaHareketiOlustur(tarih,Kasa1, islemcode, null, KasaHareketiIslemTuru.BankayaYatan, Sign.Cikis, tutar, txt,null);
+                BankaHareketiOlustur(tarih, Banka1, islemcode, Kasa1, null, BankaHareketIslemTuru.BankaYatan, Sign.Giris, tutar, txt);
                 return mesaj.ToString();
             }
         }
@@ -942,8 +939,8 @@ namespace VelteRel.Wpf.Pages
             {
                 var islemcode = belgeno.Contains("BC") ? belgeno : "BC" + belgeno;
 
-                KasaHareketiOlustur(tarih, Kasa1, islemcode, null, KasaHareketiIslemTuru.BankadanCekilen, Sign.Incoming, tutar, txt,null);
-                BankaHareketiOlustur(tarih, Banka1, islemcode, Kasa1, null, BankaHareketIslemTuru.BankaKasaVirman, Sign.Outgoing, tutar, txt);
+                KasaHareketiOlustur(tarih, Kasa1, islemcode, null, KasaHareketiIslemTuru.BankadanCekilen, Sign.Giris, tutar, txt,null);
+                BankaHareketiOlustur(tarih, Banka1, islemcode, Kasa1, null, BankaHareketIslemTuru.BankadanCekilen, Sign.Cikis, tutar, txt);
                 return mesaj.ToString();
             }
         }
@@ -962,8 +959,8 @@ namespace VelteRel.Wpf.Pages
 
                 // Each side's text names the other customer. The typed description is not stored
                 // for this type.
-                CariHareketOlustur(tarih, islemcode, SeciliCari1, CariHareketIslemTuru.CariVirman, Sign.Outgoing, tutar, SeciliCari2.Definition_ + "'e Yapılan Cari Virman");
-                CariHareketOlustur(tarih, islemcode, SeciliCari2, CariHareketIslemTuru.CariVirman, Sign.Incoming, tutar, SeciliCari1.Definition_ + "'den Yapılan Cari Virman");
+                CariHareketOlustur(tarih, islemcode, SeciliCari1, CariHareketIslemTuru.CariVirman, Sign.Cikis, tutar, SeciliCari2.Definition_ + "'e Yapılan Cari Virman");
+                CariHareketOlustur(tarih, islemcode, SeciliCari2, CariHareketIslemTuru.CariVirman, Sign.Giris, tutar, SeciliCari1.Definition_ + "'den Yapılan Cari Virman");
                 return mesaj.ToString();
             }
         }
@@ -982,8 +979,8 @@ namespace VelteRel.Wpf.Pages
 
                 // Each side's text names the other bank, which is why the Text box is disabled for
                 // this type.
-                BankaHareketiOlustur(tarih, Banka1, islemcode, null, null, BankaHareketIslemTuru.BankaVirman, Sign.Outgoing, tutar, Banka2.Name + "'e Yapılan Banka Virman");
-                BankaHareketiOlustur(tarih, Banka2, islemcode, null, null, BankaHareketIslemTuru.BankaVirman, Sign.Incoming, tutar, Banka1.Name + "'den Yapılan Banka Virman");
+                BankaHareketiOlustur(tarih, Banka1, islemcode, null, null, BankaHareketIslemTuru.BankalarArasiVİrman, Sign.Cikis, tutar, Banka2.Name + "'e Yapılan Banka Virman");
+                BankaHareketiOlustur(tarih, Banka2, islemcode, null, null, BankaHareketIslemTuru.BankalarArasiVİrman, Sign.Giris, tutar, Banka1.Name + "'den Yapılan Banka Virman");
                 return mesaj.ToString();
             }
         }
@@ -995,7 +992,7 @@ namespace VelteRel.Wpf.Pages
             {
                 var islemcode = belgeno.Contains("GG") ? belgeno : "GG" + belgeno;
 
-                KasaHareketiOlustur(tarih, Kasa1, islemcode, null, KasaHareketiIslemTuru.GenelGelir, Sign.Incoming, tutar, txt, AciklamaTur);
+                KasaHareketiOlustur(tarih, Kasa1, islemcode, null, KasaHareketiIslemTuru.GenelGelir, Sign.Giris, tutar, txt, AciklamaTur);
                 return mesaj.ToString();
             }
         }
@@ -1007,7 +1004,7 @@ namespace VelteRel.Wpf.Pages
             {
                 var islemcode = belgeno.Contains("GD") ? belgeno : "GD" + belgeno;
 
-                KasaHareketiOlustur(tarih, Kasa1, islemcode, null, KasaHareketiIslemTuru.GenelGider, Sign.Outgoing, tutar, txt, AciklamaTur);
+                KasaHareketiOlustur(tarih, Kasa1, islemcode, null, KasaHareketiIslemTuru.GenelGider, Sign.Cikis, tutar, txt, AciklamaTur);
                 return mesaj.ToString();
             }
         }
@@ -1026,8 +1023,8 @@ namespace VelteRel.Wpf.Pages
 
                 // The cari row gets a generated text naming the bank, and only the bank row keeps
                 // the typed description.
-                CariHareketOlustur(tarih, islemcode, SeciliCari1, CariHareketIslemTuru.GelenHavale_EFT, Sign.Outgoing, tutar, Banka1.Name + "'e Gelen Havale/EFT");
-                BankaHareketiOlustur(tarih, Banka1, islemcode, null, SeciliCari1, BankaHareketIslemTuru.GelenHavale_EFT, Sign.Incoming, tutar, txt);
+                CariHareketOlustur(tarih, islemcode, SeciliCari1, CariHareketIslemTuru.Gelen_Havale_EFT, Sign.Cikis, tutar, Banka1.Name + "'e Gelen Havale/EFT");
+                BankaHareketiOlustur(tarih, Banka1, islemcode, null, SeciliCari1, BankaHareketIslemTuru.Gelen_Havale_EFT, Sign.Giris, tutar, txt);
                 return mesaj.ToString();
             }
 
@@ -1047,8 +1044,8 @@ namespace VelteRel.Wpf.Pages
 
                 // The cari row gets a generated text naming the bank, and only the bank row keeps
                 // the typed description.
-                CariHareketOlustur(tarih, islemcode, SeciliCari1, CariHareketIslemTuru.GidenHavale_EFT, Sign.Incoming, tutar, Banka1.Name + "'den Yapılan Havale/EFT");
-                BankaHareketiOlustur(tarih, Banka1, islemcode, null, SeciliCari1, BankaHareketIslemTuru.GidenHavale_EFT, Sign.Outgoing, tutar, txt);
+                CariHareketOlustur(tarih, islemcode, SeciliCari1, CariHareketIslemTuru.Giden_Havale_EFT, Sign.Giris, tutar, Banka1.Name + "'den Yapılan Havale/EFT");
+                BankaHareketiOlustur(tarih, Banka1, islemcode, null, SeciliCari1, BankaHareketIslemTuru.Giden_Havale_EFT, Sign.Cikis, tutar, txt);
                 return mesaj.ToString();
             }
         }

@@ -6,6 +6,7 @@ using VelteRel.DAL;
 using VelteRel.DAL.MyType;
 using VelteRel.Report;
 using VelteRel.Wpf.Classes;
+using LinqKit;
 using System;
 using System.Collections.Generic;
 using System.Linq;

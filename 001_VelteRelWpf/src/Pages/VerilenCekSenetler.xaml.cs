@@ -13,6 +13,7 @@ using VelteRel.DAL.MyType;
 using VelteRel.BLL.View;
 using VelteRel.DAL.View;
 using VelteRel.Wpf.Classes;
+using LinqKit;
 using VelteRel.Wpf.Popup;
 using VelteRel.DAL.Enums;
 using VelteRel.Report;

@@ -48,18 +48,16 @@ namespace VelteRel.Wpf.Pages
             {
                 // Stock-in rows get no date filter, so entry totals are all-time while exit totals
                 // follow the chosen range.
-                var Stok_ha = new BLL.BllStokHareket().TumListe(a => a.Tip == (int)DAL.Enums.StokHareketTipi.StokGiris,
-                    null);
-                var StokCikis_ha = new BLL.BllStokHareket().TumListe(a => a.Tip == (int)DAL.Enums.StokHareketTipi.StokCikis,
-                    null);
+                var Stok_ha = new BLL.View.StokHareketView().TumListe(a => a.Sign == (byte)DAL.Enums.Sign.Giris);
+                var StokCikis_ha = new BLL.View.StokHareketView().TumListe(a => a.Sign == (byte)DAL.Enums.Sign.Cikis).AsEnumerable();
 
                 if (bitis != null)
                 {
-                    StokCikis_ha = StokCikis_ha.Where(a => a.Islemtarihi.Date <= (bitis));
+                    StokCikis_ha = StokCikis_ha.Where(a => a.IslemTarihi.Value.Date <= (bitis));
                 }
                 if (baslangic != null)
                 {
-                    StokCikis_ha = StokCikis_ha.Where(a => a.Islemtarihi.Date >= (baslangic));
+                    StokCikis_ha = StokCikis_ha.Where(a => a.IslemTarihi.Value.Date >= (baslangic));
                 }
                 // One result row per product with at least one exit in the range; products with
                 // only entries never appear.
@@ -71,10 +69,10 @@ namespace VelteRel.Wpf.Pages
                     // The first exit row supplies code, name and brand, and its Miktar becomes
                     // TarihItibariStok.
                     var fisCikan = StokCikis_ha.FirstOrDefault(a => a.Stok_LogicalRef == item.Key);
-                    pr.Code = fisCikan.Code;
-                    pr.Name = fisCikan.Name;
+                    pr.Code = fisCikan.StokKodu;
+                    pr.Name = fisCikan.StokAdi;
 
-                    pr.MarkaAdi = fisCikan.Brand_name;
+                    pr.MarkaAdi = fisCikan.MarkaAdi;
 
                     pr.ToplamGiren = Math.Round(Stok_ha.Where(a => a.Stok_LogicalRef == item.Key).Sum(a => a.Miktar ?? 0), 2);
                     pr.GirisTutari = Math.Round(Stok_ha.Where(a => a.Stok_LogicalRef == item.Key).Sum(a => a.Tutar), 2);

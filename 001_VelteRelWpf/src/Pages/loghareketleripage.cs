@@ -1,6 +1,7 @@
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.LayoutControl;
 using VelteRel.Wpf.Classes;
+using LinqKit;
 using System;
 using System.Collections.Generic;
 using System.Data.Entity;
@@ -142,7 +143,7 @@ namespace VelteRel.Wpf.Pages
                         await Task.Factory.StartNew(() =>
                         {
                             new BLL.BllKasaHareketleri().Sil(a => a.LogicalRef == item.Hareket_LogicalRef);
-                            var log = new BLL.BllLog().Log_Olustur(DAL.Enums.LogIslemTuru.KasaHareketSilme, item.Tutar, item,
+                            var log = new BLL.BllLog().Log_Olustur(DAL.Enums.LogIslemTuru.KasaHareketiSilme, item.Tutar, item,
                                 "KASA HAREKET SİLME İŞLEMİ",
                                 Genel.AktifKullanici());
 

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Reflection;
 using System.Windows;
 using System.Windows.Controls;
-using LinqToExcel.Extensions;
 using VelteRel.Wpf.Classes;
 using VelteRel.Wpf.UserControls;
 using OfficeOpenXml;

@@ -1,4 +1,3 @@
-using DevExpress.Xpf.Editors.Internal;
 using VelteRel.BLL;
 using VelteRel.BLL.View;
 using VelteRel.DAL.MyType;

@@ -94,7 +94,7 @@ namespace VelteRel.Wpf.Popup
                     Genel.LoadingPanelOpen();
                     await Task.Factory.StartNew(() =>
                      {
-                         var islemresult = new BllKasalar().Ekle(item);
+                         new BllKasalar().Ekle(item);
                      });
                 }
             }
@@ -109,7 +109,7 @@ namespace VelteRel.Wpf.Popup
                 Genel.LoadingPanelOpen();
                 await Task.Factory.StartNew(() =>
                 {
-                    var islemresult = new BllKasalar().Guncelle(Kasa);
+                    new BllKasalar().Guncelle(Kasa);
                 });
             }
 

@@ -2,7 +2,6 @@ using DevExpress.Xpf.Editors;
 using VelteRel.BLL;
 using VelteRel.DAL;
 using VelteRel.Wpf.Classes;
-using VelteRel.Wpf.Screens;
 using VelteRel.Wpf.UserControls;
 using System.Windows;
 using System.Windows.Controls;

@@ -1,9 +1,8 @@
 using FP300Service;
 using MahApps.Metro.Controls;
 using VelteRel.DAL;
-using VelteRel.DAL.Repository;
 using VelteRel.Wpf.Classes;
-using VelteRel.Wpf.YazarKasa.StaticPrinter;
+using static VelteRel.Wpf.YazarKasa.StaticPrinter;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;

@@ -2,7 +2,6 @@ using DevExpress.Xpf.Editors;
 using VelteRel.BLL;
 using VelteRel.DAL;
 using VelteRel.Wpf.Classes;
-using VelteRel.Wpf.Screens;
 using VelteRel.Wpf.UserControls;
 using System;
 using System.Threading.Tasks;
@@ -60,7 +59,7 @@ namespace VelteRel.Wpf.Popup
         private void KullaniciTipDoldur()
         {
 
-            Type.ItemsSource = MyType.KullaniciType.TypeListesi();
+            Type.ItemsSource = DAL.MyType.KullaniciType.TypeListesi();
             Type.SelectedIndex = 0;
         }
 

@@ -19,7 +19,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Effects;
 using System.Threading.Tasks;
-using DevExpress.Data.Linq.Helpers;
 
 namespace VelteRel.Wpf.Popup
 {
@@ -334,13 +333,13 @@ namespace VelteRel.Wpf.Popup
                 // allows it silently.
                 if (Parametreler.RiskAsimiKontrol == 1)
                 {
-                    JalmevexMessageBox.Alert(MyEnum.StringValue(DAL.Enums.RiskAsimiKontrolMesaj.RiskAsimiDialog));
+                    JalmevexMessageBox.Alert(MyEnum.StringValue(DAL.Enums.RiskAsimiKontrolMesaj.SatisaIzinVerme));
 
                     return false;
                 }
                 else if (Parametreler.RiskAsimiKontrol == 2)
                 {
-                    JalmevexMessageBox.Alert(MyEnum.StringValue(DAL.Enums.RiskAsimiKontrolMesaj.RiskAsimiUyari));
+                    JalmevexMessageBox.Alert(MyEnum.StringValue(DAL.Enums.RiskAsimiKontrolMesaj.SatisOncesiUyariver));
                     return true;
                 }
                 else

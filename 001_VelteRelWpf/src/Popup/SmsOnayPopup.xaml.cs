@@ -8,7 +8,6 @@ using System.Windows.Input;
 using VelteRel.BLL;
 using VelteRel.DAL;
 using VelteRel.Wpf.Classes;
-using VelteRel.Wpf.Pages.AlisIslemleri;
 
 namespace VelteRel.Wpf.Popup
 {

@@ -86,7 +86,7 @@ namespace VelteRel.Wpf.Popup
         private MX_Parameters parameters = null;
         private NavigationList<int> FaturaIds = new NavigationList<int>();
 
-        private MyType.TerminalAyar TerminalAyar;
+        private DAL.MyType.TerminalAyar TerminalAyar;
 
         public SonSatisFisiPopup()
         {

@@ -37,7 +37,7 @@ namespace VelteRel.Wpf.Popup
         /// _tekrar keeps the form open after an insert so another card can be added. _parentUrun,
         /// when given, makes the new card a variant of that parent.
         /// </summary>
-        public StokKartiTanimlamaPopup(MX_001_ITEMS _urun, bool _tekrar, Vw_Stoklar _parentUrun = null)
+        public StokKartiTanimlamaPopup(MX_001_ITEMS _urun, bool _tekrar = false, Vw_Stoklar _parentUrun = null)
         {
             InitializeComponent();
             TekrarEklensini = _tekrar;

@@ -1,7 +1,7 @@
 using VelteRel.BLL;
 using VelteRel.DAL;
 using VelteRel.Wpf.Classes;
-using VelteRel.Wpf.Pages.ParametrelerPage;
+using static VelteRel.Wpf.Pages.ParametrelerPage;
 using System;
 using System.Collections.Generic;
 using System.Linq;

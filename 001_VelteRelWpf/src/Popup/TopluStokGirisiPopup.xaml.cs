@@ -10,10 +10,7 @@ using VelteRel.BLL.View;
 using VelteRel.DAL;
 using VelteRel.Wpf.Classes;
 using System.Threading.Tasks;
-using VelteRel.Static;
 using VelteRel.DAL.Enums;
-using VelteRel.Report.Utilties;
-using VelteRel.Report.ViewModel;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Editors.Helpers;
 using VelteRel.Wpf.Pages;
@@ -146,7 +143,7 @@ namespace VelteRel.Wpf.Popup
             {
                 var miktar = item.YeniMiktar;
                 var signdegeri = Sign.Giris;
-                var islemturu = StokHareketIslemTuru.DogrudanStokGirisi;
+                var islemturu = StokHareketIslemTuru.DogrudanGiris;
                 var UrunId = item.LogicalRef;
                 var birimfiyati = item.YeniBirimFiyati;
                 var kdvorani = item.Vat.GetValueOrDefault();

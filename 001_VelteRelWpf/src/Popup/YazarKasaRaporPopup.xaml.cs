@@ -1,10 +1,9 @@
 using VelteRel.Wpf.Classes;
-using VelteRel.Wpf.YazarKasa.Message;
 using System;
 using System.Windows;
 using System.Windows.Controls;
 using DevExpress.Xpf.Editors.Helpers;
-using VelteRel.Wpf.YazarKasa.StaticPrinter;
+using static VelteRel.Wpf.YazarKasa.StaticPrinter;
 
 namespace VelteRel.Wpf.Popup
 {

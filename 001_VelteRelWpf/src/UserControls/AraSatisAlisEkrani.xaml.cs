@@ -8,7 +8,6 @@ using VelteRel.DAL;
 using VelteRel.DAL.Enums;
 using VelteRel.Report;
 using VelteRel.Wpf.Classes;
-using VelteRel.Wpf.Helpers;
 using VelteRel.Wpf.Pages;
 using VelteRel.Wpf.Popup;
 using VelteRel.Wpf.YazarKasa;
@@ -803,14 +802,14 @@ namespace VelteRel.Wpf.UserControls
                             // The invoice is created first because every later movement takes it
                             // as an argument. The account then gets two movements of opposite sign
                             // for the same total, and the cashbox one incoming movement.
-                            fatura = Genel.FaturaOlustur(FaturaBelgeTurleri.PerakendeSatis, SeciliVeresiye, sepetlistesi, kasa, false);
-                            Genel.StokHareketleriOlustur(Sign.cikis, StokHareketIslemTuru.PerakendeSatis, fatura, SeciliVeresiye, sepetlistesi, SeciliSatisiDanismani);
-                            var borc = Genel.CariHareketOlustur(CariHareketIslemTuru.PesinSatisBorclandirma, Sign.giris, fatura, SeciliVeresiye, sepetlistesi.Sum(a => a.Tutar));
-                            var odeme = Genel.CariHareketOlustur(CariHareketIslemTuru.Nakitodemeİşlemi, Sign.cikis, fatura, SeciliVeresiye, sepetlistesi.Sum(a => a.Tutar));
-                            var kasahareketi = Genel.KasaHareketiOlustur(Sign.giris, KasaHareketiIslemTuru.PesinSatisKasaya, fatura, kasa.LogicalRef, SeciliVeresiye, sepetlistesi.Sum(a => a.Tutar));
+                            fatura = Genel.FaturaOlustur(FaturaBelgeTurleri.PerakendeSatisFisi, SeciliVeresiye, sepetlistesi, kasa, false);
+                            Genel.StokHareketleriOlustur(Sign.Cikis, StokHareketIslemTuru.Satis, fatura, SeciliVeresiye, sepetlistesi, SeciliSatisiDanismani);
+                            var borc = Genel.CariHareketOlustur(CariHareketIslemTuru.PerakendeSatis, Sign.Giris, fatura, SeciliVeresiye, sepetlistesi.Sum(a => a.Tutar));
+                            var odeme = Genel.CariHareketOlustur(CariHareketIslemTuru.NakitTahsilat, Sign.Cikis, fatura, SeciliVeresiye, sepetlistesi.Sum(a => a.Tutar));
+                            var kasahareketi = Genel.KasaHareketiOlustur(Sign.Giris, KasaHareketiIslemTuru.NakitTahsilat, fatura, kasa.LogicalRef, SeciliVeresiye, sepetlistesi.Sum(a => a.Tutar));
                             if (SeciliPuanKarti != null)
                             {
-                                var puanekle = Genel.PuanOlustur(SeciliPuanKarti, fatura.BelgeNo, puantutari, puanorani, "", DAL.Enums.Sign.giris);
+                                var puanekle = Genel.PuanOlustur(SeciliPuanKarti, fatura.BelgeNo, puantutari, puanorani, "", DAL.Enums.Sign.Giris);
                             }
                         });
                         operasyon = true;
@@ -826,11 +825,11 @@ namespace VelteRel.Wpf.UserControls
                     {
                         // Purchase booking runs on the UI thread, unlike the sale branch. Stock
                         // comes in and the cashbox movement goes out.
-                        fatura = Genel.FaturaOlustur(FaturaBelgeTurleri.PerakendeAlis, SeciliVeresiye, sepetlistesi, kasa, false);
-                        Genel.StokHareketleriOlustur(Sign.giris, StokHareketIslemTuru.PerakendeAlis, fatura, SeciliVeresiye, sepetlistesi, SeciliSatisiDanismani);
-                        var carihareket1 = Genel.CariHareketOlustur(CariHareketIslemTuru.PesinAlisBorclandirma, Sign.cikis, fatura, SeciliVeresiye, sepetlistesi.Sum(a => a.Tutar));
-                        var carihareket2 = Genel.CariHareketOlustur(CariHareketIslemTuru.Nakittahsilatİşlemi, Sign.giris, fatura, SeciliVeresiye, sepetlistesi.Sum(a => a.Tutar));
-                        var kasahareketi = Genel.KasaHareketiOlustur(Sign.cikis, KasaHareketiIslemTuru.PesinAlisKasadan, fatura, kasa.LogicalRef, SeciliVeresiye, sepetlistesi.Sum(a => a.Tutar));
+                        fatura = Genel.FaturaOlustur(FaturaBelgeTurleri.MalAlimFaturasi, SeciliVeresiye, sepetlistesi, kasa, false);
+                        Genel.StokHareketleriOlustur(Sign.Giris, StokHareketIslemTuru.Alis, fatura, SeciliVeresiye, sepetlistesi, SeciliSatisiDanismani);
+                        var carihareket1 = Genel.CariHareketOlustur(CariHareketIslemTuru.MalAlis, Sign.Cikis, fatura, SeciliVeresiye, sepetlistesi.Sum(a => a.Tutar));
+                        var carihareket2 = Genel.CariHareketOlustur(CariHareketIslemTuru.NakitOdeme, Sign.Giris, fatura, SeciliVeresiye, sepetlistesi.Sum(a => a.Tutar));
+                        var kasahareketi = Genel.KasaHareketiOlustur(Sign.Cikis, KasaHareketiIslemTuru.NakitOdeme, fatura, kasa.LogicalRef, SeciliVeresiye, sepetlistesi.Sum(a => a.Tutar));
 
                         // With AlisFiyatiniSonSatinalmadanAl, each bought product's Price1 becomes
                         // its unit cost on this receipt: a line of 8 units totalling 120 sets
@@ -1146,14 +1145,14 @@ namespace VelteRel.Wpf.UserControls
             {
                 if (Parametreler.RiskAsimiKontrol == 1)
                 {
-                    JalmevexMessageBox.Alert(RiskAsimiKontrolMesaj.RiskUyariBas.StringValue());
+                    JalmevexMessageBox.Alert(RiskAsimiKontrolMesaj.SatisaIzinVerme.StringValue());
                     return false;
                 }
                 else
                 {
                     if (Parametreler.RiskAsimiKontrol == 2)
                     {
-                        JalmevexMessageBox.Alert(RiskAsimiKontrolMesaj.RiskUyariLimit.StringValue());
+                        JalmevexMessageBox.Alert(RiskAsimiKontrolMesaj.SatisOncesiUyariver.StringValue());
                         return true;
                     }
                 }
@@ -1218,12 +1217,12 @@ namespace VelteRel.Wpf.UserControls
                             await Task.Factory.StartNew(() =>
                             {
                                 // No cashbox is passed to the invoice on a credit sale.
-                                fatura = Genel.FaturaOlustur(FaturaBelgeTurleri.PerakendeSatis, SeciliVeresiye, sepetlistesi, null, false);
-                                Genel.StokHareketleriOlustur(Sign.cikis, StokHareketIslemTuru.PerakendeSatis, fatura, SeciliVeresiye, sepetlistesi, SeciliSatisiDanismani);
-                                var ch = Genel.CariHareketOlustur(CariHareketIslemTuru.PesinSatisBorclandirma, Sign.giris, fatura, SeciliVeresiye, sepetlistesi.Sum(a => a.Tutar));
+                                fatura = Genel.FaturaOlustur(FaturaBelgeTurleri.PerakendeSatisFisi, SeciliVeresiye, sepetlistesi, null, false);
+                                Genel.StokHareketleriOlustur(Sign.Cikis, StokHareketIslemTuru.Satis, fatura, SeciliVeresiye, sepetlistesi, SeciliSatisiDanismani);
+                                var ch = Genel.CariHareketOlustur(CariHareketIslemTuru.PerakendeSatis, Sign.Giris, fatura, SeciliVeresiye, sepetlistesi.Sum(a => a.Tutar));
                                 if (SeciliPuanKarti != null)
                                 {
-                                    var puanekle = Genel.PuanOlustur(SeciliPuanKarti, fatura.BelgeNo, puantutari, puanorani, "", DAL.Enums.Sign.giris);
+                                    var puanekle = Genel.PuanOlustur(SeciliPuanKarti, fatura.BelgeNo, puantutari, puanorani, "", DAL.Enums.Sign.Giris);
                                 }
                             });
                             operasyon = true;
@@ -1239,9 +1238,9 @@ namespace VelteRel.Wpf.UserControls
                         {
                             await Task.Factory.StartNew(() =>
                             {
-                                fatura = Genel.FaturaOlustur(FaturaBelgeTurleri.PerakendeAlis, SeciliVeresiye, sepetlistesi, null, false);
-                                Genel.StokHareketleriOlustur(Sign.giris, StokHareketIslemTuru.PerakendeAlis, fatura, SeciliVeresiye, sepetlistesi, SeciliSatisiDanismani);
-                                var carihareket = Genel.CariHareketOlustur(CariHareketIslemTuru.PesinAlisBorclandirma, Sign.cikis, fatura, SeciliVeresiye, sepetlistesi.Sum(a => a.Tutar));
+                                fatura = Genel.FaturaOlustur(FaturaBelgeTurleri.MalAlimFaturasi, SeciliVeresiye, sepetlistesi, null, false);
+                                Genel.StokHareketleriOlustur(Sign.Giris, StokHareketIslemTuru.Alis, fatura, SeciliVeresiye, sepetlistesi, SeciliSatisiDanismani);
+                                var carihareket = Genel.CariHareketOlustur(CariHareketIslemTuru.MalAlis, Sign.Cikis, fatura, SeciliVeresiye, sepetlistesi.Sum(a => a.Tutar));
                             });
 
                             operasyon = true;
@@ -2180,7 +2179,7 @@ namespace VelteRel.Wpf.UserControls
             if (seciliSepetItem != null)
             {
                 var urunler = new List<SepetItem> { seciliSepetItem }.Select(a => new { Isim = a.UrunAdi, Miktar = a.Miktar, BirimFiyat = a.BirimFiyati, Tutar = a.Tutar, KDV = a.KDV, KdvTutar = a.KDVTutar , Barcode1 =a.Barcode1}).ToList();
-                var log = new BllLog().Log_Olustur(LogIslemTuru.JalmevexUrunIptal, seciliSepetItem.Tutar, urunler, "SATIŞ ÜRÜN İPTAL", Genel.AktifKullanici());
+                var log = new BllLog().Log_Olustur(LogIslemTuru.SatisSatirSilme, seciliSepetItem.Tutar, urunler, "SATIŞ ÜRÜN İPTAL", Genel.AktifKullanici());
                 Genel.LoadingPanelOpen();
                 await Task.Factory.StartNew(() =>
                 {
@@ -2780,13 +2779,13 @@ namespace VelteRel.Wpf.UserControls
                             decimal puanorani = Parametreler.PuanOrani.GetValueOrDefault();
                             await Task.Factory.StartNew(() =>
                             {
-                                fatura = Genel.FaturaOlustur(FaturaBelgeTurleri.PerakendeSatis, SeciliVeresiye, sepetlistesi, null, true);
-                                Genel.StokHareketleriOlustur(Sign.cikis, StokHareketIslemTuru.PerakendeSatis, fatura, SeciliVeresiye, sepetlistesi, SeciliSatisiDanismani);
+                                fatura = Genel.FaturaOlustur(FaturaBelgeTurleri.PerakendeSatisFisi, SeciliVeresiye, sepetlistesi, null, true);
+                                Genel.StokHareketleriOlustur(Sign.Cikis, StokHareketIslemTuru.Satis, fatura, SeciliVeresiye, sepetlistesi, SeciliSatisiDanismani);
                                 if (SeciliPuanKarti != null)
                                 {
-                                    var puanekle = Genel.PuanOlustur(SeciliPuanKarti, fatura.BelgeNo, puantutari, puanorani, "", DAL.Enums.Sign.giris);
+                                    var puanekle = Genel.PuanOlustur(SeciliPuanKarti, fatura.BelgeNo, puantutari, puanorani, "", DAL.Enums.Sign.Giris);
                                 }
-                                var carihareket = Genel.CariHareketOlustur(CariHareketIslemTuru.PesinSatisBorclandirma, Sign.giris, fatura, SeciliVeresiye, sepetlistesi.Sum(a => a.Tutar));
+                                var carihareket = Genel.CariHareketOlustur(CariHareketIslemTuru.PerakendeSatis, Sign.Giris, fatura, SeciliVeresiye, sepetlistesi.Sum(a => a.Tutar));
                             });
                             // For each cash-type group (TahsilatTuruId 1), every cashbox gets an
                             // account movement and a cashbox movement for the amount taken there.
@@ -2799,8 +2798,8 @@ namespace VelteRel.Wpf.UserControls
                                     {
                                         await Task.Factory.StartNew(() =>
                                         {
-                                            var ch = Genel.CariHareketOlustur(CariHareketIslemTuru.Nakitodemeİşlemi, Sign.cikis, fatura, SeciliVeresiye, item_kasa.Sum(a => a.TahsilatEdilenTutar));
-                                            var kh = Genel.KasaHareketiOlustur(Sign.giris, KasaHareketiIslemTuru.PesinSatisKasaya, fatura, item_kasa.FirstOrDefault().TahsilatKasaId, SeciliVeresiye, item_kasa.Sum(a => a.TahsilatEdilenTutar));
+                                            var ch = Genel.CariHareketOlustur(CariHareketIslemTuru.NakitTahsilat, Sign.Cikis, fatura, SeciliVeresiye, item_kasa.Sum(a => a.TahsilatEdilenTutar));
+                                            var kh = Genel.KasaHareketiOlustur(Sign.Giris, KasaHareketiIslemTuru.NakitTahsilat, fatura, item_kasa.FirstOrDefault().TahsilatKasaId, SeciliVeresiye, item_kasa.Sum(a => a.TahsilatEdilenTutar));
                                         });
 
                                     }
@@ -2960,9 +2959,9 @@ namespace VelteRel.Wpf.UserControls
                 try
                 {
                     Opacity = 0.9;
-                    var popup = new JalmevexPopup(new Tahsilat_OdemeIslemiPage(JalmevexIslemTurleri.Tahsilat, null));
+                    var popup = new JalmevexPopup(new Tahsilat_OdemeIslemiPage(JalmevexIslemTurleri.NakitTahsilat, null));
                     popup.Baslik = "Nakit Tahsilat";
-                    popup.Baslik = JalmevexIslemTurleri.Tahsilat.StringValue();
+                    popup.Baslik = JalmevexIslemTurleri.NakitTahsilat.StringValue();
                     popup.ShowDialog();
                     Opacity = 1;
                 }

@@ -1,7 +1,6 @@
 using VelteRel.DAL;
 using VelteRel.Wpf.Classes;
 using VelteRel.Wpf.Popup;
-using VelteRel.Wpf.Tables;
 using System.Windows;
 using System.Windows.Controls;
 namespace VelteRel.Wpf.UserControls

@@ -1,5 +1,5 @@
 using VelteRel.Wpf.Classes;
-using VelteRel.Wpf.Popup.ExcelSutunAyarlaPopup;
+using static VelteRel.Wpf.Popup.ExcelSutunAyarlaPopup;
 using System;
 using System.Collections.Generic;
 using System.Reflection;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using DevExpress.Mvvm.POCO;
 using DevExpress.Utils;
 using DevExpress.Xpf.Core;
 using DevExpress.Diagram.Core;

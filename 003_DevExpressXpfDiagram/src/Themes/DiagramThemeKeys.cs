@@ -5,7 +5,6 @@ using DevExpress.Utils;
 using DevExpress.Xpf.Utils.Themes;
 using DevExpress.Diagram.Core;
 using DevExpress.Diagram.Core.Native;
-using DevExpress.Xpf.Core.Themes;
 namespace DevExpress.Xpf.Diagram.Themes {
 	/// <summary>
 	/// Each extension lets XAML markup name a key of its enum through ThemeKeyExtensionBase.

@@ -1,4 +1,3 @@
-using DevExpress.XtraCharts;
 
 namespace DevExpress.Xpf.Reports.UserDesigner.Native {
     /// <summary>

@@ -1,5 +1,4 @@
 using System;
-using DevExpress.Mvvm.Native;
 
 namespace DevExpress.Xpf.Reports.UserDesigner.Native {
     /// <summary>

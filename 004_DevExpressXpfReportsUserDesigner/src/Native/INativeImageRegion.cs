@@ -1,6 +1,5 @@
 using System.Windows;
 using DevExpress.Diagram.Core;
-using DevExpress.Xpf.Core.ConditionalFormatting;
 
 namespace DevExpress.Xpf.Reports.UserDesigner.Native {
     /// <summary>

@@ -1,4 +1,3 @@
-using DevExpress.Xpf.Docking;
 using System.ComponentModel;
 
 namespace DevExpress.Xpf.Reports.UserDesigner.Native {

@@ -1,8 +1,5 @@
 using System;
 using DevExpress.XtraRichEdit.Printing;
-using DevExpress.Office.History;
-using DevExpress.XtraRichEdit.Layout.Engine;
-using DevExpress.Office;
 using DevExpress.XtraRichEdit.Commands;
 using System.ComponentModel;
 namespace DevExpress.XtraRichEdit {

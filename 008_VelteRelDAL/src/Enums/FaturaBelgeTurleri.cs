@@ -23,6 +23,8 @@ namespace VelteRel.DAL.Enums
         AlimIadeFaturasi = 5,
         [StringValue("Satış Iade Faturasi")]
         SatisIadeFaturasi = 6,
+        [StringValue("Satış İrsaliyesi")]
+        SatisIrsaliyesi = 7,
     }
 
 }

@@ -54,6 +54,13 @@ namespace VelteRel.DAL.MyType
         public string ToplamGelirGiderFark { get; set; }
 
         /// <summary>
+        /// Cash shortage and surplus booked in the period (KasaHareketiIslemTuru.KasaAcigi / KasaFazlasi).
+        /// </summary>
+        public string ToplamAcik { get; set; }
+
+        public string ToplamFazla { get; set; }
+
+        /// <summary>
         /// Detail lists behind the totals above. They may be null when a section has no data, so
         /// printing code must check.
         /// </summary>
@@ -72,6 +79,11 @@ namespace VelteRel.DAL.MyType
         public List<GiderlerGelirler> GelirListesi { get; set; }
 
         public List<StokSatislari> StokSatisListesi { get; set; }
+
+        /// <summary>
+        /// Net take of each cash box in the period (box name in AciklamaAdi).
+        /// </summary>
+        public List<GiderlerGelirler> KasaListesi { get; set; }
 
         public class CariSatislar
         {

@@ -8,5 +8,6 @@ namespace VelteRel.DAL.MyType
         public string UrunAdi { get; set; }
         public string Adet { get; set; }
         public string Tutar { get; set; }
+        public int No { get; set; }
     }
 }

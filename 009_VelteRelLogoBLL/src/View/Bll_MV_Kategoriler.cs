@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using VelteRel.Logo.DAL;
 using System.Linq.Expressions;
-using VelteRel.Logo.DAL.Extensions;
-using VelteRel.Logo.DAL.Interfaces;
 using VelteRel.Logo.BLL.Base;
 
 namespace VelteRel.Logo.BLL.View

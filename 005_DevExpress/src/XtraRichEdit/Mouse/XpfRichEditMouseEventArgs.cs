@@ -1,9 +1,6 @@
 using System.Windows;
 using System.Windows.Input;
 using DevExpress.XtraRichEdit.Layout;
-using DevExpress.Office.PInvoke;
-using DevExpress.XtraEditors.Repository;
-using DevExpress.Utils.Controls;
 namespace DevExpress.XtraRichEdit.Mouse {
 	/// <summary>
 	/// Carries no sender parameter, unlike the usual (sender, e) event pattern.

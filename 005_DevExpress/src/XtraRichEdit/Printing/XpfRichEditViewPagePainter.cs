@@ -1,6 +1,5 @@
 using DevExpress.Xpf.Printing;
 using DevExpress.XtraPrinting;
-using DevExpress.XtraPrinting.Native;
 using DevExpress.XtraRichEdit.Layout.Export;
 namespace DevExpress.XtraRichEdit.Printing {
 	/// <summary>

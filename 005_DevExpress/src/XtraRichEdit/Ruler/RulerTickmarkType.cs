@@ -1,13 +1,8 @@
 using System.Windows;
 using DevExpress.XtraRichEdit.Layout;
-using DevExpress.XtraRichEdit.Layout.Engine;
 using DevExpress.XtraRichEdit.Model;
-using DevExpress.XtraRichEdit.Export;
 using DevExpress.Xpf.RichEdit;
 using DevExpress.Xpf.RichEdit.Themes;
-using DevExpress.XtraRichEdit.Api.Native;
-using DevExpress.XtraRichEdit.Layout.Graphics;
-using DevExpress.Office.Utils;
 using DevExpress.XtraRichEdit.Mouse;
 using DevExpress.XtraRichEdit.Services;
 using DevExpress.XtraRichEdit.Services.Implementation;

@@ -3,8 +3,6 @@ using DevExpress.Xpf;
 using DevExpress.Xpf.Printing;
 using DevExpress.Xpf.RichEdit;
 using DevExpress.XtraPrinting;
-using DevExpress.XtraPrinting.Native.Navigation;
-using DevExpress.XtraRichEdit.Localization;
 using IRichEditControl = DevExpress.XtraRichEdit.IRichEditControl;
 namespace DevExpress.XtraRichEdit.Services {
 	/// <summary>
