@@ -10,7 +10,6 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Input;
 using DevExpress.Xpf.Charts;
-using DevExpress.Xpf.ReportDesigner;
 using VelteRel.Wpf.Classes;
 using System.DirectoryServices.ActiveDirectory;
 using Microsoft.Win32;

@@ -4,7 +4,6 @@ using DevExpress.XtraReports.UI;
 using DevExpress.Xpf.Printing;
 using VelteRel.Wpf.ReportDesingerClass;
 using DevExpress.Xpf.Core;
-using DevExpress.Xpf.ReportDesigner;
 
 namespace VelteRel.Wpf
 {

@@ -1,4 +1,4 @@
-// Stand-in for DevExpress WPF Printing and Report Designer (DevExpress.Xpf.Printing, DevExpress.Xpf.ReportDesigner):
+// Stand-in for DevExpress WPF Printing and Report Designer (DevExpress.Xpf.Printing, DevExpress.Xpf.Reports.UserDesigner):
 // the stand-in builds, previews and prints no document, so those calls throw NotSupportedException.
 using System;
 using System.Windows;
@@ -6,7 +6,7 @@ using System.Windows.Controls;
 using System.Windows.Markup;
 
 [assembly: XmlnsDefinition("http://schemas.devexpress.com/winfx/2008/xaml/printing", "DevExpress.Xpf.Printing")]
-[assembly: XmlnsDefinition("http://schemas.devexpress.com/winfx/2008/xaml/reports/userdesigner", "DevExpress.Xpf.ReportDesigner")]
+[assembly: XmlnsDefinition("http://schemas.devexpress.com/winfx/2008/xaml/reports/userdesigner", "DevExpress.Xpf.Reports.UserDesigner")]
 
 namespace DevExpress.Xpf.Printing
 {
@@ -43,7 +43,8 @@ namespace DevExpress.Xpf.Printing
     }
 }
 
-namespace DevExpress.Xpf.ReportDesigner
+namespace DevExpress.Xpf.Reports.UserDesigner
 {
     public class ReportDesigner : Control { }
+    public class ReportDesignerDocument { }
 }

@@ -1,5 +1,4 @@
 using System;
-using DevExpress.Xpf.Docking;
 using System.Windows;
 
 namespace DevExpress.Xpf.Reports.UserDesigner.Native {
