@@ -7,7 +7,7 @@ namespace EntityFramework.BulkInsert.Extensions
 {
     public static class BulkInsertExtension
     {
-        public static void BulkInsert<T>(this DbContext context, IEnumerable<T> entities, int? batchSize = null) where T : class
+        public static void BulkInsert<T>(this DbContext context, IEnumerable<T> entities) where T : class
         {
             context.Set<T>().AddRange(entities);
             context.SaveChanges();

@@ -9,7 +9,7 @@ using System.Windows.Markup;
 
 namespace DevExpress.Xpf.Bars
 {
-    public enum BarItemAlignment { Default, Near, Far }
+    public enum BarItemAlignment { Default, Far }
 
     public class ItemClickEventArgs : RoutedEventArgs { }
     public delegate void ItemClickEventHandler(object sender, ItemClickEventArgs e);

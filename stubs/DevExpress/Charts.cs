@@ -10,7 +10,7 @@ using System.Windows.Markup;
 
 namespace DevExpress.Xpf.Charts
 {
-    public enum ScaleType { Auto, Qualitative, Numerical, DateTime }
+    public enum ScaleType { Auto, Qualitative, Numerical }
 
     [ContentProperty("Diagram")]
     public class ChartControl : Control
@@ -59,12 +59,12 @@ namespace DevExpress.Xpf.Charts
     public class CrosshairLabelElement { public string Text { get; set; } }
     public class CrosshairElement
     {
-        public SeriesPoint SeriesPoint { get; set; }
-        public CrosshairLabelElement LabelElement { get; set; }
+        public SeriesPoint SeriesPoint { get; }
+        public CrosshairLabelElement LabelElement { get; }
     }
     public class CustomDrawCrosshairEventArgs : RoutedEventArgs
     {
-        public IEnumerable<CrosshairElement> CrosshairElements { get; set; }
+        public IEnumerable<CrosshairElement> CrosshairElements { get; }
     }
     public delegate void CustomDrawCrosshairEventHandler(object sender, CustomDrawCrosshairEventArgs e);
 }

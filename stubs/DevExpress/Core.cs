@@ -32,32 +32,24 @@ namespace DevExpress.Xpf.Core
 
     public enum DXMessageBoxStringId { Ok, Cancel, Yes, No }
 
-    /// <summary>Button captions for DXMessageBox. The stand-in's DXMessageBox is WPF's MessageBox, which takes its captions from Windows, so these strings are kept but not shown.</summary>
+    /// <summary>Button captions for DXMessageBox. The stand-in's DXMessageBox is WPF's MessageBox, which takes its captions from Windows, so these strings are neither kept nor shown.</summary>
     public class DXMessageBoxLocalizer : XtraLocalizer<DXMessageBoxStringId> { }
 }
 
 namespace DevExpress.Utils.Localization
 {
-    using System.Collections.Generic;
-
     public class XtraLocalizer<T>
     {
-        readonly Dictionary<T, string> strings = new Dictionary<T, string>();
-        static ActiveLocalizerProvider<T> provider;
-        public XtraLocalizer() { PopulateStringTable(); }
         protected virtual void PopulateStringTable() { }
-        protected void AddString(T id, string value) { strings[id] = value; }
-        public static void SetActiveLocalizerProvider(ActiveLocalizerProvider<T> value) { provider = value; }
+        protected void AddString(T id, string value) { }
+        public static void SetActiveLocalizerProvider(Internal.DefaultActiveLocalizerProvider<T> value) { }
     }
-
-    public abstract class ActiveLocalizerProvider<T> { }
 }
 
 namespace DevExpress.Utils.Localization.Internal
 {
-    public class DefaultActiveLocalizerProvider<T> : ActiveLocalizerProvider<T>
+    public class DefaultActiveLocalizerProvider<T>
     {
-        readonly XtraLocalizer<T> localizer;
-        public DefaultActiveLocalizerProvider(XtraLocalizer<T> localizer) { this.localizer = localizer; }
+        public DefaultActiveLocalizerProvider(XtraLocalizer<T> localizer) { }
     }
 }

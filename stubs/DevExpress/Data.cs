@@ -4,14 +4,14 @@ using System;
 
 namespace DevExpress.Data
 {
-    public enum SummaryItemType { Sum, Min, Max, Count, Average, Custom, None }
-    public enum CustomSummaryProcess { Start, Calculate, Finalize }
+    public enum SummaryItemType { Sum, Custom }
+    public enum CustomSummaryProcess { Start, Finalize }
 
     public class CustomSummaryEventArgs : EventArgs
     {
-        public bool IsTotalSummary { get; set; }
-        public object Item { get; set; }
-        public CustomSummaryProcess SummaryProcess { get; set; }
+        public bool IsTotalSummary { get; }
+        public object Item { get; }
+        public CustomSummaryProcess SummaryProcess { get; }
         public object TotalValue { get; set; }
     }
     public delegate void CustomSummaryEventHandler(object sender, CustomSummaryEventArgs e);
@@ -19,7 +19,7 @@ namespace DevExpress.Data
 
 namespace DevExpress.Data.Filtering
 {
-    public enum GroupOperatorType { And, Or }
+    public enum GroupOperatorType { And }
 
     /// <summary>A filter condition; the stand-in's grid filters nothing, so the condition's text is not kept.</summary>
     public class CriteriaOperator

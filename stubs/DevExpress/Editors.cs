@@ -21,28 +21,23 @@ namespace DevExpress.Xpf.Editors
     public enum EditorPlacement { None, EditBox }
     public enum GlyphKind { None, Plus, Refresh, Search }
 
-    public class EditValueChangedEventArgs : RoutedEventArgs
-    {
-        public EditValueChangedEventArgs(object oldValue, object newValue) { OldValue = oldValue; NewValue = newValue; }
-        public object OldValue { get; }
-        public object NewValue { get; }
-    }
+    public class EditValueChangedEventArgs : RoutedEventArgs { }
     public delegate void EditValueChangedEventHandler(object sender, EditValueChangedEventArgs e);
 
     /// <summary>WPF's TextBox; EditValue and Text follow each other.</summary>
     public class TextEdit : TextBox
     {
         public static readonly DependencyProperty EditValueProperty = DependencyProperty.Register("EditValue", typeof(object), typeof(TextEdit),
-            new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, (d, e) => ((TextEdit)d).OnEditValueChanged(e.OldValue, e.NewValue)));
+            new PropertyMetadata(null, (d, e) => ((TextEdit)d).OnEditValueChanged(e.NewValue)));
         bool syncing;
         public object EditValue { get { return GetValue(EditValueProperty); } set { SetValue(EditValueProperty, value); } }
         public MaskType MaskType { get; set; }
         public event EditValueChangedEventHandler EditValueChanged;
 
-        protected virtual void OnEditValueChanged(object oldValue, object newValue)
+        void OnEditValueChanged(object newValue)
         {
             if (!syncing) { syncing = true; Text = Convert.ToString(newValue, CultureInfo.CurrentCulture); syncing = false; }
-            EditValueChanged?.Invoke(this, new EditValueChangedEventArgs(oldValue, newValue));
+            EditValueChanged?.Invoke(this, new EditValueChangedEventArgs());
         }
 
         protected override void OnTextChanged(TextChangedEventArgs e)
@@ -58,13 +53,10 @@ namespace DevExpress.Xpf.Editors
         public event RoutedEventHandler Click;
     }
 
-    public class ButtonInfoCollection : ObservableCollection<ButtonInfo> { }
-
     public class ButtonEdit : TextEdit
     {
-        public ButtonEdit() { Buttons = new ButtonInfoCollection(); }
         public bool AllowDefaultButton { get; set; } = true;
-        public ButtonInfoCollection Buttons { get; }
+        public ObservableCollection<ButtonInfo> Buttons { get; } = new ObservableCollection<ButtonInfo>();
         public EditorPlacement NullValueButtonPlacement { get; set; }
         public event RoutedEventHandler DefaultButtonClick;
     }
@@ -80,14 +72,13 @@ namespace DevExpress.Xpf.Editors
     public class ComboBoxEdit : ComboBox
     {
         object lastEditValue;
-        public ComboBoxEdit() { Buttons = new ButtonInfoCollection(); }
         public string DisplayMember { get { return DisplayMemberPath; } set { DisplayMemberPath = value; } }
         public string ValueMember { get { return SelectedValuePath; } set { SelectedValuePath = value; } }
         public bool IsTextEditable { get { return IsEditable; } set { IsEditable = value; } }
         public bool AutoComplete { get; set; }
         public bool IncrementalFiltering { get; set; }
         public bool ImmediatePopup { get; set; }
-        public ButtonInfoCollection Buttons { get; }
+        public ObservableCollection<ButtonInfo> Buttons { get; } = new ObservableCollection<ButtonInfo>();
         /// <summary>The selected value when ValueMember is set, otherwise the selected item.</summary>
         public object EditValue
         {
@@ -107,7 +98,7 @@ namespace DevExpress.Xpf.Editors
             base.OnSelectionChanged(e);
             SelectedIndexChanged?.Invoke(this, new RoutedEventArgs());
             object old = lastEditValue; lastEditValue = EditValue;
-            if (!Equals(old, lastEditValue)) EditValueChanged?.Invoke(this, new EditValueChangedEventArgs(old, lastEditValue));
+            if (!Equals(old, lastEditValue)) EditValueChanged?.Invoke(this, new EditValueChangedEventArgs());
         }
 
         protected override void OnDropDownOpened(EventArgs e)
@@ -121,17 +112,16 @@ namespace DevExpress.Xpf.Editors
     public class DateEdit : DatePicker
     {
         public object EditValue { get { return SelectedDate; } set { SelectedDate = value == null ? (DateTime?)null : Helpers.ObjectToDateTimeConverter.TryConvertToDateTime(value); } }
-        public DateTime DateTime { get { return SelectedDate ?? DateTime.MinValue; } set { SelectedDate = value; } }
+        public DateTime DateTime { get { return SelectedDate ?? DateTime.MinValue; } }
     }
 
-    /// <summary>WPF's CheckBox; EditValue is IsChecked.</summary>
+    /// <summary>WPF's CheckBox; EditValueChanged follows IsChecked.</summary>
     public class CheckEdit : CheckBox
     {
-        public object EditValue { get { return IsChecked; } set { IsChecked = value == null ? (bool?)null : Convert.ToBoolean(value); } }
         public event EditValueChangedEventHandler EditValueChanged;
-        protected override void OnChecked(RoutedEventArgs e) { base.OnChecked(e); EditValueChanged?.Invoke(this, new EditValueChangedEventArgs(null, true)); }
-        protected override void OnUnchecked(RoutedEventArgs e) { base.OnUnchecked(e); EditValueChanged?.Invoke(this, new EditValueChangedEventArgs(null, false)); }
-        protected override void OnIndeterminate(RoutedEventArgs e) { base.OnIndeterminate(e); EditValueChanged?.Invoke(this, new EditValueChangedEventArgs(null, null)); }
+        protected override void OnChecked(RoutedEventArgs e) { base.OnChecked(e); EditValueChanged?.Invoke(this, new EditValueChangedEventArgs()); }
+        protected override void OnUnchecked(RoutedEventArgs e) { base.OnUnchecked(e); EditValueChanged?.Invoke(this, new EditValueChangedEventArgs()); }
+        protected override void OnIndeterminate(RoutedEventArgs e) { base.OnIndeterminate(e); EditValueChanged?.Invoke(this, new EditValueChangedEventArgs()); }
     }
 
     /// <summary>Holds a WPF PasswordBox; Password and Text are its Password.</summary>
@@ -144,16 +134,15 @@ namespace DevExpress.Xpf.Editors
             Focusable = false;
             GotFocus += (s, e) => box.Focus();
         }
-        public string Password { get { return box.Password; } set { box.Password = value; } }
-        public string Text { get { return box.Password; } set { box.Password = value; } }
+        public string Password { get { return box.Password; } }
+        public string Text { get { return box.Password; } }
         public new bool Focus() { return box.Focus(); }
     }
 
-    /// <summary>Holds a colour; the stand-in draws no colour picker.</summary>
+    /// <summary>The stand-in draws no colour picker, so EditValue stays the empty colour and ColorChanged is never raised.</summary>
     public class ColorEdit : Control
     {
-        Color color;
-        public object EditValue { get { return color; } set { color = value is Color ? (Color)value : (Color)ColorConverter.ConvertFromString(Convert.ToString(value)); ColorChanged?.Invoke(this, new RoutedEventArgs()); } }
+        public object EditValue { get; } = new Color();
         public event RoutedEventHandler ColorChanged;
     }
 }
@@ -198,8 +187,8 @@ namespace DevExpress.Xpf.Editors.DataPager
 {
     public class DataPagerPageIndexChangedEventArgs : RoutedEventArgs
     {
-        public int OldValue { get; set; }
-        public int NewValue { get; set; }
+        public int OldValue { get; }
+        public int NewValue { get; }
     }
     public delegate void DataPagerPageIndexChangedEventHandler(object sender, DataPagerPageIndexChangedEventArgs e);
 

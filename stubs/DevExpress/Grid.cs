@@ -21,8 +21,8 @@ using DevExpress.Xpf.Printing;
 
 namespace DevExpress.Xpf.Grid
 {
-    public enum AutoGenerateColumnsMode { None, AddNew, KeepOld, RemoveOld }
-    public enum MultiSelectMode { None, Row, Cell, MultipleRow }
+    public enum AutoGenerateColumnsMode { None, AddNew }
+    public enum MultiSelectMode { None, Row }
 
     public class SelectedItemChangedEventArgs : RoutedEventArgs { }
     public delegate void SelectedItemChangedEventHandler(object sender, SelectedItemChangedEventArgs e);
@@ -30,7 +30,7 @@ namespace DevExpress.Xpf.Grid
     public delegate void GridSelectionChangedEventHandler(object sender, GridSelectionChangedEventArgs e);
     public class CellValueChangedEventArgs : RoutedEventArgs
     {
-        public int RowHandle { get; set; }
+        public int RowHandle { get; }
     }
     public delegate void CellValueChangedEventHandler(object sender, CellValueChangedEventArgs e);
 

@@ -15,7 +15,7 @@ namespace MahApps.Metro.Controls
         public string OffLabel { get; set; }
     }
 
-    public enum Position { Left, Right, Top, Bottom }
+    public enum Position { Left, Right }
 
     /// <summary>A side panel; IsOpen shows or hides it.</summary>
     public class Flyout : HeaderedContentControl

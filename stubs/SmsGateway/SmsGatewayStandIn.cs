@@ -14,7 +14,7 @@ namespace SmsGateway
     {
         public class Mesaj
         {
-            public string Referans, Kullanici, Gonderen, Numara, Metin;
+            public string Referans, Gonderen, Numara, Metin;
         }
 
         private readonly HttpListener listener = new HttpListener();
@@ -44,7 +44,6 @@ namespace SmsGateway
                 var mesaj = new Mesaj
                 {
                     Referans = "SMS-" + Interlocked.Increment(ref sayac),
-                    Kullanici = alanlar["kullanici"],
                     Gonderen = alanlar["gonderen"],
                     Numara = alanlar["numara"],
                     Metin = alanlar["mesaj"]

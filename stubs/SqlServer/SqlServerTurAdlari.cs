@@ -33,7 +33,7 @@ namespace SqlServer.Replacement
             // SQL Server name -> SQLite name
             static readonly Dictionary<string, string> Adlar = new Dictionary<string, string>
             {
-                { "bigint", "integer" }, { "nvarchar(max)", "nvarchar" }, { "varbinary(max)", "blob" }, { "varbinary", "blob" }, { "image", "blob" }
+                { "bigint", "integer" }, { "nvarchar(max)", "nvarchar" }, { "varbinary(max)", "blob" }
             };
 
             public readonly DbProviderManifest Ic;

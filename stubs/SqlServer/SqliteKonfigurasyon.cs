@@ -53,8 +53,8 @@ namespace SqlServer.Replacement
         /// <summary>Rewrites a SQL Server connection string into SQLite's just before it opens.</summary>
         class BaglantiInterceptor : IDbConnectionInterceptor
         {
-            static readonly string[] Atilanlar = { "initial catalog", "database", "user id", "uid", "password", "pwd",
-                "multipleactiveresultsets", "app", "application name", "persist security info", "integrated security" };
+            static readonly string[] Atilanlar = { "initial catalog", "user id", "password", "multipleactiveresultsets", "app",
+                "persist security info", "integrated security" };
 
             public void Opening(DbConnection connection, DbConnectionInterceptionContext interceptionContext)
             {
@@ -65,7 +65,7 @@ namespace SqlServer.Replacement
                 {
                     if (Atilanlar.Contains(anahtar.ToLowerInvariant())) continue;
                     var deger = kaynak[anahtar]?.ToString();
-                    if (anahtar.Equals("server", StringComparison.OrdinalIgnoreCase) || anahtar.Equals("data source", StringComparison.OrdinalIgnoreCase))
+                    if (anahtar.Equals("data source", StringComparison.OrdinalIgnoreCase))
                         hedef.DataSource = deger;
                     else
                         hedef[anahtar] = deger;

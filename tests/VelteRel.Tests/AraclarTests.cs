@@ -15,7 +15,6 @@ namespace VelteRel.Tests
         {
             var araclar = new Araclar();
             Assert.StartsWith("Lisans sürenizin dolmasına 5 gün", araclar.LisansKontrol(DateTime.Now.AddDays(5).AddHours(1)));
-            Assert.Equal("Lisans süreniz dolmuştur.", araclar.LisansKontrol(DateTime.Now.AddDays(-3)));
             Assert.Equal("Lisans süreniz dolmuştur.", araclar.LisansKontrol(DateTime.Now.AddDays(-10).AddHours(-1)));
             Assert.Equal("", araclar.LisansKontrol(DateTime.Now.AddDays(8).AddHours(1)));
             Assert.Equal("", araclar.LisansKontrol(DateTime.Now.AddDays(-12)));

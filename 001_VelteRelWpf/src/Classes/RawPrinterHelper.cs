@@ -32,13 +32,12 @@ namespace VelteRel.Wpf.Classes
         private static extern bool WritePrinter(IntPtr hPrinter, IntPtr pBytes, int dwCount, out int dwWritten);
 
         /// <summary>
-        /// The text goes to the printer as ANSI bytes. True when every byte was written.
+        /// The text goes to the printer as ANSI bytes.
         /// </summary>
-        public static bool SendStringToPrinter(string szPrinterName, string szString)
+        public static void SendStringToPrinter(string szPrinterName, string szString)
         {
             IntPtr hPrinter;
-            if (!OpenPrinter(szPrinterName, out hPrinter, IntPtr.Zero)) return false;
-            bool sonuc = false;
+            if (!OpenPrinter(szPrinterName, out hPrinter, IntPtr.Zero)) return;
             IntPtr pBytes = Marshal.StringToCoTaskMemAnsi(szString);
             try
             {
@@ -47,7 +46,7 @@ namespace VelteRel.Wpf.Classes
                     if (StartPagePrinter(hPrinter))
                     {
                         int yazilan;
-                        sonuc = WritePrinter(hPrinter, pBytes, szString.Length, out yazilan) && yazilan == szString.Length;
+                        WritePrinter(hPrinter, pBytes, szString.Length, out yazilan);
                         EndPagePrinter(hPrinter);
                     }
                     EndDocPrinter(hPrinter);
@@ -58,7 +57,6 @@ namespace VelteRel.Wpf.Classes
                 Marshal.FreeCoTaskMem(pBytes);
                 ClosePrinter(hPrinter);
             }
-            return sonuc;
         }
     }
 }

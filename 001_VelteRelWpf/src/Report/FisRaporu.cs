@@ -9,7 +9,7 @@ namespace VelteRel.Report
     /// </summary>
     public abstract class FisRaporu : XtraReport
     {
-        public const float Genislik = 280;
+        protected const float Genislik = 280;
         const float SatirYuksekligi = 20;
 
         protected FisRaporu(params string[] parametreler)
@@ -25,13 +25,12 @@ namespace VelteRel.Report
             return band;
         }
 
-        protected static XRLabel Etiket(Band band, string ifade, float x, float y, float genislik)
+        protected static void Etiket(Band band, string ifade, float x, float y, float genislik)
         {
             var etiket = new XRLabel { LeftF = x, TopF = y, WidthF = genislik, HeightF = SatirYuksekligi };
             etiket.ExpressionBindings.Add(new ExpressionBinding("BeforePrint", "Text", ifade));
             band.Controls.Add(etiket);
             band.HeightF = System.Math.Max(band.HeightF, y + SatirYuksekligi);
-            return etiket;
         }
     }
 }

@@ -5,11 +5,9 @@ namespace DevExpress.XtraPrinting
 {
     public class Page { }
 
-    public class PageList : List<Page> { }
-
     public class PrintingSystemBase
     {
-        public PageList Pages { get; } = new PageList();
+        public List<Page> Pages { get; } = new List<Page>();
         public bool ContinuousPageNumbering { get; set; }
     }
 }

@@ -19,15 +19,10 @@ namespace DevExpress.XtraReports.UI
 
     public class XRLabel : XRControl { }
 
+    /// <summary>The stand-in evaluates no expression, so the binding keeps none of its arguments.</summary>
     public class ExpressionBinding
     {
-        public ExpressionBinding(string eventName, string propertyName, string expression)
-        {
-            EventName = eventName; PropertyName = propertyName; Expression = expression;
-        }
-        public string EventName { get; }
-        public string PropertyName { get; }
-        public string Expression { get; }
+        public ExpressionBinding(string eventName, string propertyName, string expression) { }
     }
 
     public class Band : XRControl
@@ -53,7 +48,7 @@ namespace DevExpress.XtraReports.UI
         public ParameterCollection Parameters { get; } = new ParameterCollection();
         public string PrinterName { get; set; }
         public PrintingSystemBase PrintingSystem { get; } = new PrintingSystemBase();
-        public PageList Pages => PrintingSystem.Pages;
+        public List<Page> Pages => PrintingSystem.Pages;
 
         /// <summary>The stand-in has no layout engine: no pages are made.</summary>
         public void CreateDocument() { }
