@@ -1,9 +1,12 @@
 // Stand-in for DevExpress WPF Core (DevExpress.Xpf.Core): DXWindow, DXTabControl/DXTabItem and the message-box
-// localizer, handed on to WPF's Window and TabControl. Plain types with the members the VelteRel program uses.
+// localizer, handed on to WPF's Window and TabControl. A tab that allows hiding shows a close button in its header.
 using System;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Data;
 using System.Windows.Markup;
+using System.Windows.Media;
 using DevExpress.Utils;
 using DevExpress.Utils.Localization;
 
@@ -13,9 +16,38 @@ namespace DevExpress.Xpf.Core
 {
     public class DXWindow : Window { }
 
+    /// <summary>WPF's TabItem; with AllowHide True its header shows a close button.</summary>
     public class DXTabItem : TabItem
     {
-        public DefaultBoolean AllowHide { get; set; }
+        DefaultBoolean allowHide = DefaultBoolean.Default;
+        public DefaultBoolean AllowHide { get { return allowHide; } set { allowHide = value; HeaderTemplate = value == DefaultBoolean.True ? ClosableHeader() : null; } }
+
+        static DataTemplate ClosableHeader()
+        {
+            var close = new FrameworkElementFactory(typeof(Button));
+            close.SetValue(DockPanel.DockProperty, Dock.Right);
+            close.SetValue(ContentControl.ContentProperty, "×");
+            close.SetValue(MarginProperty, new Thickness(6, 0, 0, 0));
+            close.AddHandler(ButtonBase.ClickEvent, new RoutedEventHandler((s, e) =>
+            {
+                DependencyObject element = (DependencyObject)s;
+                while (!(element is DXTabItem)) element = VisualTreeHelper.GetParent(element);
+                ((DXTabItem)element).Hide();
+            }));
+            var title = new FrameworkElementFactory(typeof(ContentPresenter));
+            title.SetBinding(ContentPresenter.ContentProperty, new Binding());
+            var header = new FrameworkElementFactory(typeof(DockPanel));
+            header.AppendChild(close);
+            header.AppendChild(title);
+            return new DataTemplate { VisualTree = header };
+        }
+
+        /// <summary>Selects the tab, so that it is the tab control's SelectedItem, and has the tab control hide it.</summary>
+        void Hide()
+        {
+            IsSelected = true;
+            (ItemsControl.ItemsControlFromItemContainer(this) as DXTabControl)?.OnTabHiding();
+        }
     }
 
     public class TabControlTabHidingEventArgs : EventArgs { }
@@ -23,11 +55,17 @@ namespace DevExpress.Xpf.Core
     public delegate void TabControlTabHidingEventHandler(object sender, TabControlTabHidingEventArgs e);
     public delegate void TabControlTabHiddenEventHandler(object sender, TabControlTabHiddenEventArgs e);
 
-    /// <summary>WPF's TabControl; the stand-in draws no close button, so TabHiding/TabHidden are never raised.</summary>
+    /// <summary>WPF's TabControl; a tab's close button raises TabHiding, then TabHidden.</summary>
     public class DXTabControl : TabControl
     {
         public event TabControlTabHidingEventHandler TabHiding;
         public event TabControlTabHiddenEventHandler TabHidden;
+
+        internal void OnTabHiding()
+        {
+            TabHiding?.Invoke(this, new TabControlTabHidingEventArgs());
+            TabHidden?.Invoke(this, new TabControlTabHiddenEventArgs());
+        }
     }
 
     public enum DXMessageBoxStringId { Ok, Cancel, Yes, No }

@@ -1,6 +1,8 @@
 // Stand-in for DevExpress WPF Editors (DevExpress.Xpf.Editors, .Settings, .Helpers, .DataPager): each editor is the
 // WPF control that does the work (TextBox, ComboBox, DatePicker, CheckBox, PasswordBox) with EditValue and the
-// members the VelteRel program uses. Editor buttons, masks and the pager's page buttons are not drawn.
+// members the VelteRel program uses. ButtonEdit and ComboBoxEdit draw their buttons at their right end and raise
+// the buttons' clicks; DataPager pages with previous and next buttons; ColorEdit takes a colour as text. Masks are
+// not applied.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -10,6 +12,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Markup;
 using System.Windows.Media;
+using DevExpress.Xpf.Editors.Internal;
 
 [assembly: XmlnsDefinition("http://schemas.devexpress.com/winfx/2008/xaml/editors", "DevExpress.Xpf.Editors")]
 [assembly: XmlnsDefinition("http://schemas.devexpress.com/winfx/2008/xaml/editors", "DevExpress.Xpf.Editors.Settings")]
@@ -51,14 +54,32 @@ namespace DevExpress.Xpf.Editors
     {
         public GlyphKind GlyphKind { get; set; }
         public event RoutedEventHandler Click;
+        internal Button Make() { return EditorButtons.Make(GlyphKind, () => Click?.Invoke(this, new RoutedEventArgs())); }
     }
 
+    /// <summary>A TextEdit with its default button (when AllowDefaultButton) and one button per ButtonInfo at its right end.</summary>
     public class ButtonEdit : TextEdit
     {
-        public bool AllowDefaultButton { get; set; } = true;
+        readonly StackPanel strip = new StackPanel { Orientation = Orientation.Horizontal };
+        bool allowDefaultButton = true;
+        public ButtonEdit() { AddVisualChild(strip); Buttons.CollectionChanged += (s, e) => ShowButtons(); ShowButtons(); }
+        public bool AllowDefaultButton { get { return allowDefaultButton; } set { allowDefaultButton = value; ShowButtons(); } }
         public ObservableCollection<ButtonInfo> Buttons { get; } = new ObservableCollection<ButtonInfo>();
         public EditorPlacement NullValueButtonPlacement { get; set; }
         public event RoutedEventHandler DefaultButtonClick;
+
+        void ShowButtons()
+        {
+            strip.Children.Clear();
+            if (AllowDefaultButton) strip.Children.Add(EditorButtons.Make(GlyphKind.None, () => DefaultButtonClick?.Invoke(this, new RoutedEventArgs())));
+            foreach (var button in Buttons) strip.Children.Add(button.Make());
+            InvalidateMeasure();
+        }
+
+        protected override int VisualChildrenCount { get { return base.VisualChildrenCount + 1; } }
+        protected override Visual GetVisualChild(int index) { return index < base.VisualChildrenCount ? base.GetVisualChild(index) : strip; }
+        protected override Size MeasureOverride(Size constraint) { return EditorButtons.Measure(strip, constraint, base.MeasureOverride); }
+        protected override Size ArrangeOverride(Size arrangeBounds) { return EditorButtons.Arrange(strip, arrangeBounds, base.ArrangeOverride); }
     }
 
     public class SpinEdit : TextEdit
@@ -68,10 +89,17 @@ namespace DevExpress.Xpf.Editors
         public bool IsFloatValue { get; set; }
     }
 
-    /// <summary>WPF's ComboBox: DisplayMember, ValueMember and IsTextEditable set its DisplayMemberPath, SelectedValuePath and IsEditable.</summary>
+    /// <summary>WPF's ComboBox: DisplayMember, ValueMember and IsTextEditable set its DisplayMemberPath, SelectedValuePath and IsEditable;
+    /// one button per ButtonInfo at its right end.</summary>
     public class ComboBoxEdit : ComboBox
     {
+        readonly StackPanel strip = new StackPanel { Orientation = Orientation.Horizontal };
         object lastEditValue;
+        public ComboBoxEdit()
+        {
+            AddVisualChild(strip);
+            Buttons.CollectionChanged += (s, e) => { strip.Children.Clear(); foreach (var button in Buttons) strip.Children.Add(button.Make()); InvalidateMeasure(); };
+        }
         public string DisplayMember { get { return DisplayMemberPath; } set { DisplayMemberPath = value; } }
         public string ValueMember { get { return SelectedValuePath; } set { SelectedValuePath = value; } }
         public bool IsTextEditable { get { return IsEditable; } set { IsEditable = value; } }
@@ -106,6 +134,11 @@ namespace DevExpress.Xpf.Editors
             base.OnDropDownOpened(e);
             PopupOpened?.Invoke(this, new RoutedEventArgs());
         }
+
+        protected override int VisualChildrenCount { get { return base.VisualChildrenCount + 1; } }
+        protected override Visual GetVisualChild(int index) { return index < base.VisualChildrenCount ? base.GetVisualChild(index) : strip; }
+        protected override Size MeasureOverride(Size constraint) { return EditorButtons.Measure(strip, constraint, base.MeasureOverride); }
+        protected override Size ArrangeOverride(Size arrangeBounds) { return EditorButtons.Arrange(strip, arrangeBounds, base.ArrangeOverride); }
     }
 
     /// <summary>WPF's DatePicker; EditValue and DateTime are its SelectedDate.</summary>
@@ -139,11 +172,50 @@ namespace DevExpress.Xpf.Editors
         public new bool Focus() { return box.Focus(); }
     }
 
-    /// <summary>The stand-in draws no colour picker, so EditValue stays the empty colour and ColorChanged is never raised.</summary>
-    public class ColorEdit : Control
+    /// <summary>WPF's TextBox taking a colour as #RRGGBB, #AARRGGBB or a colour name; a valid one becomes EditValue and raises ColorChanged.</summary>
+    public class ColorEdit : TextBox
     {
-        public object EditValue { get; } = new Color();
+        public object EditValue { get; private set; } = new Color();
         public event RoutedEventHandler ColorChanged;
+
+        protected override void OnTextChanged(TextChangedEventArgs e)
+        {
+            base.OnTextChanged(e);
+            Color color;
+            try { color = (Color)ColorConverter.ConvertFromString(Text); }
+            catch (FormatException) { return; }
+            EditValue = color;
+            ColorChanged?.Invoke(this, new RoutedEventArgs());
+        }
+    }
+}
+
+namespace DevExpress.Xpf.Editors.Internal
+{
+    /// <summary>Editor buttons: a strip of WPF buttons that an editor draws, as an extra visual child, at the right of its own template.</summary>
+    static class EditorButtons
+    {
+        internal static Button Make(GlyphKind glyph, Action click)
+        {
+            var button = new Button { Content = new[] { "…", "+", "↻", "⌕" }[(int)glyph], Focusable = false, MinWidth = 22 };
+            button.Click += (s, e) => click();
+            return button;
+        }
+
+        internal static Size Measure(StackPanel strip, Size constraint, Func<Size, Size> measureEditor)
+        {
+            strip.Measure(constraint);
+            Size editor = measureEditor(new Size(Math.Max(0, constraint.Width - strip.DesiredSize.Width), constraint.Height));
+            return new Size(editor.Width + strip.DesiredSize.Width, Math.Max(editor.Height, strip.DesiredSize.Height));
+        }
+
+        internal static Size Arrange(StackPanel strip, Size size, Func<Size, Size> arrangeEditor)
+        {
+            double width = Math.Min(strip.DesiredSize.Width, size.Width);
+            arrangeEditor(new Size(size.Width - width, size.Height));
+            strip.Arrange(new Rect(size.Width - width, 0, width, size.Height));
+            return size;
+        }
     }
 }
 
@@ -187,18 +259,49 @@ namespace DevExpress.Xpf.Editors.DataPager
 {
     public class DataPagerPageIndexChangedEventArgs : RoutedEventArgs
     {
+        internal DataPagerPageIndexChangedEventArgs(int oldValue, int newValue) { OldValue = oldValue; NewValue = newValue; }
         public int OldValue { get; }
         public int NewValue { get; }
     }
     public delegate void DataPagerPageIndexChangedEventHandler(object sender, DataPagerPageIndexChangedEventArgs e);
 
-    /// <summary>Holds the paging numbers; the stand-in draws no page buttons, so the page index stays 0.</summary>
-    public class DataPager : Control
+    /// <summary>
+    /// Previous and next buttons around "page / pages", with ItemCount / PageSize pages. ActualPageIndex is -1 while there
+    /// is no page and stays within the pages when ItemCount or PageSize change; each change raises PageIndexChanged.
+    /// </summary>
+    public class DataPager : ContentControl
     {
-        public int ActualPageIndex { get; }
-        public int ItemCount { get; set; }
-        public int PageSize { get; set; }
+        readonly TextBlock page = new TextBlock { Margin = new Thickness(6, 0, 6, 0), VerticalAlignment = VerticalAlignment.Center };
+        int itemCount, pageSize;
+
+        public DataPager()
+        {
+            var previous = new Button { Content = "<" };
+            var next = new Button { Content = ">" };
+            previous.Click += (s, e) => { if (ActualPageIndex > 0) MoveTo(ActualPageIndex - 1); };
+            next.Click += (s, e) => { if (ActualPageIndex < PageCount - 1) MoveTo(ActualPageIndex + 1); };
+            Content = new StackPanel { Orientation = Orientation.Horizontal, Children = { previous, page, next } };
+            ShowPage();
+        }
+
+        public int ActualPageIndex { get; private set; } = -1;
+        public int ItemCount { get { return itemCount; } set { itemCount = value; KeepWithinPages(); } }
+        public int PageSize { get { return pageSize; } set { pageSize = value; KeepWithinPages(); } }
         public int NumericButtonCount { get; set; }
         public event DataPagerPageIndexChangedEventHandler PageIndexChanged;
+
+        int PageCount { get { return pageSize > 0 ? (itemCount + pageSize - 1) / pageSize : 0; } }
+
+        void KeepWithinPages() { if (PageCount == 0) MoveTo(-1); else MoveTo(Math.Min(Math.Max(ActualPageIndex, 0), PageCount - 1)); }
+
+        void MoveTo(int index)
+        {
+            int old = ActualPageIndex;
+            ActualPageIndex = index;
+            ShowPage();
+            if (old != index) PageIndexChanged?.Invoke(this, new DataPagerPageIndexChangedEventArgs(old, index));
+        }
+
+        void ShowPage() { page.Text = (ActualPageIndex + 1) + " / " + PageCount; }
     }
 }

@@ -1,6 +1,6 @@
 // Stand-in for DevExpress WPF Printing and Report Designer (DevExpress.Xpf.Printing, DevExpress.Xpf.Reports.UserDesigner):
-// the stand-in builds, previews and prints no document, so those calls throw NotSupportedException.
-using System;
+// the stand-in builds, previews and prints no document: those calls return without output, and the preview window
+// is not shown.
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Markup;
@@ -12,15 +12,18 @@ namespace DevExpress.Xpf.Printing
 {
     public interface IPrintableControl { }
 
+    /// <summary>Holds the document it is given and shows nothing.</summary>
     public class DocumentPreviewControl : Control
     {
-        public object DocumentSource { get { return null; } set { if (value != null) throw new NotSupportedException("stand-in: no document preview"); } }
+        public object DocumentSource { get; set; }
     }
 
     public class DocumentPreviewWindow : Window
     {
         public DocumentPreviewControl PreviewControl { get; } = new DocumentPreviewControl();
-        public object Model { get { return null; } set { if (value != null) throw new NotSupportedException("stand-in: no document preview"); } }
+        public object Model { get; set; }
+        /// <summary>There is no preview to show: returns at once.</summary>
+        public new bool? ShowDialog() { return null; }
     }
 
     public class XtraReportPreviewModel
@@ -34,12 +37,12 @@ namespace DevExpress.Xpf.Printing
         public DataTemplate PageHeaderTemplate { get; set; }
         public object PageHeaderData { get; set; }
         public bool Landscape { get; set; }
-        public void CreateDocument(bool buildForInstantPreview) { throw new NotSupportedException("stand-in: no printing"); }
+        public void CreateDocument(bool buildForInstantPreview) { }
     }
 
     public static class PrintHelper
     {
-        public static void ShowPrintPreviewDialog(Window owner, object source) { throw new NotSupportedException("stand-in: no print preview"); }
+        public static void ShowPrintPreviewDialog(Window owner, object source) { }
     }
 }
 

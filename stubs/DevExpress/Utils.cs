@@ -1,5 +1,5 @@
-// Stand-in for DevExpress.Utils (DevExpress Data/Utils assembly): the enum the VelteRel program uses.
+// Stand-in for DevExpress.Utils (DevExpress Data/Utils assembly): the flag the VelteRel program sets (Default: left to the control).
 namespace DevExpress.Utils
 {
-    public enum DefaultBoolean { True }
+    public enum DefaultBoolean { True, Default }
 }

@@ -1,6 +1,6 @@
 // Stands in for DevExpress XtraReports (DevExpress.XtraReports.UI; not served): the report object model the
-// project builds its reports on. Nothing here renders or prints: CreateDocument lays out no pages, and
-// Print, ShowPreviewDialog and LoadLayout throw NotSupportedException.
+// project builds its reports on. Nothing here renders or prints: CreateDocument lays out no pages, Print and
+// ShowPreviewDialog return without output, and LoadLayout throws NotSupportedException.
 using System;
 using System.Collections.Generic;
 using DevExpress.XtraPrinting;
@@ -53,14 +53,14 @@ namespace DevExpress.XtraReports.UI
         /// <summary>The stand-in has no layout engine: no pages are made.</summary>
         public void CreateDocument() { }
         public void LoadLayout(string fileName) { throw new NotSupportedException("stand-in"); }
-        public void Print() { throw new NotSupportedException("stand-in"); }
-        public void ShowPreviewDialog() { throw new NotSupportedException("stand-in"); }
+        public void Print() { }
+        public void ShowPreviewDialog() { }
     }
 
     public class ReportPrintTool
     {
         public ReportPrintTool(XtraReport report) { }
-        public void Print() { throw new NotSupportedException("stand-in"); }
-        public void ShowPreviewDialog() { throw new NotSupportedException("stand-in"); }
+        public void Print() { }
+        public void ShowPreviewDialog() { }
     }
 }
