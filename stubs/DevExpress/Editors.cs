@@ -54,7 +54,7 @@ namespace DevExpress.Xpf.Editors
     {
         public GlyphKind GlyphKind { get; set; }
         public event RoutedEventHandler Click;
-        internal Button Make() { return EditorButtons.Make(GlyphKind, () => Click?.Invoke(this, new RoutedEventArgs())); }
+        internal Button Make() { return EditorButtons.Make(() => GlyphKind, () => Click?.Invoke(this, new RoutedEventArgs())); }
     }
 
     /// <summary>A TextEdit with its default button (when AllowDefaultButton) and one button per ButtonInfo at its right end.</summary>
@@ -71,7 +71,7 @@ namespace DevExpress.Xpf.Editors
         void ShowButtons()
         {
             strip.Children.Clear();
-            if (AllowDefaultButton) strip.Children.Add(EditorButtons.Make(GlyphKind.None, () => DefaultButtonClick?.Invoke(this, new RoutedEventArgs())));
+            if (AllowDefaultButton) strip.Children.Add(EditorButtons.Make(() => GlyphKind.None, () => DefaultButtonClick?.Invoke(this, new RoutedEventArgs())));
             foreach (var button in Buttons) strip.Children.Add(button.Make());
             InvalidateMeasure();
         }
@@ -195,9 +195,11 @@ namespace DevExpress.Xpf.Editors.Internal
     /// <summary>Editor buttons: a strip of WPF buttons that an editor draws, as an extra visual child, at the right of its own template.</summary>
     static class EditorButtons
     {
-        internal static Button Make(GlyphKind glyph, Action click)
+        /// <summary>A button showing the glyph (read when it loads, after the XAML has set it) that calls click.</summary>
+        internal static Button Make(Func<GlyphKind> glyph, Action click)
         {
-            var button = new Button { Content = new[] { "…", "+", "↻", "⌕" }[(int)glyph], Focusable = false, MinWidth = 22 };
+            var button = new Button { Focusable = false, MinWidth = 22 };
+            button.Loaded += (s, e) => button.Content = new[] { "…", "+", "↻", "⌕" }[(int)glyph()];
             button.Click += (s, e) => click();
             return button;
         }

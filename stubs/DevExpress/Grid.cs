@@ -1,7 +1,8 @@
 // Stand-in for DevExpress WPF Grid (DevExpress.Xpf.Grid): GridControl shows its rows in a WPF ListView inside its
 // view, one GridView column per visible GridColumn (value from FieldName, or from the column's Binding); a grid with
 // no columns, or with AutoGenerateColumns AddNew, adds one per simple property of its rows. A click selects the row:
-// SelectedItem, SelectedItems, SelectionChanged and FocusedRowHandle follow the user's selection in the shown order.
+// SelectedItem, SelectedItems, SelectionChanged and FocusedRowHandle follow the user's selection in the shown order,
+// and the first row is selected when rows arrive.
 // Cells of editable columns are text boxes (check boxes for CheckEditSettings and bool fields) bound to the row, and
 // an edit raises TableView.CellValueChanged. FilterCriteria and AutoFilterValue filter the shown rows, and
 // RowCellMenuCustomizations is the rows' context menu. Summaries are not computed; ExportToXlsx writes nothing.
@@ -59,6 +60,7 @@ namespace DevExpress.Xpf.Grid
             Focusable = false;
             Columns = new GridColumnCollection(this); TotalSummary = new List<GridSummaryItem>();
             Rows.SelectionMode = System.Windows.Controls.SelectionMode.Single;
+            Rows.IsSynchronizedWithCurrentItem = true; // as in the suite, the first row is focused when rows arrive
             Rows.SelectionChanged += (s, e) => { SelectedItem = Rows.SelectedItem; SelectionChanged?.Invoke(this, new GridSelectionChangedEventArgs()); };
             Rows.AddHandler(Binding.SourceUpdatedEvent, new EventHandler<DataTransferEventArgs>((s, e) =>
                 (View as TableView)?.OnCellValueChanged(Rows.Items.IndexOf(((FrameworkElement)e.TargetObject).DataContext))));
@@ -96,6 +98,7 @@ namespace DevExpress.Xpf.Grid
 
         public object GetRow(int rowHandle) { return rowHandle >= 0 && rowHandle < Rows.Items.Count ? Rows.Items[rowHandle] : null; }
         public void RefreshData() { Rows.Items.Refresh(); }
+        /// <summary>Selects every shown row; a single-selection grid keeps several selected rows from then on.</summary>
         public void SelectAll() { Rows.SelectionMode = System.Windows.Controls.SelectionMode.Extended; Rows.SelectAll(); }
         public void SortBy(GridColumn column) { Rows.Items.SortDescriptions.Clear(); Rows.Items.SortDescriptions.Add(new SortDescription(column.Path, ListSortDirection.Ascending)); }
         /// <summary>Focuses the selected row, or the list, so that keys reach the rows and the view.</summary>
