@@ -86,7 +86,7 @@ namespace DevExpress.Xpf.Grid
         public DataViewBase View
         {
             get { return view; }
-            set { if (view != null) view.Content = null; view = value; Content = value; if (value != null) value.Grid = this; }
+            set { view = value; Content = value; value?.Show(this); }
         }
 
         /// <summary>Only the rows that fit the criteria are shown; null shows every row.</summary>
@@ -219,7 +219,7 @@ namespace DevExpress.Xpf.Grid
     {
         GridControl grid;
         protected DataViewBase() { Focusable = false; }
-        internal GridControl Grid { get { return grid; } set { grid = value; Content = value.Rows; } }
+        internal void Show(GridControl owner) { grid = owner; Content = owner.Rows; }
         /// <summary>The selected row's position among the shown rows (-1 for none); setting it selects that row, or the last.</summary>
         public int FocusedRowHandle
         {
