@@ -871,7 +871,7 @@ namespace VelteRel.Wpf
         private void btn_kullanici_degistir_Click(object sender, RoutedEventArgs e)
         {
 
-            Process.Start("ZenleRel.exe");
+            Process.Start("VelteRel.Wpf.exe");
             this.Close();
             LoginScreen loginScreen = new LoginScreen();
             loginScreen.ShowDialog();
@@ -1460,7 +1460,7 @@ namespace VelteRel.Wpf
 
         private void btn_yedekle_Click(object sender, RoutedEventArgs e)
         {
-            VelteRelEntities velteRel = new VelteRelEntities();
+            VelteRelEntities velteRel = new BllKasalar().GetContext();
             velteRel.SP_Jalmevex_Yedekle("", "");
         }
         private void btn_vadesi_yaklasan_cek_senetler_Click(object sender, RoutedEventArgs e)
@@ -1473,14 +1473,10 @@ namespace VelteRel.Wpf
             CekSenetVadeDurumuPage(2);
         }
 
-        /// <summary>
-        /// The header is the same as the stock cards tab, so TabEkle treats the two as one.
-        /// Whichever of them was opened first is the one shown.
-        /// </summary>
         private void btn_Stok_Fiyat_Analizi_Click(object sender, RoutedEventArgs e)
         {
             DXTabItem item = new DXTabItem();
-            item.Header = "Stok Kartları";
+            item.Header = "Stok Fiyat Analizi";
             item.Content = ContentOlustur(new StokFiyatAnalizi(false));
 
             TabEkle(item);

@@ -257,6 +257,7 @@ namespace VelteRel.Wpf
                         if (!bMatched)
                         {
                             JalmevexMessageBox.Alert("EŞLEME YAPILAMADI");
+                            YazarKasa.StaticPrinter.Printer = null;
                             return;
                         }
                         else if (YazarKasa.StaticPrinter.Printer.PrinterBufferSize != conn.BufferSize)
@@ -270,6 +271,7 @@ namespace VelteRel.Wpf
                     }
                     catch (Exception)
                     {
+                        YazarKasa.StaticPrinter.Printer = null;
                     }
                     // Runs after the try block, including when pairing throws, but not when
                     // Connect returns false.

@@ -27,7 +27,7 @@ namespace VelteRel.DAL
         /// Each call builds a fresh context, so every public method works on its own connection and
         /// nothing is tracked across calls.
         /// </summary>
-        private TDB2 GetContext()
+        public TDB2 GetContext()
         {
             TDB2 context = new TDB2();
             // With proxies and lazy loading off, related data is present only when requested

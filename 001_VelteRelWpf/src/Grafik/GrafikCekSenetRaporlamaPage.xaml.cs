@@ -143,8 +143,8 @@ namespace VelteRel.Wpf.Grafik
         }
 
         /// <summary>
-        /// Rebuilds every bar of the current screen from the invoices. Sales include returns
-        /// (Iade). Purchases (Alis) appear only on the Bu_Yil and Tum_Zamanlar screens.
+        /// Rebuilds every bar of the current screen from the invoices. Sales are retail receipts and
+        /// sales invoices. Purchases (Alis) appear only on the Bu_Yil and Tum_Zamanlar screens.
         /// </summary>
         private void GrafikOlustur()
         {
@@ -164,7 +164,7 @@ namespace VelteRel.Wpf.Grafik
                 DateTime tarih_bitis = ObjectToDateTimeConverter.TryConvertToDateTime(date_tarih.EditValue).ToSadeceTarih();
                 List<Fatura> alinantahsilatlar = new FaturalarView().TumListe(a =>
 
-                    DbFunctions.TruncateTime(a.SatisTarihi.Value) >= tarih_baslangic && DbFunctions.TruncateTime(a.SatisTarihi.Value) <= tarih_bitis && (a.BelgeTuru == (int)FaturaBelgeTurleri.SatisFaturasi || a.BelgeTuru == (int)FaturaBelgeTurleri.IadeFaturasi)
+                    DbFunctions.TruncateTime(a.SatisTarihi.Value) >= tarih_baslangic && DbFunctions.TruncateTime(a.SatisTarihi.Value) <= tarih_bitis && (a.BelgeTuru == (int)FaturaBelgeTurleri.PerakendeSatisFisi || a.BelgeTuru == (int)FaturaBelgeTurleri.SatisFaturasi)
                 );
                 // Steps hour by hour from 00:00. After 23:00 the next step is midnight of the
                 // following day, which passes the 23:59:59 limit, so there are 24 bars.
@@ -196,7 +196,7 @@ namespace VelteRel.Wpf.Grafik
                 DateTime tarih_bitis = new DateTime(DateTime.Now.Year, secilen_ay, 1, 23, 59, 59).AyinSonGunu();
                 List<Fatura> alinantahsilatlar = new FaturalarView().TumListe(a =>
 
-                    DbFunctions.TruncateTime(a.SatisTarihi.Value) >= tarih_baslangic && DbFunctions.TruncateTime(a.SatisTarihi.Value) <= tarih_bitis && (a.BelgeTuru == (int)FaturaBelgeTurleri.SatisFaturasi || a.BelgeTuru == (int)FaturaBelgeTurleri.IadeFaturasi)
+                    DbFunctions.TruncateTime(a.SatisTarihi.Value) >= tarih_baslangic && DbFunctions.TruncateTime(a.SatisTarihi.Value) <= tarih_bitis && (a.BelgeTuru == (int)FaturaBelgeTurleri.PerakendeSatisFisi || a.BelgeTuru == (int)FaturaBelgeTurleri.SatisFaturasi)
                 );
                 // One bar per day, from the first of the month through tarih_bitis.
                 for (DateTime dt = tarih_baslangic; dt <= tarih_bitis; dt = dt.AddDays(1))
@@ -226,7 +226,7 @@ namespace VelteRel.Wpf.Grafik
                 // only its own month and type.
                 List<Fatura> alinantahsilatlar = new FaturalarView().TumListe(a =>
 
-                    DbFunctions.TruncateTime(a.SatisTarihi.Value) >= tarih_baslangic && DbFunctions.TruncateTime(a.SatisTarihi.Value) <= tarih_bitis && (a.BelgeTuru == (int)FaturaBelgeTurleri.SatisFaturasi || a.BelgeTuru == (int)FaturaBelgeTurleri.IadeFaturasi)
+                    DbFunctions.TruncateTime(a.SatisTarihi.Value) >= tarih_baslangic && DbFunctions.TruncateTime(a.SatisTarihi.Value) <= tarih_bitis && (a.BelgeTuru == (int)FaturaBelgeTurleri.PerakendeSatisFisi || a.BelgeTuru == (int)FaturaBelgeTurleri.SatisFaturasi)
                     ||
                     a.BelgeTuru == (int)FaturaBelgeTurleri.MalAlimFaturasi
                 );
@@ -240,7 +240,7 @@ namespace VelteRel.Wpf.Grafik
                     // Sum over decimal? yields 0 for an empty month, so .Value below has a number
                     // to read.
                     decimal? toplam_satis = alinantahsilatlar.ToList()
-                        .Where(e => e.SatisTarihi.Value >= tarih_start && e.SatisTarihi.Value <= tarih_stop && (e.BelgeTuru == (int)FaturaBelgeTurleri.SatisFaturasi || e.BelgeTuru == (int)FaturaBelgeTurleri.IadeFaturasi) ).Sum(a => a.NetToplam);
+                        .Where(e => e.SatisTarihi.Value >= tarih_start && e.SatisTarihi.Value <= tarih_stop && (e.BelgeTuru == (int)FaturaBelgeTurleri.PerakendeSatisFisi || e.BelgeTuru == (int)FaturaBelgeTurleri.SatisFaturasi) ).Sum(a => a.NetToplam);
 
                     decimal? toplam_alis = alinantahsilatlar.ToList()
                         .Where(e => e.SatisTarihi.Value >= tarih_start && e.SatisTarihi.Value <= tarih_stop && e.BelgeTuru == (int)FaturaBelgeTurleri.MalAlimFaturasi).Sum(a => a.NetToplam);
@@ -265,9 +265,9 @@ namespace VelteRel.Wpf.Grafik
             else if (GrafikEkrani == GrafikEkranlari.YillaraGoreSatisAnalizi)
             {
 
-                // Collects the distinct years that have dated sales, returns or purchases. Each
+                // Collects the distinct years that have dated sales or purchases. Each
                 // year then gets its own query and one pair of bars.
-                List<int> yillar = new FaturalarView().TumListe(a => (a.BelgeTuru == (int)FaturaBelgeTurleri.SatisFaturasi || a.BelgeTuru == (int)FaturaBelgeTurleri.IadeFaturasi)
+                List<int> yillar = new FaturalarView().TumListe(a => (a.BelgeTuru == (int)FaturaBelgeTurleri.PerakendeSatisFisi || a.BelgeTuru == (int)FaturaBelgeTurleri.SatisFaturasi)
                     ||
                     a.BelgeTuru == (int)FaturaBelgeTurleri.MalAlimFaturasi)
                     .Where(a=>a.SatisTarihi.HasValue)
@@ -279,14 +279,14 @@ namespace VelteRel.Wpf.Grafik
                     DateTime tarih_bitis = new DateTime(item, 12, 1).AyinSonGunu().Add(new TimeSpan(23, 59, 59));
                     List<Fatura> alinantahsilatlar = new FaturalarView().TumListe(a =>
 
-                        DbFunctions.TruncateTime(a.SatisTarihi.Value) >= tarih_baslangic && DbFunctions.TruncateTime(a.SatisTarihi.Value) <= tarih_bitis && (a.BelgeTuru == (int)FaturaBelgeTurleri.SatisFaturasi || a.BelgeTuru == (int)FaturaBelgeTurleri.IadeFaturasi)
+                        DbFunctions.TruncateTime(a.SatisTarihi.Value) >= tarih_baslangic && DbFunctions.TruncateTime(a.SatisTarihi.Value) <= tarih_bitis && (a.BelgeTuru == (int)FaturaBelgeTurleri.PerakendeSatisFisi || a.BelgeTuru == (int)FaturaBelgeTurleri.SatisFaturasi)
                         ||
                         a.BelgeTuru == (int)FaturaBelgeTurleri.MalAlimFaturasi
                     );
                     // The year range is checked again in memory, so purchases the query returned
                     // from other years are left out.
                     decimal? toplam_satis = alinantahsilatlar.ToList()
-                        .Where(e => e.SatisTarihi.Value >= tarih_baslangic && e.SatisTarihi.Value <= tarih_bitis && (e.BelgeTuru == (int)FaturaBelgeTurleri.SatisFaturasi || e.BelgeTuru == (int)FaturaBelgeTurleri.IadeFaturasi) ).Sum(a => a.NetToplam);
+                        .Where(e => e.SatisTarihi.Value >= tarih_baslangic && e.SatisTarihi.Value <= tarih_bitis && (e.BelgeTuru == (int)FaturaBelgeTurleri.PerakendeSatisFisi || e.BelgeTuru == (int)FaturaBelgeTurleri.SatisFaturasi) ).Sum(a => a.NetToplam);
 
                     decimal? toplam_alis = alinantahsilatlar.ToList()
                         .Where(e => e.SatisTarihi.Value >= tarih_baslangic && e.SatisTarihi.Value <= tarih_bitis && e.BelgeTuru == (int)FaturaBelgeTurleri.MalAlimFaturasi).Sum(a => a.NetToplam);

@@ -268,11 +268,11 @@ namespace VelteRel.Wpf.Pages
                     await Task.Factory.StartNew(() =>
                     {
                         // The number and transaction type are read before Sil, because the
-                        // customer account entry is matched on them. CekmiSenetmi 1 gives type 14
-                        // and any other value gives 15.
+                        // customer account entry is matched on them. The type is 13 + CekmiSenetmi,
+                        // as CekSenetTanimlama wrote it (1 gives 14, 4 gives 17).
                         var islemNo = cekSenet.CekSenetNo;
                         MX_001_CLFLINE clFline;
-                        var islemTuru = cekSenet.CekmiSenetmi == 1 ? Byte.Parse("14") : Byte.Parse("15");
+                        var islemTuru = (byte)(13 + cekSenet.CekmiSenetmi);
                         // The note is deleted first and its matching account entry second, in the
                         // same background task.
                         new BllCekSenetler().Sil(cekSenet);

@@ -248,7 +248,7 @@ namespace VelteRel.Wpf.Pages
                 }
                 else if (hareket.IslemTuru == 6)
                 {
-                    tahsilatPopUp = new Classes.JalmevexPopup(new Pages.Tahsilat_OdemeIslemiPage(JalmevexIslemTurleri.BankaVirman, hareket.Hareket_LogicalRef));
+                    tahsilatPopUp = new Classes.JalmevexPopup(new Pages.Tahsilat_OdemeIslemiPage(JalmevexIslemTurleri.BankayaYatan, hareket.Hareket_LogicalRef));
                     tahsilatPopUp.Baslik = hareket.BelgeNo + " Nolu Bankaya Yatan";
                 }
                 else if (hareket.IslemTuru == 7)

@@ -44,7 +44,7 @@ namespace VelteRel.Wpf.Pages
                 List<StokHareket> liste = new StokHareketView().TumListe().ToList();
                 // If either date is empty, the lifted comparison with null is false, so no rows
                 // are listed.
-                List<StokHareket> tarihliste = liste.Where(a => a.IslemTarihi.Value >= baslangic && a.IslemTarihi.Value <= bitis).ToList();
+                List<StokHareket> tarihliste = liste.Where(a => a.IslemTarihi.Value.Date >= baslangic && a.IslemTarihi.Value.Date <= bitis).ToList();
                 List<StokHareket> cikanurunler = tarihliste.Where(a => a.IslemTuru == 1).ToList();
                 List<StokHareket> girenurunler = tarihliste.Where(a => a.IslemTuru == 2).ToList();
 

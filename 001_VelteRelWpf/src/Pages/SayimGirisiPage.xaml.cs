@@ -159,7 +159,7 @@ namespace VelteRel.Wpf.Pages
             var miktar = Math.Abs(sayimkitari - kalan);
             // The direction comes only from comparing the count with the recorded stock. Equal
             // values fall into the second branch with a zero quantity.
-            var signdegeri = sayimkitari > kalan ? Sign.Cikis : Sign.Giris;
+            var signdegeri = sayimkitari > kalan ? Sign.Giris : Sign.Cikis;
             var islemturu = sayimkitari > kalan ? StokHareketIslemTuru.SayimSonucuGiren : StokHareketIslemTuru.SayimSonucuCikan;
 
             int UrunId = SeciliStokKarti.LogicalRef;

@@ -251,9 +251,9 @@ namespace VelteRel.Wpf.Pages
                         // movement is looked up by this number afterwards.
                         string islemNo = cekSenet.CekSenetNo;
                         MX_001_CLFLINE hareketCL;
-                        // The movement type follows CekmiSenetmi: 1 selects type 14, and any other
-                        // value selects 15.
-                        byte islemTuru = (cekSenet.CekmiSenetmi == 1) ? byte.Parse("14") : byte.Parse("15");
+                        // The movement type follows CekmiSenetmi as CekSenetTanimlama wrote it:
+                        // 13 + CekmiSenetmi (3 gives 16, 4 gives 17).
+                        byte islemTuru = (byte)(13 + cekSenet.CekmiSenetmi);
 
 
 

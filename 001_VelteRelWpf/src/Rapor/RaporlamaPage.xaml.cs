@@ -130,8 +130,8 @@ namespace VelteRel.Wpf.Rapor
                 case RaporlamaEkranlari.GenelGelirRaporu:
                     return new KasaHareketlerView().TumListe(a => a.IslemTarihi >= bas && a.IslemTarihi < bit && a.IslemTuru == (int)KasaHareketiIslemTuru.GenelGelir);
                 case RaporlamaEkranlari.CariExtreRaporu:
-                    // Sales are entered as Giris (debt), collections as Cikis; Bakiye runs over the range.
-                    decimal bakiye = 0;
+                    // Sales are entered as Giris (debt), collections as Cikis; Bakiye runs on from the balance before the range.
+                    decimal bakiye = new CariHareketlerView().TumListe(a => a.CLCardRef == Cari.LogicalRef && a.IslemTarihi < bas).Sum(a => (a.Sign == (byte)Sign.Giris ? a.Tutar : -a.Tutar) ?? 0);
                     return new CariHareketlerView().TumListe(a => a.CLCardRef == Cari.LogicalRef && a.IslemTarihi >= bas && a.IslemTarihi < bit)
                         .OrderBy(a => a.IslemTarihi).Select(a =>
                         {

@@ -2703,7 +2703,7 @@ namespace VelteRel.Wpf.UserControls
                         // on the open receipt.
                         if (TerminalAyar != null && TerminalAyar.YazarKasaAktifMi == true && fisbasildimi == false)
                         {
-                            FP300Service.CPResponse response = new FP300Service.CPResponse(StaticPrinter.Printer.PrintDocumentHeader());
+                            FP300Service.CPResponse response = new FP300Service.CPResponse(StaticPrinter.Printer?.PrintDocumentHeader());
                             var toplamtutar = SepeturunListesi.Sum(a => a.Tutar);
                             foreach (var sepetItem in SepeturunListesi)
                             {
