@@ -1,6 +1,7 @@
 // Stand-in for DevExpress WPF Bars (DevExpress.Xpf.Bars), on WPF's own controls: a PopupMenu set as an element's
-// DXContextMenu, and a TableView's RowCellMenuCustomizations, are its context menu; BarManager shows its Items as
-// a tool bar above its content; StatusBarControl shows its items' Content. Choosing an item raises its ItemClick.
+// DXContextMenu, and a TableView's RowCellMenuCustomizations, are its context menu; StatusBarControl shows its items'
+// Content. Choosing an item raises its ItemClick. BarManager shows only its content: its Items are where bar items are
+// declared, and no bar or menu here links them.
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
@@ -59,7 +60,7 @@ namespace DevExpress.Xpf.Bars
         }
     }
 
-    /// <summary>WPF's DockPanel: a tool bar of the Items on top, the bar-using content below.</summary>
+    /// <summary>WPF's DockPanel around the bar-using content. Items declares bar items; none is shown.</summary>
     public class BarManager : DockPanel
     {
         public static readonly DependencyProperty DXContextMenuProperty = DependencyProperty.RegisterAttached("DXContextMenu", typeof(PopupMenu), typeof(BarManager),
@@ -67,25 +68,6 @@ namespace DevExpress.Xpf.Bars
         public static PopupMenu GetDXContextMenu(DependencyObject element) { return (PopupMenu)element.GetValue(DXContextMenuProperty); }
         public static void SetDXContextMenu(DependencyObject element, PopupMenu value) { element.SetValue(DXContextMenuProperty, value); }
         public ObservableCollection<BarItem> Items { get; } = new ObservableCollection<BarItem>();
-
-        public BarManager()
-        {
-            var bar = new ToolBar { Visibility = Visibility.Collapsed };
-            SetDock(bar, Dock.Top);
-            Children.Add(bar);
-            Items.CollectionChanged += (s, e) =>
-            {
-                bar.Items.Clear();
-                foreach (var item in Items.OfType<BarButtonItem>().Where(i => i.IsVisible))
-                {
-                    var button = new Button();
-                    button.SetBinding(ContentControl.ContentProperty, new Binding("Content") { Source = item });
-                    button.Click += (o, a) => item.OnItemClick();
-                    bar.Items.Add(button);
-                }
-                bar.Visibility = bar.Items.Count > 0 ? Visibility.Visible : Visibility.Collapsed;
-            };
-        }
     }
 
     /// <summary>Shows each item's Content side by side, following later changes.</summary>
