@@ -36,7 +36,7 @@ namespace VelteRel.Wpf.Classes
                     {
                         var currenprop = newsimpleclass.GetType().GetProperty(props.Name);
                         if (currentmodel != null)
-                            currenprop.SetValue(newsimpleclass, Convert.ChangeType(currentmodel.GetType().GetProperty(props.Name).GetValue(currentmodel, null), currenprop.PropertyType), null);
+                            currenprop.SetValue(newsimpleclass, Convert.ChangeType(currentmodel.GetType().GetProperty(props.Name).GetValue(currentmodel, null), Nullable.GetUnderlyingType(currenprop.PropertyType) ?? currenprop.PropertyType), null);
                     }
                 }
                 catch (Exception)
