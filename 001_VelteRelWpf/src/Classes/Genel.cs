@@ -102,18 +102,18 @@ namespace VelteRel.Wpf.Classes
         }
         public static void BeepPlay()
         {
-            try
+            ThreadPool.QueueUserWorkItem((ignoredState) =>
             {
-                ThreadPool.QueueUserWorkItem((ignoredState) =>
+                try
                 {
                     System.Media.SoundPlayer myplayer = new System.Media.SoundPlayer("Sounds/beep.wav");
                     myplayer.PlaySync();
-                });
-            }
-            catch (Exception)
-            {
-                JalmevexMessageBox.Alert("/Sounds/beep.waw bulunamadı");
-            }
+                }
+                catch (Exception)
+                {
+                    Application.Current?.Dispatcher.BeginInvoke((Action)(() => JalmevexMessageBox.Alert("/Sounds/beep.waw bulunamadı")));
+                }
+            });
 
         }
         public static DAL.MX_001_SLSMAN Mx001Slsman { get; set; }
@@ -450,9 +450,6 @@ namespace VelteRel.Wpf.Classes
             };
 
             link.CreateDocument(true);
-            DocumentPreviewWindow previewWindow = new DocumentPreviewWindow();
-            previewWindow.Owner = window1;
-            previewWindow.ShowDialog();
             PrintHelper.ShowPrintPreviewDialog(window1, link);
         }
 
@@ -466,6 +463,8 @@ namespace VelteRel.Wpf.Classes
             VersionClass remoteversion = new VersionClass();
             bool netvarmi = InternetKontrol.InternetVarmi();
 
+            try
+            {
             await Task.Factory.StartNew((Action)(() =>
             {
                 if (netvarmi && File.Exists(versiyonfile))
@@ -482,6 +481,12 @@ namespace VelteRel.Wpf.Classes
                     }
                 }
             }));
+            }
+            catch
+            {
+                LoadingPanelClose();
+                throw;
+            }
             if (isyeniversiyon)
             {
                 bool sonuc = JalmevexMessageBox.Confirm("Yeni Versiyon Bulundu(v" + remoteversion.Version + ")\nGüncellemek İstermisiniz?");
