@@ -189,11 +189,11 @@ namespace VelteRel.Wpf.Classes
         //ESC Tuşu Press Eventi
         void Key_ESC_Press(object sender, ExecutedRoutedEventArgs e)
         {
-            // The cast succeeds only when the command source is a JalmevexPopup. Any other source
+            // The cast succeeds only when the bindings belong to a JalmevexPopup. Any other owner
             // throws, the exception is swallowed, and Escape then only raises ESC_Press.
             try
             {
-                JalmevexPopup Popup = (JalmevexPopup)e.Source;
+                JalmevexPopup Popup = (JalmevexPopup)sender;
                 Popup.Close();
             }
             catch
