@@ -141,7 +141,7 @@ namespace VelteRel.Wpf
 		{
 
 			var kuladi = txt_kuladi.Text.ToLower ( );
-			var sifre = txt_sifre.Password.ToLower ( );
+			var sifre = txt_sifre.Password;
             Genel.LoadingPanelOpen ( );
 
 
@@ -225,7 +225,7 @@ namespace VelteRel.Wpf
 
 		private List<MX_001_SLSMAN> Login ( string kuladi, string sifre )
 		{
-			return new BllKullanicilar ( ).GetAll_AsNoTracking ( a => a.Name.ToLower ( ) == kuladi.ToLower ( ) && a.Sifre.ToLower ( ) == sifre.ToLower ( ) ).ToList ( );
+			return new BllKullanicilar ( ).GetAll_AsNoTracking ( a => a.Name.ToLower ( ) == kuladi.ToLower ( ) && a.Sifre.ToLower ( ) == sifre.ToLower ( ) ).ToList ( ).Where ( a => a.Sifre == sifre ).ToList ( );
 
 		}
 
