@@ -165,7 +165,7 @@ namespace VelteRel.Wpf.Pages
         private async void btn_sil_Click(object sender, RoutedEventArgs e)
         {
             var ss = (Vw_Cariler) grid.SelectedItem;
-            if (ss != null)
+            if (ss != null && btn_sil.IsEnabled)
             {
                 var confirmText = "Cari Kartını Silmek İstiyormusunuz?";
                 var result = DevExpress.Xpf.Core.DXMessageBox.Show(confirmText, "VelteRel", MessageBoxButton.YesNo,
@@ -587,6 +587,8 @@ namespace VelteRel.Wpf.Pages
             }
             catch (Exception)
             {
+                Genel.LoadingPanelClose();
+                JalmevexMessageBox.Alert("SMS Gönderme İşlemi Başarısız");
             }
         }
 
@@ -599,7 +601,7 @@ namespace VelteRel.Wpf.Pages
             // Only the first selected group is used; with none selected this is null.
             var ss = cmbCariGrup.SelectedItems.Cast<object>().FirstOrDefault() as MX_CLCARDGRUP;
 
-            var value = cmbCariGrupBakiye.SelectedValuePath;
+            var value = cmbCariGrupBakiye.SelectedValue?.ToString();
             if (ss !=null)
             {
               
@@ -633,7 +635,7 @@ namespace VelteRel.Wpf.Pages
         {
    var ss = cmbCariGrup.SelectedItems.Cast<object>().FirstOrDefault() as MX_CLCARDGRUP;
 
-            var value = cmbCariGrupBakiye.SelectedValuePath;
+            var value = cmbCariGrupBakiye.SelectedValue?.ToString();
             if (ss != null)
             {
               
