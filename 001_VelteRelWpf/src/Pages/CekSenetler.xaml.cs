@@ -493,7 +493,7 @@ namespace VelteRel.Wpf.Pages
             if (sf.ShowDialog() == true)
             {
                 Genel.LoadingPanelOpen();
-                var data = (List<Vw_Stoklar>)grid.ItemsSource;
+                var data = (List<Vw_CekSenet>)grid.ItemsSource;
                 DataTable table = ToDataTable(data);
                 table.TableName = "ITEM";
                 table.WriteXml(sf.FileName);
