@@ -497,7 +497,7 @@ namespace VelteRel.Wpf.Pages
             {
                 // Save document 
                 Genel.LoadingPanelOpen();
-                List<Vw_Stoklar> kardlar = (List<Vw_Stoklar>)grid.ItemsSource;
+                List<Vw_CekSenet> kardlar = (List<Vw_CekSenet>)grid.ItemsSource;
                 DataTable dt = ToDataTable(kardlar);
                 dt.TableName = "ITEM";
 
