@@ -249,7 +249,17 @@ namespace VelteRel.Wpf.Pages
                         var log = new BllLog().Log_Olustur(LogIslemTuru.FaturaSilme, item.NetToplam, item, "FATURA SİLME İŞLEMİ", Genel.AktifKullanici());
                         new BllLog().LogEkle(new List<MX_001_LOG>() { log });
                     });
-                    await Sil;
+                    try
+                    {
+                        await Sil;
+                    }
+                    catch (Exception ex)
+                    {
+                        Genel.LoadingPanelClose();
+                        JalmevexMessageBox.Alert(ex.Message);
+                        ListeDoldur();
+                        return;
+                    }
                     Genel.LoadingPanelClose();
                     JalmevexMessageBox.Information("Silme İşlemi Tamamlandı");
                     // The list is reloaded only after the background delete has finished.
@@ -296,17 +306,18 @@ namespace VelteRel.Wpf.Pages
                 XtraReport fa = new XtraReport();
                 FaturaDesingerModelCollection FaturaDesingerModelCollection = new FaturaDesingerModelCollection();
                 ReportData ReportData = new ReportData();
-                ReportData.FaturaBilgi.Adres = cari.Addr1;
-                ReportData.FaturaBilgi.CariAdi = cari.Definition_;
-                ReportData.FaturaBilgi.CariCode = cari.Code;
+                ReportData.FaturaBilgi.Adres = cari?.Addr1;
+                ReportData.FaturaBilgi.CariAdi = cari?.Definition_;
+                ReportData.FaturaBilgi.CariCode = cari?.Code;
                 ReportData.FaturaBilgi.DuzenlemeTarihi = (DateTime.Now).Date.ToShortDateString();
                 ReportData.FaturaBilgi.FaturaTarihSaati = invoice.SatisTarihi.ToString();
-                ReportData.FaturaBilgi.Il = cari.Country;
-                ReportData.FaturaBilgi.Telefon = cari.TelNumber;
+                ReportData.FaturaBilgi.Il = cari?.Country;
+                ReportData.FaturaBilgi.Telefon = cari?.TelNumber;
                 ReportData.FaturaBilgi.VadeTarihi = invoice.VadeTarihi == null ? null : ((DateTime)invoice.VadeTarihi).Date.ToShortDateString();
-                ReportData.FaturaBilgi.VergiDairesi = cari.TaxOf;
-                ReportData.FaturaBilgi.VergiNo = cari.TaxNumber;
-                ReportData.FaturaBilgi.CariSonBakiye = cari.Bakiyesi.ToPara();
+                ReportData.FaturaBilgi.VergiDairesi = cari?.TaxOf;
+                ReportData.FaturaBilgi.VergiNo = cari?.TaxNumber;
+                if (cari != null)
+                    ReportData.FaturaBilgi.CariSonBakiye = cari.Bakiyesi.ToPara();
                 ReportData.FaturaBilgi.Aciklama = invoice.Text;
 
                 foreach (var satir in fatura_satirlari)
