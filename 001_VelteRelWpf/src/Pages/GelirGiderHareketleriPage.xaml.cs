@@ -113,12 +113,12 @@ namespace VelteRel.Wpf.Pages
             }
             // The first combo entry means no filter. Any other selection narrows the list by that
             // item's LogicalRef.
-            if (ComboKasa.SelectedIndex != 0)
+            if (ComboKasa.SelectedIndex > 0)
             {
                 var secilikasa = (MX_001_Kasa)ComboKasa.SelectedItem;
                 predicate = predicate.And(a => a.KasaRef == secilikasa.LogicalRef);
             }
-            if (ComboAciklama.SelectedIndex != 0)
+            if (ComboAciklama.SelectedIndex > 0)
             {
                 var seciliaciklama = (MX_001_Aciklamalar)ComboAciklama.SelectedItem;
                 predicate = predicate.And(a => a.AciklamaRef == seciliaciklama.LogicalRef);
