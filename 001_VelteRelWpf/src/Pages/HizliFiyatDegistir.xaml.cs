@@ -171,11 +171,22 @@ namespace VelteRel.Wpf.Pages
                 Genel.LoadingPanelOpen();
                 // All values are read from the controls beforehand, because the controls cannot be
                 // touched from this background thread.
-                await Task.Factory.StartNew(() =>
+                try
                 {
-                    new BllStokKartlari().Guncelle(urun);
-                });
-                Genel.LoadingPanelClose();
+                    await Task.Factory.StartNew(() =>
+                    {
+                        new BllStokKartlari().Guncelle(urun);
+                    });
+                }
+                catch (Exception ex)
+                {
+                    JalmevexMessageBox.Alert(ex.Message);
+                    return;
+                }
+                finally
+                {
+                    Genel.LoadingPanelClose();
+                }
                 JalmevexMessageBox.Information("İşlem Tamamlandı");
                 // Clears the form and moves focus back to the barcode box for the next item.
                 SeciliStokKarti = null;
