@@ -157,8 +157,8 @@ namespace VelteRel.Wpf.Pages
                     try
                     {
                         // Removes the linked account entry first: the one whose IslemCode equals
-                        // this BelgeNo with IslemTuru 3 or 4. Errors here are caught so the cash
-                        // movement delete below still runs.
+                        // this BelgeNo with IslemTuru 3 or 4. Errors here are shown and stop the
+                        // cash movement delete below.
                         await Task.Factory.StartNew(() =>
                         {
                             var cariHareket = new BLLCariHareketler().FirstorDefault(a => a.IslemCode == item.BelgeNo && (a.IslemTuru == 4 || a.IslemTuru == 3));
@@ -168,10 +168,11 @@ namespace VelteRel.Wpf.Pages
                             }
                         });
                     }
-                    catch (Exception)
+                    catch (Exception ee)
                     {
-
-
+                        MessageBox.Show(ee.Message);
+                        Genel.LoadingPanelClose();
+                        return;
                     }
 
                     try
