@@ -125,7 +125,7 @@ namespace VelteRel.Wpf.Pages
         private async void btn_duzelt_Click(object sender, RoutedEventArgs e)
         {
 
-            if (txt_markaadi.Text.NullorEmtyCheck())
+            if (AktifMarka != null && txt_markaadi.Text.NullorEmtyCheck())
             {
                 // This writes the new name onto the selected grid object itself before saving it.
                 AktifMarka.MarkName = txt_markaadi.Text;
