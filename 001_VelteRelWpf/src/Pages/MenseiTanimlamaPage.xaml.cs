@@ -191,8 +191,8 @@ namespace VelteRel.Wpf.Pages
 
         private void grid_menseilistesi_MouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
-            btn_sil.IsEnabled = true;
-            btn_duzelt.IsEnabled = true;
+            btn_sil.IsEnabled = AktifMensei != null;
+            btn_duzelt.IsEnabled = AktifMensei != null;
             try
             {
                 var mensei = grid_menseilistesi.SelectedItem as MX_001_Mensei;
