@@ -138,8 +138,18 @@ namespace VelteRel.Wpf.Pages
             Genel.LoadingPanelOpen();
             // Only the first parameter row is used. With no rows, a new unsaved object with Id 0
             // is created, so saving takes the insert path.
-            await Task.Factory.StartNew(() => { Parametre = new BllParametreler().GetAll().FirstOrDefault() ?? new MX_Parameters(); });
-            Genel.LoadingPanelClose(); 
+            try
+            {
+                await Task.Factory.StartNew(() => { Parametre = new BllParametreler().GetAll().FirstOrDefault() ?? new MX_Parameters(); });
+            }
+            catch (Exception ex)
+            {
+                JalmevexMessageBox.Alert("Hatalı İşlem \n" + ex.Message);
+            }
+            finally
+            {
+                Genel.LoadingPanelClose();
+            }
 
             if (Parametre != null)
             {
@@ -318,19 +328,32 @@ namespace VelteRel.Wpf.Pages
                     Parametre.FisNumarasiGoster = chbSiraNoGoster.IsChecked;
 
                     // Id 0 means the row is not stored yet, so it is inserted. The terminal file
-                    // is written only on the update path, after the database update has finished.
+                    // is written after the database insert or update has finished.
                     if (Parametre.Id == 0) //Ekleme
                     {
                         Genel.LoadingPanelOpen();
-                        await Task.Factory.StartNew(() => { new BllParametreler().Ekle(Parametre); });
+                        try
+                        {
+                            await Task.Factory.StartNew(() => { new BllParametreler().Ekle(Parametre); });
+                        }
+                        finally
+                        {
+                            Genel.LoadingPanelClose();
+                        }
 
-                        Genel.LoadingPanelClose();
+                        YazarKasaAyarKaydet();
                     }
                     else //Güncelleme
                     {
                         Genel.LoadingPanelOpen();
-                        await Task.Factory.StartNew(() => { new BllParametreler().Guncelle(Parametre); });
-                        Genel.LoadingPanelClose();
+                        try
+                        {
+                            await Task.Factory.StartNew(() => { new BllParametreler().Guncelle(Parametre); });
+                        }
+                        finally
+                        {
+                            Genel.LoadingPanelClose();
+                        }
 
                         YazarKasaAyarKaydet();
                     }
@@ -509,9 +532,8 @@ namespace VelteRel.Wpf.Pages
             printer;
 
         /// <summary>
-        /// A new connection is opened, matched and closed only while no connection is held. One
-        /// left from an attempt that failed after Open is reported as success without contacting
-        /// the device.
+        /// A new connection is opened, matched and closed only while no connection is held. An
+        /// attempt that fails closes and releases its connection.
         /// </summary>
         private void btn_yazarkasa_test_my_Click(object sender, EventArgs e)
         {
@@ -552,6 +574,19 @@ namespace VelteRel.Wpf.Pages
             catch (Exception ex)
             {
                 JalmevexMessageBox.Alert("Bağlantı Hatası \nİŞLEM BAŞARISIZ: " + hataTipi + ex.Message);
+                var acikBaglanti = Connection;
+                Connection = null;
+                isMatchedBefore = false;
+                try
+                {
+                    if (acikBaglanti != null && acikBaglanti.IsOpen)
+                    {
+                        acikBaglanti.Close();
+                    }
+                }
+                catch (Exception)
+                {
+                }
             }
 
 
