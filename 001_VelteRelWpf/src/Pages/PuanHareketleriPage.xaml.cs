@@ -65,6 +65,8 @@ namespace VelteRel.Wpf.Pages
 
             Genel.LoadingPanelOpen();
             List<PuanHareket> liste = new List<PuanHareket>();
+            try
+            {
             if (CariLogicalRef == null)
             {
                 await Task.Factory.StartNew(() =>
@@ -84,6 +86,13 @@ namespace VelteRel.Wpf.Pages
                 genelliste= liste;
                 grid.ItemsSource = liste;
                 grid.RefreshData();
+            }
+            }
+            catch (Exception ee)
+            {
+                Genel.LoadingPanelClose();
+                MessageBox.Show(ee.Message);
+                return;
             }
             Genel.LoadingPanelClose();
             grid.View.FocusedRowHandle = index;
@@ -158,7 +167,9 @@ namespace VelteRel.Wpf.Pages
                     }
                     catch (Exception ee)
                     {
+                        Genel.LoadingPanelClose();
                         MessageBox.Show(ee.Message);
+                        return;
                     }
                   
                     // Marks the page so that closing it as a popup reports a change.
