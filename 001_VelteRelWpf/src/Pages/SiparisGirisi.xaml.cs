@@ -477,8 +477,8 @@ namespace VelteRel.Wpf.Pages
         public void TutarHesapla()
         {
             // Runs only while a stock is picked or a grid row is being edited; otherwise the
-            // fields keep what they showed. A Miktar of zero makes the divisions below throw
-            // DivideByZeroException.
+            // fields keep what they showed. A Miktar of zero leaves the per-unit values below at
+            // zero.
             if (SeciliStok != null || SeciliItemGuid != null)
             {
                 AraTutar = decimal.Round(Miktar * BirimFiyati, 2, MidpointRounding.AwayFromZero);
@@ -489,13 +489,13 @@ namespace VelteRel.Wpf.Pages
 
                 IskontoTutar = decimal.Round(AraTutar - iskonto3, 2, MidpointRounding.AwayFromZero);
                 // Discount amount per unit, rounded: 27.10 / 2 = 13.55.
-                IskontoluBirimFiyati = decimal.Round(IskontoTutar / Miktar, 2, MidpointRounding.AwayFromZero);
+                IskontoluBirimFiyati = Miktar == 0 ? 0m : decimal.Round(IskontoTutar / Miktar, 2, MidpointRounding.AwayFromZero);
                 xx_IskontoTutar = IskontoTutar;
 
                 // VAT is taken on the discounted net and kept unrounded: (50.00 − 13.55) × 18 /
                 // 100 × 2 = 13.122. Grid totals and the order header sum this unrounded value,
                 // while each stored line gets the rounded 13.12.
-                xx_KdvTutar = ((BirimFiyati - IskontoTutar / Miktar) * KdvOrani / 100) * Miktar;
+                xx_KdvTutar = Miktar == 0 ? 0m : ((BirimFiyati - IskontoTutar / Miktar) * KdvOrani / 100) * Miktar;
                 KdvTutar = decimal.Round(xx_KdvTutar, 2, MidpointRounding.AwayFromZero);
 
                 // Net after discount plus VAT on that net: 72.90 + 13.122 = 86.022. Each line
@@ -533,9 +533,8 @@ namespace VelteRel.Wpf.Pages
 
                     Fiyat = SeciliStok.Price2;
 
-                    // Vat.Value throws InvalidOperationException when Vat is null, so a stock with
-                    // no VAT rate cannot be picked.
-                    KdvOrani = decimal.Round(ObjectToDecimalConverter.TryConvertToDecimal(SeciliStok.Vat.Value), 2, MidpointRounding.AwayFromZero);
+                    // A stock with no VAT rate is taken with a rate of 0.
+                    KdvOrani = decimal.Round(ObjectToDecimalConverter.TryConvertToDecimal(SeciliStok.Vat.GetValueOrDefault()), 2, MidpointRounding.AwayFromZero);
 
                     // Price2 is treated as VAT-inclusive, so the rate is divided back out to get
                     // the net unit price. KdvOrani must therefore be set first. Example: Price2
@@ -716,21 +715,24 @@ namespace VelteRel.Wpf.Pages
             int yuz = 100;
             if (kdvtutari_obj != StokKdvTutari.EditValue && StokKdvTutari.EditValue.NullorEmtyCheck())
             {
-                // Derives the VAT rate from a typed VAT amount, treating Miktar × BirimFiyati as
-                // the VAT-inclusive total. y − x reduces to amount × 100, which is then divided by
-                // (total − amount). Example: total 118.00 and amount 18.00 give 1800 / 100 = 18.
-                // An amount equal to the total divides by zero.
+                // Derives the VAT rate from a typed VAT amount on the discounted net, Miktar ×
+                // BirimFiyati − IskontoTutar. y − x reduces to amount × 100, which is then divided
+                // by that net. Example: net 100.00 and amount 18.00 give 1800 / 100 = 18.
+                // A net of zero leaves the rate as it was.
                 var x = ((Miktar * BirimFiyati) - ObjectToDecimalConverter.TryConvertToDecimal(StokKdvTutari.Text.ParaBasamak())) * yuz;
                 var y = (Miktar * BirimFiyati) * yuz;
 
                 var z = y - x;
 
-                var bolunen = (Miktar * BirimFiyati) - ObjectToDecimalConverter.TryConvertToDecimal(StokKdvTutari.Text.ParaBasamak());
+                var bolunen = (Miktar * BirimFiyati) - IskontoTutar;
+                if (bolunen == 0)
+                    return;
 
                 var sonuc = z / bolunen;
 
-                // The int cast truncates, so 1800 / 82 = 21.95 becomes 21.
-                KdvOrani = (int)sonuc;
+                // The rate is rounded to 2 decimals and the line is recalculated from it.
+                KdvOrani = decimal.Round(sonuc, 2, MidpointRounding.AwayFromZero);
+                TutarHesapla();
             }
         }
 
