@@ -229,18 +229,18 @@ namespace VelteRel.Wpf.Pages
 
         }
         /// <summary>
-        /// Builds an AND of name, phone, group and balance conditions. GrupRef and
-        /// BakiyeOperasyonCombo must have a selection, because a null selection throws here.
+        /// Builds an AND of name, phone, group and balance conditions. A combo with no
+        /// selection, or an empty balance box, leaves its condition out.
         /// </summary>
         private void MusteriFiltrele()
         {
             MX_CLCARDGRUP aktifgrup = GrupRef.SelectedItem as MX_CLCARDGRUP;
             // Group 0 means "any group": it becomes [GrupRef]!=0 rather than an equality test.
-            string GrupRefDegeri = aktifgrup.LogicalRef != 0 ? aktifgrup.LogicalRef.ToString() : "0";
+            string GrupRefDegeri = aktifgrup != null && aktifgrup.LogicalRef != 0 ? aktifgrup.LogicalRef.ToString() : "0";
             Operasyon aktifoperasyon = BakiyeOperasyonCombo.SelectedItem as Operasyon;
             // For example, ">=" with 100 typed gives "[Bakiyesi] >=?" with 100 as the parameter.
             // The typed text fills the ?, so it is never parsed as criteria syntax.
-            string BakiyeOperasyonu = "[Bakiyesi] " + aktifoperasyon.OperasyonAdi + "?";
+            string BakiyeOperasyonu = "[Bakiyesi] " + (aktifoperasyon != null ? aktifoperasyon.OperasyonAdi : "") + "?";
 
             // Contains with an empty box matches any non-null value, so blank name or phone boxes
             // do not narrow the list.
@@ -248,8 +248,8 @@ namespace VelteRel.Wpf.Pages
             DevExpress.Data.Filtering.GroupOperatorType.And,
             DevExpress.Data.Filtering.CriteriaOperator.Parse($"Contains([Definition_], ?)", txt_cariadi.Text),
             DevExpress.Data.Filtering.CriteriaOperator.Parse($"Contains([GsmNumber], ?)", txt_telefon.Text),
-            DevExpress.Data.Filtering.CriteriaOperator.Parse(aktifgrup.LogicalRef != 0 ? $"[GrupRef]==?" : $"[GrupRef]!=?", GrupRefDegeri),
-            DevExpress.Data.Filtering.CriteriaOperator.Parse(BakiyeOperasyonu, txt_bakiye.Text)
+            aktifgrup == null ? null : DevExpress.Data.Filtering.CriteriaOperator.Parse(aktifgrup.LogicalRef != 0 ? $"[GrupRef]==?" : $"[GrupRef]!=?", GrupRefDegeri),
+            aktifoperasyon == null || string.IsNullOrEmpty(txt_bakiye.Text) ? null : DevExpress.Data.Filtering.CriteriaOperator.Parse(BakiyeOperasyonu, txt_bakiye.Text)
         );
 
             Musteri_Grid.FilterCriteria = filter;
@@ -259,17 +259,17 @@ namespace VelteRel.Wpf.Pages
         {
             MX_CLCARDGRUP aktifgrup = GrupRef2.SelectedItem as MX_CLCARDGRUP;
             // This local string hides the GrupRef combo field inside this method.
-            string GrupRef = aktifgrup.LogicalRef != 0 ? aktifgrup.LogicalRef.ToString() : "0";
+            string GrupRef = aktifgrup != null && aktifgrup.LogicalRef != 0 ? aktifgrup.LogicalRef.ToString() : "0";
             
             Operasyon aktifoperasyon = BakiyeOperasyonCombo2.SelectedItem as Operasyon;
-            string BakiyeOperasyonu = "[Bakiyesi] " + aktifoperasyon.OperasyonAdi + "?";
+            string BakiyeOperasyonu = "[Bakiyesi] " + (aktifoperasyon != null ? aktifoperasyon.OperasyonAdi : "") + "?";
 
             var filter = DevExpress.Data.Filtering.GroupOperator.Combine(
             DevExpress.Data.Filtering.GroupOperatorType.And,
             DevExpress.Data.Filtering.CriteriaOperator.Parse($"Contains([Definition_], ?)", txt_cariadi2.Text),
             DevExpress.Data.Filtering.CriteriaOperator.Parse($"Contains([GsmNumber], ?)", txt_telefon2.Text),
-            DevExpress.Data.Filtering.CriteriaOperator.Parse(aktifgrup.LogicalRef != 0 ? $"[GrupRef]==?" : $"[GrupRef]!=?", GrupRef),
-            DevExpress.Data.Filtering.CriteriaOperator.Parse(BakiyeOperasyonu, txt_bakiye2.Text)
+            aktifgrup == null ? null : DevExpress.Data.Filtering.CriteriaOperator.Parse(aktifgrup.LogicalRef != 0 ? $"[GrupRef]==?" : $"[GrupRef]!=?", GrupRef),
+            aktifoperasyon == null || string.IsNullOrEmpty(txt_bakiye2.Text) ? null : DevExpress.Data.Filtering.CriteriaOperator.Parse(BakiyeOperasyonu, txt_bakiye2.Text)
         );
 
             Secili_Musteri_Grid.FilterCriteria = filter;
