@@ -60,6 +60,7 @@ namespace VelteRel.Wpf.Pages
         MX_Parameters Parametreler;
         TerminalAyar TerminalAyar;
         int index = 0;
+        int yuklemeNo = 0;
         public StokFiyatAnalizi(bool _ispopup)
         {
             // The combos and the IsPopup setter touch named elements, so they must run after
@@ -138,23 +139,29 @@ namespace VelteRel.Wpf.Pages
             // Read on the UI thread before the background task, because WPF controls cannot be
             // touched from another thread.
             bool SayfalamaDurumu = radioButton_Sayfalama_Aktif.IsChecked.Value;
+            var filtre = predicate;
+            int buYukleme = ++yuklemeNo;
             List<Vw_Stoklar_Fiyat_Analizi> liste = new List<Vw_Stoklar_Fiyat_Analizi>();
             await Task.Factory.StartNew(() =>
             {
                 if (SayfalamaDurumu)
                 {
                     // Ordering by Name keeps the skip/top window stable between pages.
-                    liste = new Bll_Vw_Stok_Fiyat_Analizi().GetAll_AsNoTracking_Top(predicate, top, skip, a => a.OrderBy(x => x.Name)).ToList();
+                    liste = new Bll_Vw_Stok_Fiyat_Analizi().GetAll_AsNoTracking_Top(filtre, top, skip, a => a.OrderBy(x => x.Name)).ToList();
                 }
                 else
                 {
                     // Without paging, every matching row is loaded in one query.
-                    liste = new Bll_Vw_Stok_Fiyat_Analizi().GetAll_AsNoTracking(predicate).OrderBy(x => x.Name).ToList();
+                    liste = new Bll_Vw_Stok_Fiyat_Analizi().GetAll_AsNoTracking(filtre).OrderBy(x => x.Name).ToList();
                 }
 
 
             });
             Classes.Genel.LoadingPanelClose();
+            if (buYukleme != yuklemeNo)
+            {
+                return;
+            }
 
             grid.ItemsSource = liste;
             grid.RefreshData();
