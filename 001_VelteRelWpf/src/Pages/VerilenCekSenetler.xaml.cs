@@ -478,7 +478,7 @@ namespace VelteRel.Wpf.Pages
             {
                 Classes.Genel.LoadingPanelOpen();
 
-                var items = grid.ItemsSource as List<Vw_Stoklar>;
+                var items = grid.ItemsSource as List<Vw_CekSenet>;
                 DataTable table = ToDataTable(items);
 
                 // DataTable.WriteXml needs a table name, and each row is written as an ITEM
