@@ -77,7 +77,7 @@ namespace VelteRel.Wpf.Pages
                     pr.ToplamGiren = Math.Round(Stok_ha.Where(a => a.Stok_LogicalRef == item.Key).Sum(a => a.Miktar ?? 0), 2);
                     pr.GirisTutari = Math.Round(Stok_ha.Where(a => a.Stok_LogicalRef == item.Key).Sum(a => a.Tutar), 2);
 
-                    pr.ToplamCikan = Math.Round(StokCikis_ha.Where(a => a.Stok_LogicalRef == item.Key).Sum(a => a.Miktar.Value), 2);
+                    pr.ToplamCikan = Math.Round(StokCikis_ha.Where(a => a.Stok_LogicalRef == item.Key).Sum(a => a.Miktar ?? 0), 2);
 
                     // Products whose exits add up to zero or less are left out of the list.
                     if (pr.ToplamCikan <= 0)
@@ -90,10 +90,11 @@ namespace VelteRel.Wpf.Pages
 
                     pr.KalanStokOrtalamaTutari = Math.Round(pr.GirisTutari - pr.CikisTutari, 2);
 
-                    pr.TarihItibariStok = Math.Round(fisCikan.Miktar.Value, 2);
+                    pr.TarihItibariStok = Math.Round(fisCikan.Miktar ?? 0, 2);
 
                     // E.g. ToplamCikan 30 and TarihItibariStok 12 give 250.00.
-                    pr.SatisPerformansi = Math.Round((pr.ToplamCikan / pr.TarihItibariStok) * 100, 2);
+                    if (pr.TarihItibariStok != 0)
+                        pr.SatisPerformansi = Math.Round((pr.ToplamCikan / pr.TarihItibariStok) * 100, 2);
                     genelliste.Add(pr);
                 }
             });
