@@ -43,7 +43,7 @@ namespace VelteRel.Wpf.Pages
 
             var list = DAL.Enums.MyEnum.EnumToList<DAL.Enums.LogIslemTuru>().Select(a => new logtur { Name = DAL.Enums.MyEnum.StringValue(a), LogicalRef = (int)a }).ToList();
             // The "Tümü" entry with LogicalRef 0 must stay at index 0, because ListeDoldur skips
-            // the type filter only when SelectedIndex is 0.
+            // the type filter only when SelectedIndex is 0 or nothing is selected.
             list.Insert(0, new logtur { LogicalRef = 0, Name = "Tümü" });
             ComboLogTuru.ItemsSource = list;
             ComboLogTuru.RefreshData();
@@ -72,7 +72,7 @@ namespace VelteRel.Wpf.Pages
             {
                 predicate = predicate.And(a => (DbFunctions.TruncateTime(a.IslemTarihSaati.Value)) <= bitis);
             }
-            if (ComboLogTuru.SelectedIndex != 0)
+            if (ComboLogTuru.SelectedIndex > 0)
             {
                 var secililog = ComboLogTuru.SelectedItemValue as logtur;
                 rapor_text = secililog.Name + " Log Hareketleri";
