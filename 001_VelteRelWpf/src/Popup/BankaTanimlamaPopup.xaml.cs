@@ -93,7 +93,8 @@ namespace VelteRel.Wpf.Popup
             {
                 Genel.LoadingPanelOpen();
                 // The name comparison ignores case, so "Abc" and "ABC" count as the same bank.
-                if (new BllBankalar().Any(a => a.Name.ToLower() == Name.EditValue.ToString().ToLower()))
+                if ((Banka == null || Banka.Name?.ToLower() != Name.EditValue.ToString().ToLower())
+                    && new BllBankalar().Any(a => a.Name.ToLower() == Name.EditValue.ToString().ToLower()))
                 {
                     // The loading panel is closed before the alert so it does not stay open behind
                     // the message.
