@@ -104,6 +104,7 @@ namespace VelteRel.Wpf.Popup
             // controls.
             var caricode = Code.Text;
             var caritelefon = GsmNumber.Text;
+            var cariref = Cari == null ? 0 : Cari.LogicalRef;
             await Task.Factory.StartNew(() =>
             {
                 cari = new BllCariKartlar().GetAll_AsNoTracking(a => a.Code == caricode).ToList();
@@ -119,7 +120,7 @@ namespace VelteRel.Wpf.Popup
             {
                 await Task.Factory.StartNew(() =>
                 {
-                    cari = new BllCariKartlar().GetAll_AsNoTracking(a => a.GsmNumber == caritelefon).ToList();
+                    cari = new BllCariKartlar().GetAll_AsNoTracking(a => a.GsmNumber == caritelefon && a.LogicalRef != cariref).ToList();
                 });
                 if (cari.Any())
                 {
@@ -170,6 +171,13 @@ namespace VelteRel.Wpf.Popup
                             {
                                 Duzelt();
                             }
+                        }
+                    }
+                    else if (Cari.LogicalRef == 0)
+                    {
+                        if (await KayitKontrol())
+                        {
+                            Ekle();
                         }
                     }
                     else
