@@ -100,6 +100,7 @@ namespace VelteRel.Wpf.Popup
         {
             if (BoslukKontrol())
             {
+                bool kayitli = cekSenet != null;
                 try
                 {
                     bool guncellenecekmi = false;
@@ -119,7 +120,7 @@ namespace VelteRel.Wpf.Popup
                     cekSenet.HesapNo = txtHesapNo.Text;
                     cekSenet.Iban = txtIban.Text;
                     // Throws on empty or non-numeric text. The catch below then keeps the window
-                    // open with no message.
+                    // open and shows the error message.
                     cekSenet.Tutar = decimal.Parse(txtTutar.Text);
                     cekSenet.VadeTarihi = dpVadeTarihi.SelectedDate;
                     cekSenet.CekmiSenetmi = cekSenetTip;
@@ -134,6 +135,7 @@ namespace VelteRel.Wpf.Popup
                     else
                     {
                         new BllCekSenetler().Ekle(cekSenet);
+                        kayitli = true;
                     }
 
                     // Runs only after the record itself is saved, and only when the flag is
@@ -142,10 +144,12 @@ namespace VelteRel.Wpf.Popup
                         CariHareketEkleGuncelle(guncellenecekmi);
                     Close();
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
-                    // Clearing the record makes the next save take the Ekle path.
-                    cekSenet = null;
+                    MessageBox.Show(ex.Message);
+                    // Clearing an unsaved record makes the next save take the Ekle path.
+                    if (!kayitli)
+                        cekSenet = null;
                 }
             }
 
@@ -160,6 +164,11 @@ namespace VelteRel.Wpf.Popup
                 string seriNo = cekSenet.CekSenetNo;
                 // Finds the existing ledger line by its number, which matches CekSenetNo.
                 clFline = new BLLCariHareketler().GetAll(a => a.IslemCode == seriNo).FirstOrDefault();
+                if (clFline == null)
+                {
+                    clFline = new MX_001_CLFLINE();
+                    guncelle = false;
+                }
             }
 
             // Type 1→14, 2→15, 3→16 and 4→17. Types 3 and 4 get sign 1. Any other type keeps 1
