@@ -40,7 +40,7 @@ namespace VelteRel.Wpf.Popup
             for (int i = sheet.Dimension.Start.Column; i <= sheet.Dimension.End.Column; ++i)
             {
                 var s = sheet.Cells[1, i].Value;
-                headers.Add(new ExcelSutunlari {Index = i, Value = s.ToString(), Name = s.ToString()});
+                headers.Add(new ExcelSutunlari {Index = i, Value = s?.ToString() ?? string.Empty, Name = s?.ToString() ?? string.Empty});
             }
 
             foreach (var item in Propertyler)
