@@ -1,3 +1,4 @@
+using System;
 using System.Windows;
 
 namespace VelteRel.Wpf.Popup
@@ -41,12 +42,17 @@ namespace VelteRel.Wpf.Popup
             return price;
         }
 
+        private static decimal bosIseSifir(string metin)
+        {
+            return string.IsNullOrWhiteSpace(metin) ? 0 : decimal.Parse(metin);
+        }
+
         private void btnHesapla_Click(object sender, RoutedEventArgs e)
         {
-            HesaplananFiyat = fiyatHesapla(decimal.Parse(txtFiyat.Text), decimal.Parse(txtKdv.Text), 1, decimal.Parse(txtIskonto1.Text), decimal.Parse(txtIskonto2.Text), decimal.Parse(txtIskonto3.Text)).GENELTOPLAM;
+            HesaplananFiyat = fiyatHesapla(decimal.Parse(txtFiyat.Text), decimal.Parse(txtKdv.Text), 1, bosIseSifir(txtIskonto1.Text), bosIseSifir(txtIskonto2.Text), bosIseSifir(txtIskonto3.Text)).GENELTOPLAM;
             // The margin is added to the VAT-inclusive price, so 87.48 at 25 becomes 109.35. This
             // result is not rounded.
-            HesaplananFiyat = HesaplananFiyat + decimal.Parse(txtKarOrani.Text) * HesaplananFiyat / 100;
+            HesaplananFiyat = HesaplananFiyat + bosIseSifir(txtKarOrani.Text) * HesaplananFiyat / 100;
             lblHesaplananTutar.Content = "₺ " + HesaplananFiyat.ToString();
         }
 
