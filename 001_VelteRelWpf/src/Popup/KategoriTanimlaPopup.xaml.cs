@@ -155,7 +155,7 @@ namespace VelteRel.Wpf.Popup
                  Genel.LoadingPanelOpen();
                 if (Kategori == null)
                 {
-                    if (new BllKategoriler().Any(a => a.CategoriName.ToLower() == txt_kategoriadi.EditValue.ToString()))
+                    if (new BllKategoriler().Any(a => a.CategoriName.ToLower() == txt_kategoriadi.EditValue.ToString().ToLower()))
                     {
                         Genel.LoadingPanelClose();
                         JalmevexMessageBox.Alert(txt_kategoriadi.EditValue?.ToString() + " Daha Önce Kayıtlı");
