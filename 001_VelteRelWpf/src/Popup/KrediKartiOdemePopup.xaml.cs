@@ -44,6 +44,10 @@ namespace VelteRel.Wpf.Popup
             timer.Tick += timer_Tick;
             timer.Start();
 
+            RoutedEventHandler durdur = null;
+            durdur = (s, a) => { timer.Stop(); this.Unloaded -= durdur; };
+            this.Unloaded += durdur;
+
             popup = (JalmevexPopup)Window.GetWindow(this);
 
             calistir();
@@ -52,6 +56,7 @@ namespace VelteRel.Wpf.Popup
         public async void calistir()
         {
             var token = tokenSource.Token;
+            bool kapatildi = false;
             mesaj = "Lütfen Kredi Kartını Takınız";
             
             await System.Threading.Tasks.Task.Factory.StartNew(() =>
@@ -62,10 +67,14 @@ namespace VelteRel.Wpf.Popup
                 }
                 catch (Exception)
                 {
+                    kapatildi = true;
                     response = new CPResponse(Printer.VoidReceipt());
                     this.popup.Dispatcher.Invoke(() => this.popup.Close());
                 }
             }, token);
+
+            if (kapatildi)
+                return;
 
             // After the await, execution is back on the UI thread, so the buttons below can be
             // changed directly.
@@ -77,12 +86,22 @@ namespace VelteRel.Wpf.Popup
 
                 mesaj = cardNum + " No'lu Kart İçin İşlem Yapınız";
                
-                await System.Threading.Tasks.Task.Factory.StartNew(() =>
+                try
                 {
-                    // Only the first six digits of the card number are sent with the amount for
-                    // authorisation.
-                    response = new CPResponse(Printer.GetEFTAuthorisation(Tutar, 0, cardNum.Substring(0, 6)));
-                });
+                    await System.Threading.Tasks.Task.Factory.StartNew(() =>
+                    {
+                        // Only the first six digits of the card number are sent with the amount for
+                        // authorisation.
+                        response = new CPResponse(Printer.GetEFTAuthorisation(Tutar, 0, cardNum.Substring(0, 6)));
+                    });
+                }
+                catch (Exception)
+                {
+                    mesaj = "İşlem Başarısız";
+                    btn_tekrar.IsEnabled = true;
+                    btn_vazgec.IsEnabled = true;
+                    return;
+                }
 
                 if (response.ErrorCode == 0)
                 {
