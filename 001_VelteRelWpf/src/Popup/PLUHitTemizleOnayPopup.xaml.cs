@@ -67,10 +67,19 @@ namespace VelteRel.Wpf.Popup
             MX_001_SLSMAN kullanici = new MX_001_SLSMAN();
 
             Genel.LoadingPanelOpen();
-            await Task.Factory.StartNew(() =>
+            try
             {
-                kullanici = new BllKullanicilar().FirstorDefault(a => a.Name.ToLower() == kuladi.ToLower() && a.Sifre == sifre);
-            });
+                await Task.Factory.StartNew(() =>
+                {
+                    kullanici = new BllKullanicilar().FirstorDefault(a => a.Name.ToLower() == kuladi.ToLower() && a.Sifre == sifre);
+                });
+            }
+            catch (Exception ex)
+            {
+                Genel.LoadingPanelClose();
+                JalmevexMessageBox.Alert(ex.Message);
+                return;
+            }
             Genel.LoadingPanelClose();
 
             if (kullanici != null)
