@@ -46,7 +46,7 @@ namespace VelteRel.Wpf.Popup
             {
                 // Dots become commas and tr-TR parsing uses the comma as the decimal separator, so
                 // "12.5" and "12,5" both read as twelve and a half.
-                para = decimal.Parse(txt_girilenpara.Text.Replace(".", ","), CultureInfo.GetCultureInfo("tr-TR"));
+                decimal.TryParse(txt_girilenpara.Text.Replace(".", ","), NumberStyles.Number, CultureInfo.GetCultureInfo("tr-TR"), out para);
             }
             else
             {
