@@ -45,7 +45,7 @@ namespace VelteRel.Wpf.Popup
             Press.ESC_Press += btn_kapat_my_Click;
             Press.F3_Press += btn_kapat_my_Click;
             txt_barkod.Focus();
-            btn_kaydet.IsEnabled = false;
+            btn_kaydet.IsEnabled = SeciliCari != null;
         }
         /// <summary>
         /// A non-null value fills the name and point fields from the view and enables saving. Null
