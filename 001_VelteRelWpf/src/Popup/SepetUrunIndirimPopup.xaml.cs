@@ -114,6 +114,7 @@ namespace VelteRel.Wpf.Popup
                     if (Convert.ToDecimal(txt_Fiyat.EditValue) > SepetItem.Tutar)
                     {
                         JalmevexMessageBox.Alert("Iskonto Tutar'ı, " + SepetItem.Tutar.ToPara() + "'dan Büyük Olamaz");
+                        return;
                     }
                     else
                     {
@@ -131,6 +132,7 @@ namespace VelteRel.Wpf.Popup
                     if (Convert.ToDecimal(txt_Fiyat.EditValue) > Total)
                     {
                         JalmevexMessageBox.Alert("Iskonto Tutar'ı, " + Total.ToPara() + "'dan Büyük Olamaz");
+                        return;
                     }
                     else
                     {
