@@ -212,7 +212,10 @@ namespace VelteRel.Wpf.Popup
 
         private void btn_fis_bas_my_Click(object sender, EventArgs e)
         {
-            Genel.FisBas(FaturaIds.Current, parameters,false, TerminalAyar);
+            if (FaturaIds.Count > 0)
+            {
+                Genel.FisBas(FaturaIds.Current, parameters,false, TerminalAyar);
+            }
         }
     }
 }
