@@ -351,6 +351,10 @@ namespace VelteRel.Wpf.Popup
             {
                 AltBirimCarpan1.Text = "1";
             }
+            if (DevExpress.Xpf.Editors.Helpers.ObjectToDoubleConverter.TryConvertToDouble(AltBirimCarpan1.Text.Replace(".", ",")) == 0)
+            {
+                dmr.AppendLine("Alt Birim Çarpanı 0 Olamaz.");
+            }
             if (dmr.Length != 0)
             {
                 JalmevexMessageBox.Alert(dmr.ToString());
@@ -491,9 +495,19 @@ namespace VelteRel.Wpf.Popup
                 {
                     #region TEMIZLE
                     AutoBind.Temizle(content);
-                    // Unlike KodOlustur, this generates the code on the UI thread without the
-                    // loading panel.
-                    Code.EditValue = Genel.StokkartKodOlustur();
+                    if (parentUrun != null)
+                    {
+                        AutoBind.ControlDoldur(parentUrun, content);
+                        Barcode1.Text = "";
+                        Barcode2.Text = "";
+                        Code.Text = parentUrun.Code;
+                    }
+                    else
+                    {
+                        // Unlike KodOlustur, this generates the code on the UI thread without the
+                        // loading panel.
+                        Code.EditValue = Genel.StokkartKodOlustur();
+                    }
                     Name.Focus();
                     #endregion
 
