@@ -111,12 +111,21 @@ namespace VelteRel.Wpf.Popup
             item.Name = txtAdi.Text;
             item.Code = txtKodu.Text;
             item.Barcode1 = txtBarkod.Text;
-            // An empty box gives 0; other text goes through decimal.Parse with the current culture
-            // and throws if not numeric.
-            item.Price1 = txtFiyat1.Text == "" ? 0 : decimal.Parse(txtFiyat1.Text);
-            item.Price2 = txtFiyat2.Text == "" ? 0 : decimal.Parse(txtFiyat2.Text);
-            item.Price3 = txtFiyat3.Text == "" ? 0 : decimal.Parse(txtFiyat3.Text);
-            item.Price4 = txtFiyat4.Text == "" ? 0 : decimal.Parse(txtFiyat4.Text);
+            // An empty box gives 0; other text is parsed with the current culture and, if not
+            // numeric, the user is warned and nothing is added.
+            decimal fiyat1 = 0, fiyat2 = 0, fiyat3 = 0, fiyat4 = 0;
+            if ((txtFiyat1.Text != "" && !decimal.TryParse(txtFiyat1.Text, out fiyat1))
+                || (txtFiyat2.Text != "" && !decimal.TryParse(txtFiyat2.Text, out fiyat2))
+                || (txtFiyat3.Text != "" && !decimal.TryParse(txtFiyat3.Text, out fiyat3))
+                || (txtFiyat4.Text != "" && !decimal.TryParse(txtFiyat4.Text, out fiyat4)))
+            {
+                MessageBox.Show("Fiyat alanlarına geçerli bir sayı giriniz.");
+                return;
+            }
+            item.Price1 = fiyat1;
+            item.Price2 = fiyat2;
+            item.Price3 = fiyat3;
+            item.Price4 = fiyat4;
 
             varyantListesi.Add(item);
             lstVaryantlar.ItemsSource = null;
