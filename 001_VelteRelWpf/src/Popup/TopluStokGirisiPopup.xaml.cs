@@ -345,9 +345,15 @@ namespace VelteRel.Wpf.Popup
                     var stok = new DogrudanStokGirisListesi();
                     Prosess.EntityCopyToEntity(SeciliStok, stok);
                     // Dots are turned into commas before parsing with the current culture, so
-                    // "2.5" is read as 2,5. Text that is not a number makes Convert.ToDecimal
-                    // throw.
-                    stok.YeniMiktar = Convert.ToDecimal(StokMiktar.Text.Replace(".", ","));
+                    // "2.5" is read as 2,5. Text that is not a number shows an alert and adds
+                    // nothing.
+                    decimal miktar;
+                    if (!decimal.TryParse(StokMiktar.Text.Replace(".", ","), out miktar))
+                    {
+                        JalmevexMessageBox.Alert("Miktar Giriniz");
+                        return;
+                    }
+                    stok.YeniMiktar = miktar;
                     // The price is rounded to two decimals with midpoints going away from zero, so
                     // 12.345 becomes 12.35.
                     stok.YeniBirimFiyati = Math.Round(ObjectToDecimalConverter.TryConvertToDecimal(StokBirimFiyati.Text.ParaBasamak()), 2, MidpointRounding.AwayFromZero);
