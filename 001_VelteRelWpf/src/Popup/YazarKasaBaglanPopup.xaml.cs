@@ -142,8 +142,15 @@ namespace VelteRel.Wpf.Popup
             string response;
             // With no printer both calls are skipped and no alert is shown. The receipt is closed
             // only after the payment call returns.
-            yanit = StaticPrinter.Printer?.PrintPayment(0, -1, 900);
-            response = StaticPrinter.Printer?.CloseReceipt(false);
+            try
+            {
+                yanit = StaticPrinter.Printer?.PrintPayment(0, -1, 900);
+                response = StaticPrinter.Printer?.CloseReceipt(false);
+            }
+            catch (Exception ex)
+            {
+                JalmevexMessageBox.Alert("İŞLEM BAŞARISIZ \n" + ex.Message);
+            }
         }
     }
 }
