@@ -196,6 +196,8 @@ namespace VelteRel.Wpf.Popup
             int target = GetPrintTarget();
             FP300Service.CPResponse response;
 
+            try
+            {
             if (rbtnEJPerByNo.IsChecked.Value)
             {
                 response = new FP300Service.CPResponse(Printer.PrintEJPeriodic((int)nmrEJPerFirstZ.Value, (int)nmrEJPerFirstDoc.Value, (int)nmrEJPerLastZ.Value, (int)nmrEJPerLastDoc.Value, target));
@@ -225,6 +227,11 @@ namespace VelteRel.Wpf.Popup
                 DateTime last = new DateTime(dt.Year, dt.Month, dt.Day, 23, 59, 59);
 
                 response = new FP300Service.CPResponse(Printer.PrintEJPeriodic(first, last, target));
+            }
+            }
+            catch (Exception ex)
+            {
+                JalmevexMessageBox.Alert("İŞLEM BAŞARISIZ \n" + ex.Message);
             }
         }
     }
