@@ -53,7 +53,7 @@ namespace VelteRel.Wpf.UserControls
             default_bool.Items.Add(f);
             default_bool.Items.Add(tr);
             // The initial selection is made before the handler is attached, so it does not set
-            // DefaultObject. DefaultAlanAyarla sets false itself to match "False".
+            // DefaultObject. DefaultAlanAyarla sets it itself to match the current selection.
             default_bool.SelectedIndex = 0;
             default_bool.EditValueChanged += Default_bool_EditValueChanged;
             default_txt.EditValueChanged += Default_txt_EditValueChanged; ;
@@ -77,9 +77,9 @@ namespace VelteRel.Wpf.UserControls
             if (type.Name == typeof(bool).Name)
             {
                 default_bool.Visibility = Visibility.Visible;
-                // Matches the picker's preselected "False". That item is already selected, so no
+                // Matches the picker's current selection. That item is already selected, so no
                 // change event would set it.
-                DefaultObject = false;
+                DefaultObject = (default_bool.SelectedItem as DefaultBoolean)?.Value ?? false;
             }
             else if ((type.Name == typeof(int).Name) || (type.Name == typeof(long).Name) || (type.Name == typeof(decimal).Name))
             {
