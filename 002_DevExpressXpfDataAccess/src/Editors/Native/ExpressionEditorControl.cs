@@ -174,11 +174,11 @@ namespace DevExpress.Xpf.DataAccess.Editors.Native {
         void OnRichEditMouseWheel(MouseWheelEventArgs e) {
         }
         /// <summary>
-        /// Single() throws if the input holds more than one character, so only one-character input
+        /// Input that is not exactly one character is skipped, so only one-character input
         /// reaches the controller.
         /// </summary>
         void OnPreviewRichEditTextInput(TextCompositionEventArgs e) {
-            if(string.IsNullOrEmpty(e.Text))
+            if(string.IsNullOrEmpty(e.Text) || e.Text.Length != 1)
                 return;
             var keyArgs = new System.Windows.Forms.KeyPressEventArgs(e.Text.ToCharArray().Single());
             controller.OnKeyPress(keyArgs);
