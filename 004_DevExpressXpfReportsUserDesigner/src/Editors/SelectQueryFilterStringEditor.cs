@@ -207,7 +207,8 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Editors {
 		}
 		void CommitChanges() {
 			// Unsubscribed first so no parameter is inserted after the transaction ends.
-			FiltersView.ParameterCreated -= OnParameterCreated;
+			if(FiltersView != null)
+				FiltersView.ParameterCreated -= OnParameterCreated;
 			if(currentWindowService.ActualWindow.DialogResult == true) {
 				Save();
 			} else {
