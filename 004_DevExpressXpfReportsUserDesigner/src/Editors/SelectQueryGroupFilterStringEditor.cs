@@ -41,7 +41,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.Editors {
 		}
 		internal override string CoerceFilterString(string filterString) {
 			// Reverses the PrependTableNames step from CreateFiltersView.
-			return GroupFilterPatcher.CutOffTableNames(EditValue, SelectQuery);
+			return GroupFilterPatcher.CutOffTableNames(filterString, SelectQuery);
 		}
 	}
 }
