@@ -50,7 +50,7 @@ namespace DevExpress.Xpf.Reports.UserDesigner.XRDiagram.Native {
 			if(propertyName == ExpressionHelper.GetPropertyName((System.Windows.Controls.Control x) => x.FontFamily))
 				font.Name = ((FontFamily)value).FamilyNames.First().Value;
 			else if(propertyName == ExpressionHelper.GetPropertyName((System.Windows.Controls.Control x) => x.FontSize))
-				font.Size = (float)value;
+				font.Size = Convert.ToSingle(value);
 			else
 				throw new ArgumentException("propertyName");
 		}
