@@ -71,7 +71,7 @@ namespace VelteRel.BLL.View
                                                     x.SaticiRef = p.SaticiRef;
                                                     x.SaticiAdiSoyadi = p.MX_001_Saticilar?.AdiSoyadi;
                                                     x.PrimOrani = p.MX_001_Saticilar?.PrimOrani;
-                                                    x.PrimTutari = p.MX_001_Saticilar != null ? decimal.Round(((p.Tutar * (decimal)p.MX_001_Saticilar.PrimOrani.Value) / mbl).Value, 2) : decimal.Zero;
+                                                    x.PrimTutari = p.MX_001_Saticilar != null ? decimal.Round((p.Tutar.GetValueOrDefault() * (decimal)p.MX_001_Saticilar.PrimOrani.GetValueOrDefault()) / mbl, 2) : decimal.Zero;
 
 
                                                     x.Maliyet = p.Maliyet;
