@@ -461,12 +461,13 @@ namespace VelteRel.DAL
             }
         }
         /// <summary>
-        /// Removes at most the first match; if nothing matches, null is passed on to Remove.
+        /// Removes at most the first match; if nothing matches, nothing is removed.
         /// </summary>
         public void Remove(Func<T, bool> where, params Expression<Func<T, object>>[] navigationProperties)
         {
             var items = this.GetSingle(where, navigationProperties);
-            Remove(items);
+            if (items != null)
+                Remove(items);
         }
         public int SorguCalistir(string sql, params SqlParameter[] parameters)
         {
