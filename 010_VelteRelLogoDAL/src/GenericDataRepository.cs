@@ -54,7 +54,7 @@ namespace VelteRel.Logo.DAL
 
                 string tableName = typeof(T).Name;
 
-                string sqlQuery = dbQuery.AsNoTracking().AsQueryable().ToString().Replace(tableName, TableName);
+                string sqlQuery = InlineCapturedValues(dbQuery.AsNoTracking().AsQueryable()).ToString().Replace("[" + tableName + "]", "[" + TableName + "]");
 
                 return _db.Database.SqlQuery<T>(sqlQuery).ToList();
             }
@@ -131,7 +131,7 @@ namespace VelteRel.Logo.DAL
 
                 string tableName = typeof(T).Name;
 
-                string sqlQuery = dbQuery.AsNoTracking().AsQueryable().ToString().Replace(tableName, TableName);
+                string sqlQuery = InlineCapturedValues(dbQuery.AsNoTracking().AsQueryable()).ToString().Replace("[" + tableName + "]", "[" + TableName + "]");
 
                 entity =  _db.Database.SqlQuery<T>(sqlQuery).FirstOrDefault();
 
@@ -315,7 +315,7 @@ namespace VelteRel.Logo.DAL
 
                 string tableName = typeof(T).Name;
 
-                string sqlQuery = dbQuery.AsNoTracking().AsQueryable().ToString().Replace(tableName, TableName);
+                string sqlQuery = InlineCapturedValues(dbQuery.AsNoTracking().AsQueryable()).ToString().Replace("[" + tableName + "]", "[" + TableName + "]");
 
 
 
@@ -611,7 +611,7 @@ namespace VelteRel.Logo.DAL
 
                 string tableName = typeof(T).Name;
 
-                string innerSql = dbQuery.AsNoTracking().AsQueryable().ToString().Replace(tableName, TableName);
+                string innerSql = InlineCapturedValues(dbQuery.AsNoTracking().AsQueryable()).ToString().Replace("[" + tableName + "]", "[" + TableName + "]");
 
                 string sql = $"select Count(*) from ({innerSql}) as t";
 
@@ -626,6 +626,22 @@ namespace VelteRel.Logo.DAL
         }
 
         
+        private static IQueryable<T> InlineCapturedValues(IQueryable<T> query)
+        {
+            return query.Provider.CreateQuery<T>(new CapturedValueInliner().Visit(query.Expression));
+        }
+
+        private class CapturedValueInliner : ExpressionVisitor
+        {
+            protected override Expression VisitMember(MemberExpression node)
+            {
+                var visited = (MemberExpression)base.VisitMember(node);
+                if (visited.Expression is ConstantExpression && !typeof(IQueryable).IsAssignableFrom(visited.Type))
+                    return Expression.Constant(Expression.Lambda(visited).Compile().DynamicInvoke(), visited.Type);
+                return visited;
+            }
+        }
+
         private Expression VisitParameter(ParameterExpression node)
         {
             if (node.Name == "a")

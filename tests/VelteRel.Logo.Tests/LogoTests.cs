@@ -179,7 +179,7 @@ namespace VelteRel.Logo.Tests
         }
 
         [Fact]
-        public void TabloAdiylaSorgular_SabitKosullarla()
+        public void TabloAdiylaSorgular_SabitVeYakalananKosullarla()
         {
             var bll = new BllKullanicilar();
             foreach (var ad in new[] { "zeynep", "ayse", "mert" })
@@ -190,6 +190,12 @@ namespace VelteRel.Logo.Tests
             Assert.Equal(1, bll.Count_by_TableName(tablo, a => a.Name == "MERT"));
             Assert.Equal("MERT", bll.GetAll_AsNoTracking_Top_by_TableName(tablo, a => a.Name == "AYSE" || a.Name == "MERT" || a.Name == "ZEYNEP", top: 1, skip: 1, orderBy: m => m.OrderBy(a => a.Name)).Single().Name);
             Assert.Equal("ZEYNEP", bll.FirstorDefault_by_TableName(tablo, a => a.Name == "ZEYNEP").Name);
+            // Captured values are written into the SQL, which runs without parameters.
+            var arananAd = "MERT";
+            Assert.Equal(1, bll.Count_by_TableName(tablo, a => a.Name == arananAd));
+            Assert.Equal("MERT", bll.GetAll_AsNoTracking_TableName(tablo, a => a.Name == arananAd).Single().Name);
+            Assert.Equal("MERT", bll.GetAll_AsNoTracking_Top_by_TableName(tablo, a => a.Name == arananAd, top: 1, skip: 0, orderBy: m => m.OrderBy(a => a.Name)).Single().Name);
+            Assert.Equal("MERT", bll.FirstorDefault_by_TableName(tablo, a => a.Name == arananAd).Name);
         }
     }
 }
