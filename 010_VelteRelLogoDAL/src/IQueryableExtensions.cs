@@ -16,7 +16,7 @@ namespace VelteRel.Logo.DAL
             foreach (var p in objectQuery.Parameters)
             {
                 var pattern = $"@{p.Name}";
-                var replaceTo = $"'{p.Value.ToString()}'";
+                var replaceTo = p.Value == null ? "NULL" : $"'{p.Value.ToString()}'";
                 traceStr = traceStr.Replace(pattern, replaceTo);
             }
             return traceStr;
