@@ -15,7 +15,8 @@ namespace VelteRel.BLL
         /// </summary>
         private void Sil(MX_001_BANKLINE item)
         {
-            Remove(item);
+            if (item != null)
+                Remove(item);
         }
         public void Sil(System.Func<MX_001_BANKLINE, bool> where, params System.Linq.Expressions.Expression<System.Func<MX_001_BANKLINE, object>>[] navigationProperties)
         {

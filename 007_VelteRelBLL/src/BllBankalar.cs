@@ -22,7 +22,8 @@ namespace VelteRel.BLL
         /// </summary>
         private void Sil(MX_001_Bank item)
         {
-            Remove(item);
+            if (item != null)
+                Remove(item);
         }
         public void Sil(System.Func<MX_001_Bank, bool> where, params System.Linq.Expressions.Expression<System.Func<MX_001_Bank, object>>[] navigationProperties)
         {

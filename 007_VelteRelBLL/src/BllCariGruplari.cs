@@ -34,7 +34,8 @@ namespace VelteRel.BLL
         }
         private void Sil(MX_CLCARDGRUP item)
         {
-            Remove(item);
+            if (item != null)
+                Remove(item);
         }
         public void Sil(System.Func<MX_CLCARDGRUP, bool> where, params System.Linq.Expressions.Expression<System.Func<MX_CLCARDGRUP, object>>[] navigationProperties)
         {

@@ -19,7 +19,8 @@ namespace VelteRel.BLL
         }
         private void Sil(MX_001_CLCARD item)
         {
-            Remove(item);
+            if (item != null)
+                Remove(item);
         }
         public void Sil(System.Func<MX_001_CLCARD, bool> where, params System.Linq.Expressions.Expression<System.Func<MX_001_CLCARD, object>>[] navigationProperties)
         {

@@ -15,7 +15,8 @@ namespace VelteRel.BLL
         /// </summary>
         private void Sil(MX_001_KSLINES item)
         {
-            Remove(item);
+            if (item != null)
+                Remove(item);
         }
         public void Sil(System.Func<MX_001_KSLINES, bool> where, params System.Linq.Expressions.Expression<System.Func<MX_001_KSLINES, object>>[] navigationProperties)
         {

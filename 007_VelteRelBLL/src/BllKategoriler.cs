@@ -35,7 +35,8 @@ namespace VelteRel.BLL
         private void Sil(MX_001_Categories item)
         {
 
-            Remove(item);
+            if (item != null)
+                Remove(item);
 
         }
         public void Sil(System.Func<MX_001_Categories, bool> where, params System.Linq.Expressions.Expression<System.Func<MX_001_Categories, object>>[] navigationProperties)

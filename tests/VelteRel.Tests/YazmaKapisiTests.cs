@@ -34,10 +34,11 @@ namespace VelteRel.Tests
         [Fact]
         public void OlmayanSatiriSil()
         {
-            // Null-safe Sil skips a missing row; the others hand null on to Remove, which throws.
+            // Sil and Remove by predicate skip a missing row.
             new BllStokHareketleri().Sil(a => a.LogicalRef == -1);
             new BllPuanlar().Sil(a => a.LogicalRef == -1);
-            Assert.Equal("entity", Assert.Throws<ArgumentNullException>(() => new BllKasalar().Sil(a => a.LogicalRef == -1)).ParamName);
+            new BllKasalar().Sil(a => a.LogicalRef == -1);
+            new BllKasalar().Remove(a => a.LogicalRef == -1);
         }
     }
 }
