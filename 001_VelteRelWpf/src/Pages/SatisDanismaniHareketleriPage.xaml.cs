@@ -118,9 +118,9 @@ namespace VelteRel.Wpf.Pages
 
 
 
-            // Index 0 means no consultant filter; any other selection keeps only rows whose
-            // SaticiRef equals its LogicalRef, applied to the date-filtered list.
-            if (ComboDanisman.SelectedIndex != 0)
+            // Index 0, or no selection, means no consultant filter; any other selection keeps only
+            // rows whose SaticiRef equals its LogicalRef, applied to the date-filtered list.
+            if (ComboDanisman.SelectedIndex > 0)
             {
                 MX_001_Saticilar secilidanisman = (MX_001_Saticilar)ComboDanisman.SelectedItem;
                 _liste = _liste.Where(a => a.SaticiRef == secilidanisman.LogicalRef).ToList();

@@ -274,8 +274,8 @@ namespace VelteRel.Wpf.Pages
             // unused filter leaves the other conditions intact when the parts are joined with &.
             grid.FilterCriteria = DevExpress.Data.Filtering.CriteriaOperator.Parse(@"[Name] LIKE ?", "%" + txt_stokadi.Text + "%") &
                               ((txt_barkod_ara.Text != "") ? DevExpress.Data.Filtering.CriteriaOperator.Parse(@"[Barcode1] = ?", txt_barkod_ara.Text) : null) &
-                              ((ComboMarkalar.SelectedIndex != 0) ? DevExpress.Data.Filtering.CriteriaOperator.Parse(string.Format(@"[MarkaId] =" + (ComboMarkalar.SelectedItem as MX_001_Mark).LogicalRef)) : null) &
-                              ((ComboKategoriler.SelectedIndex != 0) ? DevExpress.Data.Filtering.CriteriaOperator.Parse(string.Format(@"[CategoriId] =" + (ComboKategoriler.SelectedItem as MX_001_Categories).LogicalRef)) : null);
+                              ((ComboMarkalar.SelectedIndex > 0) ? DevExpress.Data.Filtering.CriteriaOperator.Parse(string.Format(@"[MarkaId] =" + (ComboMarkalar.SelectedItem as MX_001_Mark).LogicalRef)) : null) &
+                              ((ComboKategoriler.SelectedIndex > 0) ? DevExpress.Data.Filtering.CriteriaOperator.Parse(string.Format(@"[CategoriId] =" + (ComboKategoriler.SelectedItem as MX_001_Categories).LogicalRef)) : null);
         }
 
         private void txt_barkod_ara_KeyUp(object sender, KeyEventArgs e)
