@@ -191,7 +191,9 @@ namespace VelteRel.Wpf.Pages
                         });
                     }catch(Exception ee)
                     {
+                        Genel.LoadingPanelClose();
                         MessageBox.Show(ee.Message);
+                        return;
                     }
                     // Tells the hosting popup, on close, that rows were deleted.
                     SilmeOperasyonuVarmi = true;

@@ -201,7 +201,9 @@ namespace VelteRel.Wpf.Pages
                     }
                     catch (Exception ee)
                     {
+                        Genel.LoadingPanelClose();
                         MessageBox.Show(ee.Message);
+                        return;
                     }
                     // Marks that a delete ran, so closing the popup returns true.
                     this.SilmeOperasyonuVarmi = true;
