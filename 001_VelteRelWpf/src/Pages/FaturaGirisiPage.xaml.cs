@@ -352,10 +352,10 @@ namespace VelteRel.Wpf.Pages
             decimal gecicditeniskonto3 = gecicditeniskonto2 - gecicditeniskonto2 * IskontoOrani3 / 100;
 
             IskontoTutar = Math.Round(AraTutar - gecicditeniskonto3, 2, MidpointRounding.AwayFromZero);
-            // Miktar must be nonzero from here on, because decimal division by zero throws.
-            IskontoluBirimFiyati = Math.Round(IskontoTutar / Miktar, 2, MidpointRounding.AwayFromZero);
+            // A Miktar of zero leaves the per-unit values below at zero.
+            IskontoluBirimFiyati = Miktar == 0 ? 0m : Math.Round(IskontoTutar / Miktar, 2, MidpointRounding.AwayFromZero);
             xx_IskontoTutar = IskontoTutar;
-            xx_KdvTutar = (BirimFiyati - IskontoTutar / Miktar) * KdvOrani / 100 * Miktar;
+            xx_KdvTutar = Miktar == 0 ? 0m : (BirimFiyati - IskontoTutar / Miktar) * KdvOrani / 100 * Miktar;
             xx_KdvTutar = Math.Round(xx_KdvTutar, 2);
             KdvTutar = Math.Round(xx_KdvTutar, 2, MidpointRounding.AwayFromZero);
             xx_Tutar = (AraTutar - IskontoTutar) + (AraTutar - IskontoTutar) * KdvOrani / 100;
@@ -451,7 +451,7 @@ namespace VelteRel.Wpf.Pages
 
 
 
-                    KdvOrani = Math.Round(Editors.Helpers.ObjectToDecimalConverter.TryConvertToDecimal(SeciliStok.Vat.Value), 2, MidpointRounding.AwayFromZero);
+                    KdvOrani = Math.Round(Editors.Helpers.ObjectToDecimalConverter.TryConvertToDecimal(SeciliStok.Vat.GetValueOrDefault()), 2, MidpointRounding.AwayFromZero);
                     // The catalogue price is treated as VAT-inclusive and turned into a net unit
                     // price; 120.00 at KDV 20% gives 100.00.
                     BirimFiyati = Math.Round(Fiyat / ((KdvOrani / 100) + 1), 2, MidpointRounding.AwayFromZero);
@@ -698,8 +698,8 @@ namespace VelteRel.Wpf.Pages
 
         private void StokKdvTutari_LostFocus(object sender, RoutedEventArgs e)
         {
-            // Derives a KDV rate from a typed VAT amount. The (int) cast truncates toward zero, so
-            // 17.9 becomes 17.
+            // Derives a KDV rate from a typed VAT amount on the discounted net, Miktar × BirimFiyati
+            // − IskontoTutar, rounded to 2 decimals; a net of zero leaves the rate as it was.
             int carpan = 100;
 
 
@@ -710,9 +710,13 @@ namespace VelteRel.Wpf.Pages
                 decimal? x = birimfiyati_miktar * carpan;
                 decimal? y2 = y * carpan;
                 decimal? sonuc = x - y2; 
-                decimal? kdvoran = sonuc / y;
+                decimal? net = birimfiyati_miktar - IskontoTutar;
+                decimal? kdvoran = net == 0 ? null : sonuc / net;
                 if (kdvoran != null)
-                    KdvOrani = (int)kdvoran;
+                {
+                    KdvOrani = Math.Round(kdvoran.Value, 2, MidpointRounding.AwayFromZero);
+                    TutarHesapla();
+                }
             }
         }
 

@@ -1494,7 +1494,7 @@ namespace VelteRel.Wpf.UserControls
                                             HangiFiyatTarifesi == "F11" ? (Urun.Price3).Value :
                                             HangiFiyatTarifesi == "F12" ? (Urun.Price4).Value : (Urun.Price2).Value;
                             sepetItem.BirimTuru = Urun.MX_001_Birim.BirimName;
-                            sepetItem.KDV = Urun.Vat.Value;
+                            sepetItem.KDV = Urun.Vat.GetValueOrDefault();
                             // A product without a VAT group gets KdvGrup "8" in this branch.
                             // KasaButtonIslem converts KdvGrup to an int for the register.
                             sepetItem.KdvGrup = Urun.MX_001_VatGroup?.VatBarcode ?? "8";
@@ -1550,7 +1550,7 @@ namespace VelteRel.Wpf.UserControls
                                           HangiFiyatTarifesi == "F11" ? (Urun.Price3).Value :
                                           HangiFiyatTarifesi == "F12" ? (Urun.Price4).Value : (Urun.Price2).Value;
                             sepetItem.BirimTuru = Urun.MX_001_Birim.BirimName;
-                            sepetItem.KDV = Urun.Vat.Value;
+                            sepetItem.KDV = Urun.Vat.GetValueOrDefault();
                             sepetItem.KdvGrup = Urun.MX_001_VatGroup.VatBarcode;
 
                             var mp = new MiktarGirisiPopup(sepetItem);
@@ -1602,7 +1602,7 @@ namespace VelteRel.Wpf.UserControls
                                           HangiFiyatTarifesi == "F11" ? (Urun.Price3).Value :
                                           HangiFiyatTarifesi == "F12" ? (Urun.Price4).Value : (Urun.Price2).Value;
                         sepetItem.BirimTuru = Urun.MX_001_Birim.BirimName;
-                        sepetItem.KDV = Urun.Vat.Value;
+                        sepetItem.KDV = Urun.Vat.GetValueOrDefault();
                         sepetItem.KdvGrup = Urun.MX_001_VatGroup.VatBarcode;
                         sepetItem.JalmevexSepetItemClick += İtem_JalmevexSepetItemClick;
                         SepetLayoutEkle(sepetItem);
