@@ -76,6 +76,7 @@ namespace VelteRel.Wpf.Pages
         /// ListeDoldur call.
         /// </summary>
         Expression<Func<Vw_Stoklar, bool>> predicate = PredicateBuilder.True<Vw_Stoklar>();
+        int yuklemeNo = 0;
         private void ListeDoldur()
         {
             //listeyi filtrelemek için tekrar true ediyoruz...
@@ -174,21 +175,27 @@ namespace VelteRel.Wpf.Pages
             // The radio state is read on the UI thread before the background task, because WPF
             // controls cannot be touched from another thread.
             var SayfalamaDurumu = radioButton_Sayfalama_Aktif.IsChecked == true;
+            var filtre = predicate;
+            int buYukleme = ++yuklemeNo;
             List<Vw_Stoklar> liste = new List<Vw_Stoklar>();
             await Task.Factory.StartNew(() =>
             {
                 if (SayfalamaDurumu)
                 {
-                    liste = new Bll_Vw_Stoklar().GetAll_AsNoTracking_Top(predicate, top, skip, a => a.OrderBy(x => x.Name)).ToList();
+                    liste = new Bll_Vw_Stoklar().GetAll_AsNoTracking_Top(filtre, top, skip, a => a.OrderBy(x => x.Name)).ToList();
                 }
                 else
                 {
                     // With paging off, top and skip are ignored and the whole filtered list is
                     // loaded.
-                    liste = new Bll_Vw_Stoklar().GetAll_AsNoTracking(predicate).OrderBy(x => x.Name).ToList();
+                    liste = new Bll_Vw_Stoklar().GetAll_AsNoTracking(filtre).OrderBy(x => x.Name).ToList();
                 }
             });
             Genel.LoadingPanelClose();
+            if (buYukleme != yuklemeNo)
+            {
+                return;
+            }
             // This runs after the await, back on the UI thread, so the grid can be assigned
             // directly.
             grid.ItemsSource = liste;
