@@ -74,6 +74,8 @@ namespace VelteRel.Wpf.Popup
 
             MX_001_SLSMAN kullanici = new MX_001_SLSMAN();
             Classes.Genel.LoadingPanelOpen();
+            try
+            {
             await Task.Factory.StartNew(() =>
                {
                    kullanici = new BllKullanicilar().FirstorDefault(a => a.Name.ToLower() == kuladi.ToLower() && a.Sifre == sifre);
@@ -82,6 +84,13 @@ namespace VelteRel.Wpf.Popup
                        kullanici = null;
                    }
                });
+            }
+            catch (Exception ex)
+            {
+                Classes.Genel.LoadingPanelClose();
+                JalmevexMessageBox.Alert(ex.Message);
+                return;
+            }
             Classes.Genel.LoadingPanelClose();
             if (kullanici != null)
             {
