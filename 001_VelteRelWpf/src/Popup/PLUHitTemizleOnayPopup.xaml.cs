@@ -72,6 +72,10 @@ namespace VelteRel.Wpf.Popup
                 await Task.Factory.StartNew(() =>
                 {
                     kullanici = new BllKullanicilar().FirstorDefault(a => a.Name.ToLower() == kuladi.ToLower() && a.Sifre == sifre);
+                    if (kullanici != null && !string.Equals(kullanici.Sifre, sifre, StringComparison.Ordinal))
+                    {
+                        kullanici = null;
+                    }
                 });
             }
             catch (Exception ex)
