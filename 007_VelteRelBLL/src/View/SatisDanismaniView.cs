@@ -25,7 +25,7 @@ namespace VelteRel.BLL.View
                 Telefon = p.Telefon,
                 Referans = p.Referans,
                 Durumu = p.Durumu,
-                PrimKazanci = p.MX_001_STLINE.Where(a => a.SaticiRef == p.LogicalRef).Sum(a => a.Tutar) * (decimal)p.PrimOrani / 100
+                PrimKazanci = p.MX_001_STLINE.Where(a => a.SaticiRef == p.LogicalRef).Sum(a => a.Tutar) * (decimal)p.PrimOrani.GetValueOrDefault() / 100
             }).ToList();
             return LIST;
         }
