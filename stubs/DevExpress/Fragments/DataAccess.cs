@@ -1,5 +1,5 @@
 // Stand-in for DevExpress DataAccess types (DevExpress, not served) that the fragments in
-// 002_DevExpressXpfDataAccess name; only what those files use.
+// DevExpress.Xpf.DataAccess name; only what those files use.
 namespace DevExpress.DataAccess.Native.Sql.QueryBuilder
 {
     public interface IQueryBuilderViewModel { }

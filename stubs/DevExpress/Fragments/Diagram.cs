@@ -1,5 +1,5 @@
 // Stand-in for DevExpress Diagram and theme-key types (DevExpress, not served) that the fragments in
-// 003_DevExpressXpfDiagram and 004_DevExpressXpfReportsUserDesigner name; only what those files use.
+// DevExpress.Xpf.Diagram and DevExpress.Xpf.ReportDesigner name; only what those files use.
 using System;
 using System.ComponentModel;
 

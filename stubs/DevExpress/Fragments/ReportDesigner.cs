@@ -1,5 +1,5 @@
 // Stand-in for DevExpress Report Designer types (DevExpress, not served) that the fragments in
-// 004_DevExpressXpfReportsUserDesigner name; only what those files use.
+// DevExpress.Xpf.ReportDesigner name; only what those files use.
 namespace DevExpress.Xpf.Reports.UserDesigner.Native
 {
     public class HierarchyCollectionViewSource { }

@@ -1,5 +1,5 @@
 // Stand-in for DevExpress RichEdit types (DevExpress, not served) that the fragments in
-// 005_DevExpress name; only what those files use.
+// DevExpress.Xpf.RichEdit name; only what those files use.
 using System;
 
 namespace DevExpress.Utils
