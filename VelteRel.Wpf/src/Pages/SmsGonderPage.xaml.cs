@@ -240,7 +240,7 @@ namespace VelteRel.Wpf.Pages
             Operasyon aktifoperasyon = BakiyeOperasyonCombo.SelectedItem as Operasyon;
             // For example, ">=" with 100 typed gives "[Bakiyesi] >=?" with 100 as the parameter.
             // The typed text fills the ?, so it is never parsed as criteria syntax.
-            string BakiyeOperasyonu = "[Bakiyesi] " + (aktifoperasyon != null ? aktifoperasyon.OperasyonAdi : "") + "?";
+            string BakiyeOperasyonu = "[Bakiyesi] " + aktifoperasyon?.OperasyonAdi + "?";
 
             // Contains with an empty box matches any non-null value, so blank name or phone boxes
             // do not narrow the list.
@@ -262,7 +262,7 @@ namespace VelteRel.Wpf.Pages
             string GrupRef = aktifgrup != null && aktifgrup.LogicalRef != 0 ? aktifgrup.LogicalRef.ToString() : "0";
             
             Operasyon aktifoperasyon = BakiyeOperasyonCombo2.SelectedItem as Operasyon;
-            string BakiyeOperasyonu = "[Bakiyesi] " + (aktifoperasyon != null ? aktifoperasyon.OperasyonAdi : "") + "?";
+            string BakiyeOperasyonu = "[Bakiyesi] " + aktifoperasyon?.OperasyonAdi + "?";
 
             var filter = DevExpress.Data.Filtering.GroupOperator.Combine(
             DevExpress.Data.Filtering.GroupOperatorType.And,
