@@ -979,7 +979,7 @@ namespace VelteRel.Wpf.Pages
 
             decimal xx_OranHesaplaIskonto;
             xx_OranHesaplaIskonto = 0;
-            if (xx_toplam > 0)
+            if (xx_araToplam > 0)
                 xx_OranHesaplaIskonto = 100 * FaturaIskontosu / xx_araToplam;
 
             decimal xx_kdvTutari = faturastoklistesi.Sum(a => a.xx_KdvTutari);
@@ -1020,7 +1020,7 @@ namespace VelteRel.Wpf.Pages
 
         private async void FaturaEkleme()
         {
-            MX_001_INVOICE fatura = new MX_001_INVOICE();
+            MX_001_INVOICE fatura = null;
             // Control values are copied into locals here because the task below runs on a worker
             // thread.
             string Aciklama = Text.Text;
@@ -1062,8 +1062,8 @@ namespace VelteRel.Wpf.Pages
 
                     if (fatura != null)
                     {
-                        StokHareketleriOlustur(Sign.Cikis, faturatarihi, StokHareketIslemTuru.Satis, fatura, SeciliCari, faturastoklistesi, null);
-                        var carihareket = CariHareketOlustur(CariHareketIslemTuru.ToptanSatis, faturatarihi, Sign.Giris, fatura, SeciliCari, faturastoklistesi, Aciklama);
+                        StokHareketleriOlustur(iade ? Sign.Giris : Sign.Cikis, faturatarihi, iade ? StokHareketIslemTuru.Iade : StokHareketIslemTuru.Satis, fatura, SeciliCari, faturastoklistesi, null);
+                        var carihareket = CariHareketOlustur(CariHareketIslemTuru.ToptanSatis, faturatarihi, iade ? Sign.Cikis : Sign.Giris, fatura, SeciliCari, faturastoklistesi, Aciklama);
                     }
                 }
                 // Alış Faturası
@@ -1075,8 +1075,8 @@ namespace VelteRel.Wpf.Pages
                         fatura = FaturaOlustur(FaturaBelgeTurleri.MalAlimFaturasi, belgeno, faturatarihi, vadetarihi, SeciliCari, faturastoklistesi, null, Aciklama);
                     if (fatura != null)
                     {
-                        StokHareketleriOlustur(Sign.Giris, faturatarihi, StokHareketIslemTuru.Alis, fatura, SeciliCari, faturastoklistesi, null);
-                        var carihareket = CariHareketOlustur(CariHareketIslemTuru.MalAlis, faturatarihi, Sign.Cikis, fatura, SeciliCari, faturastoklistesi, Aciklama, FaturaIskontosu);
+                        StokHareketleriOlustur(iade ? Sign.Cikis : Sign.Giris, faturatarihi, iade ? StokHareketIslemTuru.Iade : StokHareketIslemTuru.Alis, fatura, SeciliCari, faturastoklistesi, null);
+                        var carihareket = CariHareketOlustur(CariHareketIslemTuru.MalAlis, faturatarihi, iade ? Sign.Giris : Sign.Cikis, fatura, SeciliCari, faturastoklistesi, Aciklama, FaturaIskontosu);
 
                         if (Genel.Parametreler.AlisFiyatiniSonSatinalmadanAl == true)
                         {
@@ -1102,9 +1102,9 @@ namespace VelteRel.Wpf.Pages
                 }
 
                 // Orders pulled in through SİPARİŞ GETİR are marked as invoiced and linked by
-                // document number. The list is cleared afterwards so the next save does not
-                // process them again.
-                if (SeciliSiparisler.Count > 0)
+                // document number once the invoice is saved. The list is cleared afterwards so the
+                // next save does not process them again; after a failed save it is kept.
+                if (fatura != null && SeciliSiparisler.Count > 0)
                 {
                     List<int> ids = SeciliSiparisler.Select(a => a.SiparisId).ToList();
                     List<MX_001_ORFICHE> siparisler = new BllSiparisler().GetAll_AsNoTracking(a => ids.Contains(a.LogicalRef)).ToList();
@@ -1116,8 +1116,8 @@ namespace VelteRel.Wpf.Pages
                         new BllSiparisler().Guncelle(siparis);
                     }
 
+                    SeciliSiparisler.Clear();
                 }
-                SeciliSiparisler.Clear();
             });
 
             Genel.LoadingPanelClose();
@@ -1199,10 +1199,11 @@ namespace VelteRel.Wpf.Pages
         {
             decimal xx_IskontoTutar = faturastoklistesi.Sum(a => a.xx_IskontoTutari) + FaturaIskontosu;
             decimal xx_toplam = faturastoklistesi.Sum(a => a.AraTutar);
+            decimal xx_araToplam = xx_toplam - faturastoklistesi.Sum(a => a.xx_IskontoTutari);
             decimal xx_OranHesaplaIskonto;
             xx_OranHesaplaIskonto = 0;
-            if (xx_toplam > 0)
-                xx_OranHesaplaIskonto = 100 * xx_IskontoTutar / xx_toplam;
+            if (xx_araToplam > 0)
+                xx_OranHesaplaIskonto = 100 * FaturaIskontosu / xx_araToplam;
 
             decimal xx_kdvTutari = faturastoklistesi.Sum(a => a.xx_KdvTutari);
             decimal xx_kdvTutari_Iskontolu = xx_kdvTutari - (xx_kdvTutari * xx_OranHesaplaIskonto) / 100;
@@ -1246,7 +1247,7 @@ namespace VelteRel.Wpf.Pages
 
             decimal xx_OranHesaplaIskonto;
             xx_OranHesaplaIskonto = 0;
-            if (xx_toplam > 0)
+            if (xx_araToplam > 0)
                 xx_OranHesaplaIskonto = 100 * FaturaIskontosu / xx_araToplam;
 
             decimal xx_kdvTutari = faturastoklistesi.Sum(a => a.xx_KdvTutari);
@@ -1406,8 +1407,7 @@ namespace VelteRel.Wpf.Pages
 
         /// <summary>
         /// Every account movement found under the old number gets the new number, date and account,
-        /// and the same amount. The amount is the sum of line Tutar minus FaturaIskontosu; for
-        /// example, lines of 102.60 and 50.00 with a 10.00 invoice discount give 142.60.
+        /// and the same amount: the invoice's NetToplam, as when the movement was created.
         /// </summary>
         void CariHareketDuzenle(string eskibelgeno, DateTime faturatarihi, MX_001_INVOICE fatura, Vw_Cariler Musteri, List<FaturaStokListesi> FaturaStokListesi, string Aciklama)
         {
@@ -1417,7 +1417,7 @@ namespace VelteRel.Wpf.Pages
                 cariHareket.CLCardRef = Musteri.LogicalRef;
                 cariHareket.IslemCode = fatura.BelgeNo;
                 cariHareket.IslemTarihi = faturatarihi;
-                cariHareket.Tutar = faturastoklistesi.Sum(a => a.Tutar) - FaturaIskontosu;
+                cariHareket.Tutar = fatura.NetToplam;
                 cariHareket.SlsMan = Genel.AktifKullanici().Name;
                 cariHareket.Text = Aciklama;
                 new BLLCariHareketler().Guncelle(cariHareket);
