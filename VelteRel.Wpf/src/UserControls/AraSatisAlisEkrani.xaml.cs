@@ -640,6 +640,8 @@ namespace VelteRel.Wpf.UserControls
                         // Every path below resets it.
                         if (TerminalAyar != null && TerminalAyar.YazarKasaAktifMi && !fisbasildimi)
                         {
+                            // A new receipt starts its return adjustment from zero.
+                            ToplamIade = 0;
                             foreach (var sepetItem in SepeturunListesi)
                             {
                                 decimal miktar = 0;
@@ -876,8 +878,8 @@ namespace VelteRel.Wpf.UserControls
                         Opacity = 1;
                     }
 
-                    // FisBas copies the basket lines before its first await, so it must be called
-                    // before SepetTemize clears them below.
+                    // FisBas copies the basket lines and totals before its first await, so it must
+                    // be called before SepetTemize clears them below.
                     if (TerminalAyar.DevamliFisBasilsinMi)
                     {
                         FisBas(fatura.BelgeNo, SeciliVeresiye, "");
@@ -2488,6 +2490,10 @@ namespace VelteRel.Wpf.UserControls
                             Tutar = decimal.Round(sepet.Tutar, 2, MidpointRounding.AwayFromZero).ToString()
                         });
                     }
+                    // The totals and balance are taken here as well, because the caller clears the
+                    // basket as soon as FisBas reaches its first await.
+                    decimal fisToplamTutar = SepeturunListesi.Sum(a => a.Tutar), fisAraTutar = SepeturunListesi.Sum(a => a.AraTutar), fisKdvTutar = SepeturunListesi.Sum(a => a.KDVTutar);
+                    decimal fisBakiye = Cari.Bakiyesi.GetValueOrDefault() + ToplamTutar;
 
                     // Read fresh so the daily counter continues from the stored value, not from
                     // the copy held in Parametreler.
@@ -2529,9 +2535,9 @@ namespace VelteRel.Wpf.UserControls
                             rpFis.DataSource = fislistesi;
                             rpFis.Parameters["Tarih"].Value = "Tarih:" + DateTime.Now.ToShortDateString();
                             rpFis.Parameters["Saat"].Value = "Saat:" + DateTime.Now.ToShortTimeString();
-                            rpFis.Parameters["ToplamTutar"].Value = SepeturunListesi.Sum(a => a.Tutar).ToPara();
-                            rpFis.Parameters["AraTutar"].Value = SepeturunListesi.Sum(a => a.AraTutar).ToPara();
-                            rpFis.Parameters["KdvTutar"].Value = SepeturunListesi.Sum(a => a.KDVTutar).ToPara();
+                            rpFis.Parameters["ToplamTutar"].Value = fisToplamTutar.ToPara();
+                            rpFis.Parameters["AraTutar"].Value = fisAraTutar.ToPara();
+                            rpFis.Parameters["KdvTutar"].Value = fisKdvTutar.ToPara();
                             rpFis.Parameters["Aciklama"].Value = Parametreler.FisAciklama +"   "+aciklama;
                             rpFis.Parameters["FisNo"].Value = FisNo;
                             rpFis.Parameters["Musteri"].Value = Cari.Definition_;
@@ -2543,7 +2549,7 @@ namespace VelteRel.Wpf.UserControls
                             // sale: a balance of 300 and a total of 50 show 350.
                             if (Cari.LogicalRef != DefaultCari.LogicalRef)
                             {
-                                rpFis.Parameters["MusteriBakiyesi"].Value = "Bakiye:" + (Cari.Bakiyesi.GetValueOrDefault() + ToplamTutar).ToPara();
+                                rpFis.Parameters["MusteriBakiyesi"].Value = "Bakiye:" + fisBakiye.ToPara();
                             }
 
                             if (SeciliSatisiDanismani != null)
@@ -2579,9 +2585,9 @@ namespace VelteRel.Wpf.UserControls
                             rpFis.DataSource = fislistesi;
                             rpFis.Parameters["Tarih"].Value = "Tarih:" + DateTime.Now.ToShortDateString();
                             rpFis.Parameters["Saat"].Value = "Saat:" + DateTime.Now.ToShortTimeString();
-                            rpFis.Parameters["ToplamTutar"].Value = SepeturunListesi.Sum(a => a.Tutar).ToPara();
-                            rpFis.Parameters["AraTutar"].Value = SepeturunListesi.Sum(a => a.AraTutar).ToPara();
-                            rpFis.Parameters["KdvTutar"].Value = SepeturunListesi.Sum(a => a.KDVTutar).ToPara();
+                            rpFis.Parameters["ToplamTutar"].Value = fisToplamTutar.ToPara();
+                            rpFis.Parameters["AraTutar"].Value = fisAraTutar.ToPara();
+                            rpFis.Parameters["KdvTutar"].Value = fisKdvTutar.ToPara();
                             rpFis.Parameters["Aciklama"].Value = Parametreler.FisAciklama +"  "+aciklama;
                             rpFis.Parameters["FisNo"].Value = FisNo;
                             rpFis.Parameters["Musteri"].Value = Cari.Definition_;
@@ -2591,7 +2597,7 @@ namespace VelteRel.Wpf.UserControls
 
                             if (Cari.LogicalRef != DefaultCari.LogicalRef)
                             {
-                                rpFis.Parameters["MusteriBakiyesi"].Value = "Bakiye:" + (Cari.Bakiyesi.GetValueOrDefault() + ToplamTutar).ToPara();
+                                rpFis.Parameters["MusteriBakiyesi"].Value = "Bakiye:" + fisBakiye.ToPara();
                             }
 
                             if (SeciliSatisiDanismani != null)
@@ -2733,8 +2739,9 @@ namespace VelteRel.Wpf.UserControls
                                     }
                                     else
                                     {
+                                        // The declined card voided the receipt with its lines.
                                         eftpos_tamammi = false;
-                                        fisbasildimi = true;
+                                        fisbasildimi = false;
                                     }
                                 }
                                 else
