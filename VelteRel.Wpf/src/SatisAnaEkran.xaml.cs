@@ -44,13 +44,13 @@ namespace VelteRel.Wpf
         }
 
         /// <summary>
-        /// Closes the connection but leaves the static field set; the close-button path is the one
-        /// that nulls it.
+        /// Closes the connection and clears the static field, so the next window connects again.
         /// </summary>
         private void SatisAnaEkran_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
             if (conn != null)
                 conn.Close();
+            conn = null;
         }
 
         private void SatisAnaEkran_Closed(object sender, EventArgs e)
@@ -272,9 +272,9 @@ namespace VelteRel.Wpf
                     catch (Exception)
                     {
                         YazarKasa.StaticPrinter.Printer = null;
+                        throw;
                     }
-                    // Runs after the try block, including when pairing throws, but not when
-                    // Connect returns false.
+                    // Runs after pairing succeeds, but not when it throws or Connect returns false.
                     CPResponse.Bridge = this;
 
                 }
@@ -292,19 +292,22 @@ namespace VelteRel.Wpf
         public void EkranEkle(bool _isSatis)
         {
             Ekran ekran = new Ekran();
+            // The new tab takes the number after the highest open one, so no two open tabs share
+            // an ID or a name.
+            int ekranNo = ekranlar.Count == 0 ? 1 : ekranlar.Max(a => a.AraSatisEkrani.ID) + 1;
             // Only one sale control is shown at a time; the previous tab stays in ekranlar and can
             // be switched back to.
             grid_content.Children.Clear();
             AraSatisAlisEkrani ekrani = new AraSatisAlisEkrani(_isSatis, lbl_sonsatis, serial1, serialEkran);
             if (IsSatis)
             {
-                // All callers pass IsSatis, so the prefix matches the window mode; with two tabs
-                // open, the new one is named "SATIŞ 3".
-                ekrani.AraSatisAdi = "SATIŞ " + (ekranlar.Count + 1).ToString();
+                // All callers pass IsSatis, so the prefix matches the window mode; with tabs 1 and
+                // 2 open, the new one is named "SATIŞ 3".
+                ekrani.AraSatisAdi = "SATIŞ " + ekranNo.ToString();
             }
             else
             {
-                ekrani.AraSatisAdi = "ALIŞ " + (ekranlar.Count + 1).ToString();
+                ekrani.AraSatisAdi = "ALIŞ " + ekranNo.ToString();
             }
             if (Genel.TerminalAyar != null && Genel.TerminalAyar.YazarKasaAktifMi == true)
             {
@@ -315,7 +318,7 @@ namespace VelteRel.Wpf
                 ekrani.btn_yazarkasa_baglan.Visibility = Visibility.Hidden;
 
             }
-            ekrani.ID = ekranlar.Count + 1;
+            ekrani.ID = ekranNo;
             ekrani.btn_arasatis.my_Click += Btn_arasatis_my_Click;
             ekrani.btn_arasatis_kapat.my_Click += Btn_arasatis_kapat_my_Click;
             ekrani.btn_yazarkasa_baglan.my_Click += Btn_yazarkasa_baglan_my_Click; ;
