@@ -1234,14 +1234,14 @@ namespace VelteRel.Wpf
         }
 
         /// <summary>
-        /// Removes the item that is currently selected in Genel.TabControl. That is this window's
-        /// tabcontrol only because Loaded assigns it. The tab is dropped from Items entirely, so
-        /// TabEkle will not find it again and will open a new one next time.
+        /// Removes the tab whose close button was clicked from Genel.TabControl. That is this
+        /// window's tabcontrol only because Loaded assigns it. The tab is dropped from Items
+        /// entirely, so TabEkle will not find it again and will open a new one next time.
         /// </summary>
         private void tabcontrol_TabHiding(object sender, TabControlTabHidingEventArgs e)
         {
-            DXTabItem SelectedItem = (DXTabItem)Genel.TabControl.SelectedItem;
-            Genel.TabControl.Items.Remove(SelectedItem);
+            DXTabItem KapatilanItem = (DXTabItem)e.Item;
+            Genel.TabControl.Items.Remove(KapatilanItem);
         }
 
 

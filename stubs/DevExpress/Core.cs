@@ -42,15 +42,19 @@ namespace DevExpress.Xpf.Core
             return new DataTemplate { VisualTree = header };
         }
 
-        /// <summary>Selects the tab, so that it is the tab control's SelectedItem, and has the tab control hide it.</summary>
+        /// <summary>Has the tab control hide this tab, selected or not.</summary>
         void Hide()
         {
-            IsSelected = true;
-            (ItemsControl.ItemsControlFromItemContainer(this) as DXTabControl)?.OnTabHiding();
+            (ItemsControl.ItemsControlFromItemContainer(this) as DXTabControl)?.OnTabHiding(this);
         }
     }
 
-    public class TabControlTabHidingEventArgs : EventArgs { }
+    /// <summary>Item is the tab being hidden.</summary>
+    public class TabControlTabHidingEventArgs : EventArgs
+    {
+        public TabControlTabHidingEventArgs(object item) { Item = item; }
+        public object Item { get; }
+    }
     public class TabControlTabHiddenEventArgs : EventArgs { }
     public delegate void TabControlTabHidingEventHandler(object sender, TabControlTabHidingEventArgs e);
     public delegate void TabControlTabHiddenEventHandler(object sender, TabControlTabHiddenEventArgs e);
@@ -61,9 +65,9 @@ namespace DevExpress.Xpf.Core
         public event TabControlTabHidingEventHandler TabHiding;
         public event TabControlTabHiddenEventHandler TabHidden;
 
-        internal void OnTabHiding()
+        internal void OnTabHiding(object item)
         {
-            TabHiding?.Invoke(this, new TabControlTabHidingEventArgs());
+            TabHiding?.Invoke(this, new TabControlTabHidingEventArgs(item));
             TabHidden?.Invoke(this, new TabControlTabHiddenEventArgs());
         }
     }
