@@ -261,16 +261,22 @@ namespace VelteRel.Wpf.Pages
                 if (hareket.IslemTuru == 3)
                 {
                     // Cash types open the cash movement found by BelgeNo, so the editor gets that
-                    // record's LogicalRef rather than HareketId.
-                    int LogicalRef = new BllKasaHareketleri().FirstorDefault(a => a.BelgeNo == hareket.IslemCode).LogicalRef;
-                    p = new JalmevexPopup(new Tahsilat_OdemeIslemiPage(JalmevexIslemTurleri.NakitOdeme, LogicalRef));
-                    p.Baslik = hareket.IslemCode + " Nolu Nakit Ödeme";
+                    // record's LogicalRef rather than HareketId. If none is found no popup is shown.
+                    int? LogicalRef = new BllKasaHareketleri().FirstorDefault(a => a.BelgeNo == hareket.IslemCode)?.LogicalRef;
+                    if (LogicalRef != null)
+                    {
+                        p = new JalmevexPopup(new Tahsilat_OdemeIslemiPage(JalmevexIslemTurleri.NakitOdeme, LogicalRef));
+                        p.Baslik = hareket.IslemCode + " Nolu Nakit Ödeme";
+                    }
                 }
                 else if (hareket.IslemTuru == 4)
                 {
-                    int LogicalRef = new BllKasaHareketleri().FirstorDefault(a => a.BelgeNo == hareket.IslemCode).LogicalRef;
-                    p = new JalmevexPopup(new Tahsilat_OdemeIslemiPage(JalmevexIslemTurleri.NakitTahsilat, LogicalRef));
-                    p.Baslik = hareket.IslemCode + " Nolu Nakit Tahsilat";
+                    int? LogicalRef = new BllKasaHareketleri().FirstorDefault(a => a.BelgeNo == hareket.IslemCode)?.LogicalRef;
+                    if (LogicalRef != null)
+                    {
+                        p = new JalmevexPopup(new Tahsilat_OdemeIslemiPage(JalmevexIslemTurleri.NakitTahsilat, LogicalRef));
+                        p.Baslik = hareket.IslemCode + " Nolu Nakit Tahsilat";
+                    }
                 }
                 else if (hareket.IslemTuru == 1)
                 {
@@ -291,15 +297,21 @@ namespace VelteRel.Wpf.Pages
                 else if (hareket.IslemTuru == 5)
                 {
                     // Bank types open the bank movement found by BelgeNo, as the cash types do.
-                    int LogicalRef = new BllBankaHareketleri().FirstorDefault(a => a.BelgeNo == hareket.IslemCode).LogicalRef;
-                    p = new JalmevexPopup(new Tahsilat_OdemeIslemiPage(JalmevexIslemTurleri.GelenHavale_EFT, LogicalRef));
-                    p.Baslik = hareket.IslemCode + " Nolu Gelen Havale/EFT";
+                    int? LogicalRef = new BllBankaHareketleri().FirstorDefault(a => a.BelgeNo == hareket.IslemCode)?.LogicalRef;
+                    if (LogicalRef != null)
+                    {
+                        p = new JalmevexPopup(new Tahsilat_OdemeIslemiPage(JalmevexIslemTurleri.GelenHavale_EFT, LogicalRef));
+                        p.Baslik = hareket.IslemCode + " Nolu Gelen Havale/EFT";
+                    }
                 }
                 else if (hareket.IslemTuru == 6)
                 {
-                    int LogicalRef = new BllBankaHareketleri().FirstorDefault(a => a.BelgeNo == hareket.IslemCode).LogicalRef;
-                    p = new JalmevexPopup(new Tahsilat_OdemeIslemiPage(JalmevexIslemTurleri.GidenHavale_EFT, LogicalRef));
-                    p.Baslik = hareket.IslemCode + " Nolu Giden Havale/EFT";
+                    int? LogicalRef = new BllBankaHareketleri().FirstorDefault(a => a.BelgeNo == hareket.IslemCode)?.LogicalRef;
+                    if (LogicalRef != null)
+                    {
+                        p = new JalmevexPopup(new Tahsilat_OdemeIslemiPage(JalmevexIslemTurleri.GidenHavale_EFT, LogicalRef));
+                        p.Baslik = hareket.IslemCode + " Nolu Giden Havale/EFT";
+                    }
                 }
                 else if (hareket.IslemTuru == 11 ||
                     hareket.IslemTuru == 13 ||
