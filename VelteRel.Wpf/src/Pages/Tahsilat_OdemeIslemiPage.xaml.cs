@@ -211,6 +211,7 @@ namespace VelteRel.Wpf.Pages
                     BelgeNo.EditValue = model.BelgeNo;
                     ComboKasa1.SelectedItem = KasaListesi.FirstOrDefault(a => a.LogicalRef == model.KasaRef);
                     Price1.EditValue = model.Tutar;
+                    tarih.EditValue = model.IslemTarihi;
                     Text.EditValue = model.Text;
                 }
                 else
@@ -245,6 +246,7 @@ namespace VelteRel.Wpf.Pages
                     BelgeNo.EditValue = model.BelgeNo;
                     ComboKasa1.SelectedItem = KasaListesi.FirstOrDefault(a => a.LogicalRef == model.KasaRef);
                     Price1.EditValue = model.Tutar;
+                    tarih.EditValue = model.IslemTarihi;
                     Text.EditValue = model.Text;
                 }
                 else
@@ -275,6 +277,7 @@ namespace VelteRel.Wpf.Pages
                     SeciliCari1 = cari;
                     BelgeNo.EditValue = model.IslemCode;
                     Price1.EditValue = model.Tutar;
+                    tarih.EditValue = model.IslemTarihi;
                     Text.EditValue = model.Text;
                 }
                 else
@@ -305,6 +308,7 @@ namespace VelteRel.Wpf.Pages
                     SeciliCari1 = cari;
                     BelgeNo.EditValue = model.IslemCode;
                     Price1.EditValue = model.Tutar;
+                    tarih.EditValue = model.IslemTarihi;
                     Text.EditValue = model.Text;
                 }
                 else
@@ -343,6 +347,7 @@ namespace VelteRel.Wpf.Pages
                     ComboKasa1.SelectedItem = KasaListesi.FirstOrDefault(a => a.LogicalRef == model1.KasaRef);
                     ComboKasa2.SelectedItem = KasaListesi.FirstOrDefault(a => a.LogicalRef == model2.KasaRef);
                     Price1.EditValue = model1.Tutar;
+                    tarih.EditValue = model1.IslemTarihi;
                     Text.EditValue = model1.Text;
                 }
                 else
@@ -379,6 +384,7 @@ namespace VelteRel.Wpf.Pages
                     ComboKasa1.SelectedItem = KasaListesi.FirstOrDefault(a => a.LogicalRef == model.KasaRef);
                     ComboBanka1.SelectedItem = BankaListesi.FirstOrDefault(a => a.LogicalRef == bankamodel.BankRef);
                     Price1.EditValue = model.Tutar;
+                    tarih.EditValue = model.IslemTarihi;
                     Text.EditValue = model.Text;
                 }
                 else
@@ -414,6 +420,7 @@ namespace VelteRel.Wpf.Pages
                     ComboKasa1.SelectedItem = KasaListesi.FirstOrDefault(a => a.LogicalRef == model.KasaRef);
                     ComboBanka1.SelectedItem = BankaListesi.FirstOrDefault(a => a.LogicalRef == bankamodel.BankRef);
                     Price1.EditValue = model.Tutar;
+                    tarih.EditValue = model.IslemTarihi;
                     Text.EditValue = model.Text;
                 }
                 else
@@ -455,6 +462,7 @@ namespace VelteRel.Wpf.Pages
                     SeciliCari1 = cari1;
                     SeciliCari2 = cari2;
                     Price1.EditValue = model1.Tutar;
+                    tarih.EditValue = model1.IslemTarihi;
                     Text.EditValue = model1.Text;
                 }
                 else
@@ -492,6 +500,7 @@ namespace VelteRel.Wpf.Pages
                     ComboBanka1.SelectedItem = BankaListesi.FirstOrDefault(a => a.LogicalRef == model1.BankRef);
                     ComboBanka2.SelectedItem = BankaListesi.FirstOrDefault(a => a.LogicalRef == model2.BankRef);
                     Price1.EditValue = model1.Tutar;
+                    tarih.EditValue = model1.IslemTarihi;
                     Text.EditValue = model1.Text;
                 }
                 else
@@ -522,6 +531,7 @@ namespace VelteRel.Wpf.Pages
                     ComboKasa1.SelectedItem = KasaListesi.FirstOrDefault(a => a.LogicalRef == model.KasaRef);
                     ComboAciklamaTur.SelectedItem = AciklamaListesi.FirstOrDefault(a => a.LogicalRef == model.AciklamaRef);
                     Price1.EditValue = model.Tutar;
+                    tarih.EditValue = model.IslemTarihi;
                     Text.EditValue = model.Text;
                 }
                 else
@@ -553,6 +563,7 @@ namespace VelteRel.Wpf.Pages
                     ComboKasa1.SelectedItem = KasaListesi.FirstOrDefault(a => a.LogicalRef == model.KasaRef);
                     ComboAciklamaTur.SelectedItem = AciklamaListesi.FirstOrDefault(a => a.LogicalRef == model.AciklamaRef);
                     Price1.EditValue = model.Tutar;
+                    tarih.EditValue = model.IslemTarihi;
                     Text.EditValue = model.Text;
                 }
                 else
@@ -589,6 +600,7 @@ namespace VelteRel.Wpf.Pages
                     BelgeNo.EditValue = model.BelgeNo;
                     ComboBanka1.SelectedItem = BankaListesi.FirstOrDefault(a => a.LogicalRef == model.BankRef);
                     Price1.EditValue = model.Tutar;
+                    tarih.EditValue = model.IslemTarihi;
                     Text.EditValue = model.Text;
                 }
                 else
@@ -622,6 +634,7 @@ namespace VelteRel.Wpf.Pages
                     BelgeNo.EditValue = model.BelgeNo;
                     ComboBanka1.SelectedItem = BankaListesi.FirstOrDefault(a => a.LogicalRef == model.BankRef);
                     Price1.EditValue = model.Tutar;
+                    tarih.EditValue = model.IslemTarihi;
                     Text.EditValue = model.Text;
                 }
                 else
