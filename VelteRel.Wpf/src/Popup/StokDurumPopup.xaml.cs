@@ -52,24 +52,24 @@ namespace VelteRel.Wpf.Popup
                    tum_stok_hareketleri = new BLL.View.StokHareketView().TumListe(a => a.ItemsRef == _stok.LogicalRef);
                });
 
-            // Each quantity is the number of movement rows of that IslemTuru. Each amount is the
-            // sum of Tutar, rounded to 4 decimals away from zero, e.g. 2.00005 becomes 2.0001.
-            toplam_satin_alma_miktari.Text = tum_stok_hareketleri.Where(a => a.IslemTuru == 2).Count().ToString();
+            // Each quantity is the sum of Miktar over that IslemTuru. Each amount is the sum of
+            // Tutar, rounded to 4 decimals away from zero, e.g. 2.00005 becomes 2.0001.
+            toplam_satin_alma_miktari.Text = tum_stok_hareketleri.Where(a => a.IslemTuru == 2).Sum(a => a.Miktar).ToString();
             toplam_satin_alma_tutari.EditValue = Math.Round(tum_stok_hareketleri.Where(a => a.IslemTuru == 2).Sum(a => a.Tutar), 4, MidpointRounding.AwayFromZero);
 
-            sayim_sonucu_giren_miktar.Text = tum_stok_hareketleri.Where(a => a.IslemTuru == 4).Count().ToString();
+            sayim_sonucu_giren_miktar.Text = tum_stok_hareketleri.Where(a => a.IslemTuru == 4).Sum(a => a.Miktar).ToString();
             sayim_sonucu_giren_tutar.EditValue = Math.Round(tum_stok_hareketleri.Where(a => a.IslemTuru == 4).Sum(a => a.Tutar), 4, MidpointRounding.AwayFromZero);
 
-            toplam_satis_rakami.Text = tum_stok_hareketleri.Where(a => a.IslemTuru == 1).Count().ToString();
+            toplam_satis_rakami.Text = tum_stok_hareketleri.Where(a => a.IslemTuru == 1).Sum(a => a.Miktar).ToString();
             toplam_satis_tutari.EditValue = Math.Round(tum_stok_hareketleri.Where(a => a.IslemTuru == 1).Sum(a => a.Tutar), 4, MidpointRounding.AwayFromZero);
 
-            sayim_sonucu_cikan_miktar.Text = tum_stok_hareketleri.Where(a => a.IslemTuru == 5).Count().ToString();
+            sayim_sonucu_cikan_miktar.Text = tum_stok_hareketleri.Where(a => a.IslemTuru == 5).Sum(a => a.Miktar).ToString();
             sayim_sonucu_cikan_tutar.EditValue = Math.Round(tum_stok_hareketleri.Where(a => a.IslemTuru == 5).Sum(a => a.Tutar), 4, MidpointRounding.AwayFromZero);
 
-            // On-hand count is the rows with Sign 0 minus the rows with Sign 1. For example, 5 and
+            // On-hand quantity is Miktar in (Sign 1) minus Miktar out (Sign 0). For example, 5 and
             // 2 give 3, and with Price2 12.5 the value is 37.5.
-            eldeki_miktar.Text = (tum_stok_hareketleri.Where(a => a.Sign == 0).Count() - tum_stok_hareketleri.Where(a => a.Sign == 1).Count()).ToString();
-            eldeki_miktar_tutari.EditValue = Math.Round((tum_stok_hareketleri.Where(a => a.Sign == 0).Count() - tum_stok_hareketleri.Where(a => a.Sign == 1).Count()) * _stok.Price2, 4, MidpointRounding.AwayFromZero);
+            eldeki_miktar.Text = (tum_stok_hareketleri.Where(a => a.Sign == 1).Sum(a => a.Miktar.GetValueOrDefault()) - tum_stok_hareketleri.Where(a => a.Sign == 0).Sum(a => a.Miktar.GetValueOrDefault())).ToString();
+            eldeki_miktar_tutari.EditValue = Math.Round((tum_stok_hareketleri.Where(a => a.Sign == 1).Sum(a => a.Miktar.GetValueOrDefault()) - tum_stok_hareketleri.Where(a => a.Sign == 0).Sum(a => a.Miktar.GetValueOrDefault())) * _stok.Price2, 4, MidpointRounding.AwayFromZero);
             
         }
 
