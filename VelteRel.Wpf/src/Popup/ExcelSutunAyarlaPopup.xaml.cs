@@ -84,8 +84,8 @@ namespace VelteRel.Wpf.Popup
                         }
 
                         //bu tipi nullable mı kontrol ediyoruz
-                        if (prop.PropertyType.IsGenericType &&
-                            prop.PropertyType.GetGenericTypeDefinition() != typeof(Nullable<>))
+                        if (prop.PropertyType.IsValueType &&
+                            Nullable.GetUnderlyingType(prop.PropertyType) == null)
                         {
                             if (value == null)
                             {
