@@ -13,6 +13,7 @@ namespace VelteRel.DAL
     using LinqKit;
     using VelteRel.DAL.MyType;
     using System.Data.Entity.Core.Objects.DataClasses;
+    using System.Data.Entity.Infrastructure;
     using System.Diagnostics;
     using System.Threading.Tasks;
     using System.Transactions;
@@ -285,6 +286,9 @@ namespace VelteRel.DAL
                             query = query.Include(navigationProperty);
                     }
 
+                    if (orderBy == null && skip != null)
+                        orderBy = q => AnahtaraGoreSirala(context, q);
+
                     if (orderBy != null)
                     {
                         if (skip != null && top == null)
@@ -300,8 +304,6 @@ namespace VelteRel.DAL
                     }
                     else
                     {
-                        // Without orderBy, Entity Framework refuses Skip on an unordered query, so
-                        // paging here needs an ordering.
                         if (skip != null && top == null)
                             return query.AsNoTracking().Skip(skip.Value).AsQueryable().ToList();
 
@@ -322,6 +324,21 @@ namespace VelteRel.DAL
             }
             List<T> list = new List<T>();
             return list;
+        }
+        /// <summary>
+        /// Orders by the entity's key members, as Entity Framework takes Skip only on sorted input.
+        /// </summary>
+        private static IOrderedQueryable<T> AnahtaraGoreSirala(DbContext context, IQueryable<T> query)
+        {
+            var a = Expression.Parameter(typeof(T), "a");
+            string yontem = "OrderBy";
+            foreach (var anahtar in ((IObjectContextAdapter)context).ObjectContext.CreateObjectSet<T>().EntitySet.ElementType.KeyMembers)
+            {
+                var sira = Expression.Property(a, anahtar.Name);
+                query = query.Provider.CreateQuery<T>(Expression.Call(typeof(Queryable), yontem, new[] { typeof(T), sira.Type }, query.Expression, Expression.Quote(Expression.Lambda(sira, a))));
+                yontem = "ThenBy";
+            }
+            return (IOrderedQueryable<T>)query;
         }
         /// <summary>
         /// The predicate is a Func, not an Expression, so the whole table is loaded and filtered in

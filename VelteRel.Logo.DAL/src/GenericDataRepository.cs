@@ -2,6 +2,7 @@ using LinqKit;
 using System;
 using System.Collections.Generic;
 using System.Data.Entity;
+using System.Data.Entity.Infrastructure;
 using System.Data.Entity.Validation;
 using System.Data.SqlClient;
 using System.Diagnostics;
@@ -282,6 +283,9 @@ namespace VelteRel.Logo.DAL
                         dbQuery = dbQuery.Include(navigationProperty);
                 }
 
+                if (orderBy == null && skip.HasValue)
+                    orderBy = q => AnahtaraGoreSirala(_db, q);
+
                 if (orderBy != null)
                 {
                     if (skip.HasValue && !top.HasValue)
@@ -352,6 +356,9 @@ namespace VelteRel.Logo.DAL
                     foreach (Expression<Func<T, object>> navigationProperty in navigationProperties)
                         dbQuery = dbQuery.Include(navigationProperty);
                 }
+
+                if (orderBy == null && skip.HasValue)
+                    orderBy = q => AnahtaraGoreSirala(_db, q);
 
                 if (orderBy != null)
                 {
@@ -629,6 +636,22 @@ namespace VelteRel.Logo.DAL
         private static IQueryable<T> InlineCapturedValues(IQueryable<T> query)
         {
             return query.Provider.CreateQuery<T>(new CapturedValueInliner().Visit(query.Expression));
+        }
+
+        /// <summary>
+        /// Orders by the entity's key members, as Entity Framework takes Skip only on sorted input.
+        /// </summary>
+        private static IOrderedQueryable<T> AnahtaraGoreSirala(DbContext db, IQueryable<T> query)
+        {
+            var a = Expression.Parameter(typeof(T), "a");
+            string yontem = "OrderBy";
+            foreach (var anahtar in ((IObjectContextAdapter)db).ObjectContext.CreateObjectSet<T>().EntitySet.ElementType.KeyMembers)
+            {
+                var sira = Expression.Property(a, anahtar.Name);
+                query = query.Provider.CreateQuery<T>(Expression.Call(typeof(Queryable), yontem, new[] { typeof(T), sira.Type }, query.Expression, Expression.Quote(Expression.Lambda(sira, a))));
+                yontem = "ThenBy";
+            }
+            return (IOrderedQueryable<T>)query;
         }
 
         private class CapturedValueInliner : ExpressionVisitor

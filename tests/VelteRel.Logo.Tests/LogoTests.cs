@@ -190,6 +190,9 @@ namespace VelteRel.Logo.Tests
             Assert.Equal(1, bll.Count_by_TableName(tablo, a => a.Name == "MERT"));
             Assert.Equal("MERT", bll.GetAll_AsNoTracking_Top_by_TableName(tablo, a => a.Name == "AYSE" || a.Name == "MERT" || a.Name == "ZEYNEP", top: 1, skip: 1, orderBy: m => m.OrderBy(a => a.Name)).Single().Name);
             Assert.Equal("ZEYNEP", bll.FirstorDefault_by_TableName(tablo, a => a.Name == "ZEYNEP").Name);
+            // Paging without an ordering takes the rows in key order.
+            Assert.Equal("AYSE", bll.GetAll_AsNoTracking_Top_by_TableName(tablo, a => a.Name == "AYSE" || a.Name == "MERT" || a.Name == "ZEYNEP", top: 1, skip: 1).Single().Name);
+            Assert.Equal("MERT", bll.GetAll_AsNoTracking_Top(a => a.Name == "AYSE" || a.Name == "MERT" || a.Name == "ZEYNEP", top: 1, skip: 2).Single().Name);
             // Captured values are written into the SQL, which runs without parameters.
             var arananAd = "MERT";
             Assert.Equal(1, bll.Count_by_TableName(tablo, a => a.Name == arananAd));

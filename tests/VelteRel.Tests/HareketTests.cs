@@ -123,6 +123,7 @@ namespace VelteRel.Tests
             var vw = new BllViewCekSenetler();
             var satir = vw.GetAll_AsNoTracking_Top(a => a.ClientRef == cari.LogicalRef, 1, 0, q => q.OrderBy(a => a.id)).Single();
             Assert.Equal(("CK1", "Alınan Çek", "MARKET C5", 800m), (satir.CekSenetNo, satir.CekSenetTur, satir.Definition_, satir.Tutar.Value));
+            Assert.Equal(satir.id, vw.GetAll_AsNoTracking_Top(a => a.ClientRef == cari.LogicalRef, 1, 0).Single().id);
             bll.Sil(cek);
             Assert.Equal(0, vw.Count(a => a.ClientRef == cari.LogicalRef));
         }
