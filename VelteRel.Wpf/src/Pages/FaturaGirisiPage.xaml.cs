@@ -316,13 +316,13 @@ namespace VelteRel.Wpf.Pages
         {
             get
             {
-                Toplamtutar = Math.Round(Toplamtutar, 2);
-                return Toplamtutar;
+                toplamtutar = Math.Round(toplamtutar, 2);
+                return toplamtutar;
             }
             set
             {
-                Toplamtutar = value;
-                Toplamtutar = Math.Round(Toplamtutar, 2);
+                toplamtutar = value;
+                toplamtutar = Math.Round(toplamtutar, 2);
                 StokTutar.EditValue = toplamtutar;
             }
         }
@@ -1611,7 +1611,7 @@ namespace VelteRel.Wpf.Pages
         public decimal FaturaIskontosu { get; set; }
         private void txt_FaturaIskontosu_LostFocus(object sender, RoutedEventArgs e)
         {
-            if (faturaiskontosu_obj != txt_FaturaIskontosu.EditValue && txt_FaturaIskontosu.EditValue.NullorEmtyCheck())
+            if (faturaiskontosu_obj != txt_FaturaIskontosu.EditValue)
             {
                 FaturaIskontosu = Editors.Helpers.ObjectToDecimalConverter.TryConvertToDecimal(txt_FaturaIskontosu.EditValue);
                 GridHesapla();

@@ -202,7 +202,8 @@ namespace VelteRel.Wpf.Pages
         public XtraReport rapor { get; set; }
         private void btn_yazdir_my_Click(object sender, System.EventArgs e)
         {
-            Print(rapor);
+            if (rapor != null)
+                Print(rapor);
         }
 
         /// <summary>
