@@ -55,13 +55,19 @@ namespace VelteRel.Wpf
 
         private void SatisAnaEkran_Closed(object sender, EventArgs e)
         {
-            if (serial1.IsOpen)
+            lock (serial1)
             {
-                serial1.Close();
+                if (serial1.IsOpen)
+                {
+                    serial1.Close();
+                }
             }
-            if (serialEkran.IsOpen)
+            lock (serialEkran)
             {
-                serialEkran.Close();
+                if (serialEkran.IsOpen)
+                {
+                    serialEkran.Close();
+                }
             }
         }
         
@@ -442,12 +448,11 @@ namespace VelteRel.Wpf
                         {
                             try
                             {
-                                // Dispose and Close are started on their own threads, so the UI
-                                // thread does not wait on the port.
-                                System.Threading.Thread t = new System.Threading.Thread(serial1.Dispose);
+                                // Close and Dispose run in turn on a thread of their own, so the UI
+                                // thread does not wait on the port; the lock keeps the Closed
+                                // handler from closing the same port meanwhile.
+                                System.Threading.Thread t = new System.Threading.Thread(() => { lock (serial1) { serial1.Close(); serial1.Dispose(); } });
                                 t.Start();
-                                System.Threading.Thread th = new System.Threading.Thread(serial1.Close);
-                                th.Start();
 
                             }
                             catch (Exception ex)
@@ -460,10 +465,8 @@ namespace VelteRel.Wpf
                         {
                             try
                             {
-                                System.Threading.Thread t = new System.Threading.Thread(serialEkran.Dispose);
+                                System.Threading.Thread t = new System.Threading.Thread(() => { lock (serialEkran) { serialEkran.Close(); serialEkran.Dispose(); } });
                                 t.Start();
-                                System.Threading.Thread th = new System.Threading.Thread(serialEkran.Close);
-                                th.Start();
                             }
                             catch (Exception ex)
                             {

@@ -2012,9 +2012,10 @@ namespace VelteRel.Wpf.UserControls
                     {
                         // "quantity*barcode" input: "3*8690000000000" adds three units. The
                         // quantity uses the current culture, so "1,5*…" gives 1.5 under a
-                        // comma-decimal culture. More than one '*' or a zero quantity is refused.
+                        // comma-decimal culture. More than one '*', or a zero or unreadable quantity,
+                        // is refused.
                         string[] ilk = txtBarcode.Text.Split('*');
-                        decimal miktar = Convert.ToDecimal(ilk[0]);
+                        decimal.TryParse(ilk[0], out decimal miktar);
                         string barkod = ilk[1];
 
                         if (ilk.Length == 2)
@@ -2457,6 +2458,7 @@ namespace VelteRel.Wpf.UserControls
             if (Terazi1Sabitmi)
             {
                 secilisepet.Miktar = Convert.ToDecimal(TeraziValue);
+                TutarHesapla();
             }
         }
 
